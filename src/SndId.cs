@@ -1,0 +1,128 @@
+/**
+ * Nombre virtual de los sonidos del juego
+ **/
+public enum SndId {
+    /// <summary>
+    /// Values are implicit, so each id equals its position in the list. For example, SND_SABER_A1
+    /// is 24 and SND_OBI_WAN_SELECTED is 85. Inserting or removing any member shifts every later
+    /// id.
+    /// </summary>
+    SND_FALL_DROID = 0,
+    SND_FALL_TROOPER,
+    SND_LASER_FIRE,
+    SND_LASER_HIT_HUMAN,
+    SND_LS_HIT_DROID,
+    SND_LS_HIT_LASER_1,
+    SND_PICK_RED_CRYSTAL,
+    SND_LS_HIT_LASER_3,
+    /// <summary>
+    /// SND_DUMMY_* members occupy slots, and removing one renumbers everything after it.
+    /// </summary>
+    SND_DUMMY_4,
+    SND_LS_MOTION_2,
+    SND_DUMMY_5,
+    SND_PICK_ITEM,
+    SND_DUMMY_3,
+    SND_BLUE_CRYSTAL_PICK,
+    SND_DUMMY_6,
+    SND_DASH_ATTACK,
+    SND_DUMMY_7,
+    SND_DUMMY_8, 
+    SND_FORCE_BLOWING_UP, 
+    SND_FORCE_END, 
+    SND_FORCE_LOOP, 
+    SND_FORCE_START,
+    SND_DUMMY_2,
+    SND_DUMMY_9,
+	SND_SABER_A1,
+    SND_SABER_A2,
+    SND_SABER_A3,
+    SND_SABER_B1,
+    SND_SABER_B2,
+    SND_SABER_B3,
+    SND_SABER_C1,
+    SND_SABER_C2,
+    SND_SABER_C3,
+	SND_SABER_OFF,
+	SND_SABER_ON,
+    SND_MUSIC_COMBAT_V3LM,
+    SND_MUSIC_EXPLORATION_BRIGHT_SIDE_V2,
+    SND_MUSIC_EXPLORATION_DARK_SIDE,
+    SND_AVATAR_FALLS,
+    SND_DUMMY_10,
+    SND_CHARACTER_FALL,
+    SND_DOOR_CLOSES,
+    SND_DOOR_LOCK_OPENS,
+    SND_DOOR_LOCKS,
+    SND_DOOR_OPENS,
+    SND_DUMMY_11,
+    SND_DUMMY_12,
+    SND_DUMMY_13,
+    SND_DUMMY_14,
+    SND_DUMMY_15,
+    SND_EXPLOSION_MEDIUM,
+    SND_EXPLOSION_SMALL,
+    SND_JUMP,
+    SND_JUMP_DOUBLE,
+    SND_DUMMY_16,
+    SND_SHIP_INTERIOR_LOOP,
+    SND_TROOPER_FIRE,
+    SND_DUMMY_17,
+    SND_DUMMY_18,
+    SND_DUMMY_19,
+	SND_MUSIC_OBJECTIVE,
+	SND_ENERGY_CHARGER_LOOP,
+	SND_ANAKIN_SELECTED,
+	SND_ASSAJ_SELECTED,
+	SND_DOOKU_SELECTED,
+	SND_PLASMA_ELEVATOR_LOOP,
+	SND_SABER_HIT_1,
+	SND_SABER_HIT_2,
+	SND_TRIVIA_MOUSE_OVER,
+	SND_TRIVIA_RIGHT,
+	SND_TRIVIA_WRONG,
+	SND_TURRET_DOWN,
+	SND_TURRET_FIRE,
+	SND_TURRET_UP,
+	SND_FULL_RETREAT,
+	SND_LOOK_SIR,
+	SND_ROGER_ROGER,
+	SND_UH_OH,
+	SND_YES_SIR,
+	SND_ENEMY_CRYSTAL,
+	SND_LOBBY_LOOP,
+	SND_BLUE_CRYSTAL,
+	SND_BRIDGE,
+	SND_OVER_CHARACTER,
+	SND_DUMMY_20,
+	SND_OBI_WAN_SELECTED,
+// Sounds from GUI
+	SND_GUI_MOUSE_OVER,
+	/// <summary>
+	/// The GUI sounds continue the count: SND_GUI_MOUSE_OVER is 86 and SND_GUI_MOUSE_CLICK is 87.
+	/// </summary>
+	SND_GUI_MOUSE_CLICK,
+	SND_GUI_PAN_LEFT_RITE,
+	SND_GUI_PAN_IN_OUT,
+// Sounds from complete, fail and scoring
+	SND_SCORE_DISPLAY,
+	/// <summary>
+	/// SND_SCORE_DISPLAY is 90 and SND_SPLASH is 91.
+	/// </summary>
+	SND_SPLASH,
+	SND_MISSION_COMPLETE,
+	SND_MISSION_FAIL,
+	SND_MISSION_COMPLETE_DARK,
+// Sounds from story
+	SND_GALAXY_MISSION_SELECT,
+	SND_GALAXY_POPUP,
+	SND_GALAXY_SHIPUP,
+	SND_GALAXY_STARTGAME,
+	SND_MISSION_1,
+	SND_MISSION_2_LIFE,
+	SND_MISSION_3_TOTAL,
+	/// <summary>
+	/// This is the last id, 102. Appending after it keeps every existing id unchanged.
+	/// </summary>
+	SND_PLANET_INTERIOR_LOOP
+};

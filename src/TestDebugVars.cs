@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TestDebugVars : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class TileDoor : TileObject 
+{
+	// Use this for initialization
+	void Start () {
+		// Start and LateUpdate are redeclared here and call the TileObject versions explicitly.
+		base.Start();
+	}
+	
+	void LateUpdate(){
+		base.LateUpdate();
+	}
+}

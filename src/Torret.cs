@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaviour with no logic.
+/// </summary>
+public class Torret : MonoBehaviour 
+    {
+    }
