@@ -17,6 +17,13 @@ public class ActionMatcher : MonoBehaviour
 
 	public bool debug = false;
 
+	// Droid caps for the droid states, by the digit in their name: the stun fall plays the
+	// death clip and the droid then gets up.
+	public const int CAP1_IDLE = BattleDroid.CAP_GETUP;
+	public const int CAP2_STUNNED = BattleDroid.CAP_DEATH;
+	public const int CAP3_SHOOT = BattleDroid.CAP_SHOOT;
+	public const int CAP8_SHOOT_R = BattleDroid.CAP_SHOOT_2;
+
  	public void Awake ()
 	{
 		avatar = this.gameObject.GetComponent(typeof(IAvatar)) as IAvatar;

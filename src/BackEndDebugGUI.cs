@@ -56,7 +56,7 @@ public class BackEndDebugGUI : MonoBehaviour {
 			// numbers passed on are 1-based.
 			for (int i=0; i<15; ++i)
 			{
-				if (LevelUnLockRules.GetLevelStatus(i+1) == LEVEL_STATUS.UNLOCKED)
+				if (LevelUnLockRules.GetLevelStatus(i+1) == LevelStatus.AVAILABLE)
 				{
 					Rect		levelFieldBrick	= new Rect(0,iy,60,22);
 					GUI.Label (levelFieldBrick, "L" + (i+1) + " UL");

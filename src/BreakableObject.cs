@@ -339,7 +339,7 @@ public class BreakableObject : MonoBehaviour, IBreakable
 								Debug.Log("Please add the RoomManagers prefab to the room because I cannot add a follower for the player.");
 							}
 							//Speech
-							if(props.team == LegoCharacterProps.Team.Republic)
+							if(props.team == Team.REPUBLIC)
 							{
 								SoundManager.PlaySound(props.transform.position,SndId.SND_YES_SIR);
 							}

@@ -10,6 +10,19 @@ public class Caps
 	/// </summary>
 	private const long MAX_CAPS = 8;
 	
+	/// <summary>
+	/// The hero's attack caps, after the ACTION ids in the same cap set (FORCE_RELEASE = 10). Per
+	/// combo chain: the three hits, their recoveries (B), then the two running hits and theirs.
+	/// </summary>
+	public const int COMBO_1_1 = 11, COMBO_1_2 = 12, COMBO_1_3 = 13, COMBO_1_1B = 14, COMBO_1_2B = 15, COMBO_1_3B = 16;
+	public const int COMBO_1_1_RUN = 17, COMBO_1_2_RUN = 18, COMBO_1_1B_RUN = 19, COMBO_1_2B_RUN = 20;
+	public const int COMBO_2_1 = 21, COMBO_2_2 = 22, COMBO_2_3 = 23, COMBO_2_1B = 24, COMBO_2_2B = 25, COMBO_2_3B = 26;
+	public const int COMBO_2_1_RUN = 27, COMBO_2_2_RUN = 28, COMBO_2_1B_RUN = 29, COMBO_2_2B_RUN = 30;
+	public const int COMBO_3_1 = 31, COMBO_3_2 = 32, COMBO_3_3 = 33, COMBO_3_1B = 34, COMBO_3_2B = 35, COMBO_3_3B = 36;
+	public const int COMBO_3_1_RUN = 37, COMBO_3_2_RUN = 38, COMBO_3_1B_RUN = 39, COMBO_3_2B_RUN = 40;
+	public const int DASH_START = 41, DASH_ATTACK = 42, DASH_END = 43;
+	public const int JUMP_ATTACK_UP = 44, JUMP_ATTACK_DOWN = 45;
+	
 	private ulong _caps;
 	private string[] _capNames = new string [MAX_CAPS];
 	

@@ -70,11 +70,11 @@ public class CharacterProgress
 		// GetTeam repeats this rule, so keep the two in step.
 		if (characterId == (int)CharacterList.JEDI || characterId == (int)CharacterList.OBI_WAN)
 		{
-			team = Team.TEAM_GOOD;
+			team = Team.REPUBLIC;
 		}
 		else
 		{
-			team = Team.TEAM_BAD;
+			team = Team.SEPARATIST;
 		}
 		
 		// Array size 15 is assumed by the fixed loops in GetWonLevelCount and GetRankPrefix, and
@@ -414,11 +414,11 @@ public class CharacterProgress
 		Team team;
 		if (characterId == (int)CharacterList.JEDI || characterId == (int)CharacterList.OBI_WAN)
 		{
-			team = Team.TEAM_GOOD;
+			team = Team.REPUBLIC;
 		}
 		else
 		{
-			team = Team.TEAM_BAD;
+			team = Team.SEPARATIST;
 		}
 		return team;
 	}

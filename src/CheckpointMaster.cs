@@ -53,7 +53,7 @@ public class CheckpointMaster : MonoBehaviour
 			
 			foreach (Checkpoint cp in pool)
 			{
-				if (PlayerStateMaster.instance.team == Team.HUMAN)
+				if (PlayerStateMaster.instance.team == Team.REPUBLIC)
 				{
 					
 					// LEFT TO RIGHT.
@@ -93,7 +93,7 @@ public class CheckpointMaster : MonoBehaviour
 		if (_pool == null)
 			FindCheckpoints();
 		
-		if (PlayerStateMaster.instance.team == Team.HUMAN)
+		if (PlayerStateMaster.instance.team == Team.REPUBLIC)
 		{
 			// LEFT TO RIGHT.
 			for (int i = 0; i < _pool.Count - 1; i++)

@@ -48,7 +48,7 @@ public class DroidHitted : MonoBehaviour, IState
 
 		// Add sparks.
 		ParticleManager.EmitSparks(_sm.parentGO.transform.position, _sm.parentGO.transform, _sm.hitSparksLifeTime);
-		if (_sm.npcType == DroidStateMaster.NpcType.DROID) {
+		if (_sm.npcType == DroidStateMaster.NPCType.Droid) {
 			int		energy = _bd.GetEnergy();
 			// Below 40 energy smoke comes from hit point 1; from 40 to 59 from hit point 2; 60 and
 			// up emits none.

@@ -9,7 +9,8 @@ using UnityEngine;
 public class DroidStateMaster : StateMaster
 {
     public enum NPCType {Droid, Trooper};
-    public enum DroidType {Simple, Blue, Red, Super};
+    public enum DroidType {Simple, Blue, Red, Super, CS8 = Simple}; // CS8 is the basic droid, whose idle03 fires a shot
+    public enum DroidAction {HITTED = BattleDroid.CAP_HIT, IDLE_1 = BattleDroid.CAP_IDLE_1, IDLE_2 = BattleDroid.CAP_IDLE_2, IDLE_3 = BattleDroid.CAP_IDLE_3};
 	
 	#region Variables
     public const string PATROL = "Patrol";
@@ -88,11 +89,11 @@ public class DroidStateMaster : StateMaster
     {
         base.Start();
 
-        //Init transitions
-        ChangeState(DEFAULT);
-
         _am = transform.parent.GetComponent(typeof(ActionMatcher)) as ActionMatcher;
 		_lcp = transform.parent.GetComponent(typeof(LegoCharacterProps)) as LegoCharacterProps;
+
+        //Init transitions
+        ChangeState(DEFAULT);
 		
 		//Debug
 		_stateMachineDbg = gameObject.GetComponent(typeof(StateMachineDebugger)) as StateMachineDebugger;

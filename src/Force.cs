@@ -54,7 +54,7 @@ public class Force : BaseState
         _actionMatcher.matchCaps.Add ((int)ACTION.FORCE);
 
         SoundManager.PlaySound (player.transform.position, SndId.SND_FORCE_START);
-        if (PlayerStateMaster.instance.team == Team.LIGHT)
+        if (PlayerStateMaster.instance.team == Team.REPUBLIC)
             _chargeFX = FXManager.instance.GetFXWithCopy (FXID.FORCE_CHARGE, Vector3.zero, Quaternion.identity);
         else
             _chargeFX = FXManager.instance.GetFXWithCopy (FXID.FORCE_DARK_CHARGE, Vector3.zero, Quaternion.identity);
@@ -255,7 +255,7 @@ public class Force : BaseState
         // A non-empty marker list implies closestEnemy was set at wake, because the first marker
         // always belongs to it.
         if (_target.Count > 0) {
-            if (PlayerStateMaster.instance.team == Team.LIGHT)
+            if (PlayerStateMaster.instance.team == Team.REPUBLIC)
                 explodeFX = FXManager.instance.GetFXWithCopy (FXID.FORCE_EXPLODE, closestEnemy.transform.position, closestEnemy.transform.rotation);
             else
                 explodeFX = FXManager.instance.GetFXWithCopy (FXID.FORCE_DARK_EXPLODE, closestEnemy.transform.position, closestEnemy.transform.rotation);

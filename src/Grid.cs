@@ -49,7 +49,7 @@ public class Grid {
 	{
 		// Even if we failed to obtain the gridlevel points, we should keep on
 		// going.
-		if (cr == CommResult.OK)
+		if (cr == CommResult.DONE_OK)
 		{
 			gridLevels = LegoBackEnd.GetGridLevelPoints();
 			

@@ -176,7 +176,7 @@ public class GuiCharSelManager : MonoBehaviour {
                         }
                     }
                 } else if (evObiwan.go == slotAsajj.hotspot) {
-                    if (PlayerSession.IsCharacterAvailable(Characters.ASAAJ)) {
+                    if (PlayerSession.IsCharacterAvailable(Characters.ASAJJ)) {
                         switch(evObiwan.type) {
                         case MouseInteraction.MouseOver:
                         case MouseInteraction.DragOver:
@@ -191,7 +191,7 @@ public class GuiCharSelManager : MonoBehaviour {
                             hotspotsEnabled = false;
                             slotAsajj.comeFromColor();
                             SoundManager.PlaySound(Asajj.transform.position, SndId.SND_ASSAJ_SELECTED);
-                            selectCharacter(Characters.ASAAJ);
+                            selectCharacter(Characters.ASAJJ);
                             break;
                         }
                     }
@@ -276,19 +276,19 @@ public class GuiCharSelManager : MonoBehaviour {
             anakinInfo.visible = false;
         }
 
-        if (PlayerSession.IsCharacterAvailable(Characters.ASAAJ)) {
+        if (PlayerSession.IsCharacterAvailable(Characters.ASAJJ)) {
             Asajj.SetActiveRecursively(true);
             asajjInfo.visible = true;
-            asajjRank.text = PlayerSession.characterPrg[Characters.ASAAJ].GetRankPrefix() + " " + PlayerSession.characterPrg[Characters.ASAAJ].GetRankName();
-            asajjFirstName.text = Characters.GetFirstName(Characters.ASAAJ);
-            asajjLastName.text = Characters.GetLastName(Characters.ASAAJ);
-            asajjProgress.characterNum = Characters.ASAAJ;
-            if (GuiMainMenuManager.instance.characterJustWon == Characters.ASAAJ) {
-                asajjProgress.setR2D2Progress(PlayerSession.characterPrg[Characters.ASAAJ].r2d2Progress, true);
+            asajjRank.text = PlayerSession.characterPrg[Characters.ASAJJ].GetRankPrefix() + " " + PlayerSession.characterPrg[Characters.ASAJJ].GetRankName();
+            asajjFirstName.text = Characters.GetFirstName(Characters.ASAJJ);
+            asajjLastName.text = Characters.GetLastName(Characters.ASAJJ);
+            asajjProgress.characterNum = Characters.ASAJJ;
+            if (GuiMainMenuManager.instance.characterJustWon == Characters.ASAJJ) {
+                asajjProgress.setR2D2Progress(PlayerSession.characterPrg[Characters.ASAJJ].r2d2Progress, true);
             } else {
-                asajjProgress.setR2D2Progress(PlayerSession.characterPrg[Characters.ASAAJ].r2d2Progress);
+                asajjProgress.setR2D2Progress(PlayerSession.characterPrg[Characters.ASAJJ].r2d2Progress);
             }
-            asajjRankIcon.setRankIcon(PlayerSession.characterPrg[Characters.ASAAJ].GetRankPrefix(), PlayerSession.characterPrg[Characters.ASAAJ].GetRankName());
+            asajjRankIcon.setRankIcon(PlayerSession.characterPrg[Characters.ASAJJ].GetRankPrefix(), PlayerSession.characterPrg[Characters.ASAJJ].GetRankName());
         } else {
             Asajj.SetActiveRecursively(false);
             asajjInfo.visible = false;
@@ -368,7 +368,7 @@ public class GuiCharSelManager : MonoBehaviour {
         case Characters.ANAKIN:
             Anakin.transform.position = characterTarget.transform.position;
             break;
-        case Characters.ASAAJ:
+        case Characters.ASAJJ:
             Asajj.transform.position = characterTarget.transform.position;
             break;
         case Characters.DOOKU:
@@ -410,7 +410,7 @@ public class GuiCharSelManager : MonoBehaviour {
         case Characters.ANAKIN:
             Anakin.transform.position = slotAnakinPosition;
             break;
-        case Characters.ASAAJ:
+        case Characters.ASAJJ:
             Asajj.transform.position = slotAsajjPosition;
             break;
         case Characters.DOOKU:

@@ -121,12 +121,12 @@ public class GuiCharacterName : GuiObjectContainer {
                 CharacterName.text = Characters.GetFirstName(Characters.ANAKIN);
                 break;
 
-			case Characters.ASAAJ:
+			case Characters.ASAJJ:
 				CharacterIcon.texture = asajjIcon;
 				Color sepAsaColor = separatistColor;
 				BgObject.color = sepAsaColor;
 				currentSideColor = sepAsaColor;
-				CharacterName.text = Characters.GetFirstName(Characters.ASAAJ);
+				CharacterName.text = Characters.GetFirstName(Characters.ASAJJ);
 			break;
 			
 			case Characters.DOOKU:

@@ -51,6 +51,11 @@ public class GuiHudTooltip : GuiObjectContainer
 		
 	}
 	
+	void setHeight()
+	{
+		height = getTextHeight();
+	}
+	
 	public void showTooltip()
 	{
 		visible = true;

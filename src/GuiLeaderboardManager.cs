@@ -48,6 +48,7 @@ public class GuiLeaderboardManager : MonoBehaviour
 			pos = Convert.ToInt32(temp[i].name.Substring(5)) - 1;			
 			Scores[pos] = temp[i] as GuiLeaderboardScore;
 		}
+		pageLen = Scores.Length;
 
 		// b) get all the page buttons
 		temp = pageButtonsGO.GetComponentsInChildren(typeof(GuiLabel));
@@ -174,8 +175,7 @@ public class GuiLeaderboardManager : MonoBehaviour
 				
 				int pos = 0;
 				// Copies the result window for the current page. With pageLen 10 and page 2,
-				// results 20–29 fill rows 0–9. pageLen is never assigned in the shown code, so the
-				// window stays empty and no rows are written.
+				// results 20–29 fill rows 0–9.
 				for(int i=(page*pageLen); i < (page*pageLen + pageLen); i++)
 				{				
 					phs = LeaderBoard.GetHighScore(i);

@@ -156,7 +156,7 @@ public class GuiLevelSelected : MonoBehaviour {
 		// mission outside 1 to 15 leaves the old texts in place.
 		switch (selectedMission) {
 		case 1:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT1);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT1);
 			} else {
@@ -165,7 +165,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 2:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT2);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT2);
 			} else {
@@ -174,7 +174,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT3);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT3);
 			} else {
@@ -183,7 +183,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 4:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT4);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT4);
 			} else {
@@ -192,7 +192,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 5:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT5);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT5);
 			} else {
@@ -201,7 +201,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 6:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT6);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT6);
 			} else {
@@ -210,7 +210,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 7:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT7);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT7);
 			} else {
@@ -219,7 +219,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 8:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT8);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT8);
 			} else {
@@ -228,7 +228,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 9:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT9);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT9);
 			} else {
@@ -237,7 +237,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 10:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT10);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT10);
 			} else {
@@ -246,7 +246,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 11:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT11);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT11);
 			} else {
@@ -255,7 +255,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 12:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT12);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT12);
 			} else {
@@ -264,7 +264,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 13:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT13);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT13);
 			} else {
@@ -273,7 +273,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 14:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT14);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT14);
 			} else {
@@ -282,7 +282,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			}
 			break;
 		case 15:
-			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == CharacterTeam.LIGHT_SIDE) {
+			if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.REPUBLIC) {
 				MissionObjective.text = Strings.Get(StringConsts.MISSION_TITLE_LIGHT15);
 				MissionBrief.text = Strings.Get(StringConsts.MISSION_BRIEF_LIGHT15);
 			} else {

@@ -160,19 +160,19 @@ public class GuiMainMenuManager : MonoBehaviour
 
 	switch (characterJustWon)
 	{
-		case PlayerSession.OBIWAN:
+		case Characters.OBIWAN:
 		currentSection = OBIWAN_WIN;
 		break;
 		
-		case PlayerSession.ANAKIN:
+		case Characters.ANAKIN:
 		currentSection = ANAKIN_WIN;
 		break;
 
-		case PlayerSession.ASAJJ:
+		case Characters.ASAJJ:
 		currentSection = ASAJJ_WIN;
 		break;
 
-		case PlayerSession.DOOKU:
+		case Characters.DOOKU:
 		currentSection = DOOKU_WIN;
 		break;
 	}
@@ -190,7 +190,7 @@ public class GuiMainMenuManager : MonoBehaviour
       {
 	SceneMasterFG sceneMaster = sceneMasterGO.GetComponent(typeof(SceneMasterFG)) as SceneMasterFG;
 	// With no SceneMaster the lobby always opens on the intro.
-	if(sceneMaster.GetLobbyStartSection() == SceneMasterFG.LobbyStartSection.SELECT_CHARACTER) 
+	if(sceneMaster.GetLobbyStartSection() == SceneMasterFG.StartLobbyOn.CHAR_SEL) 
 	{
 	  goToSection(INTRO);
 	}

@@ -113,7 +113,7 @@ public class GuiMaster : MonoBehaviour
 	/// </summary>
 	public void ShowPopUp(PopUps type)
 	{
-		if(type==PopUps.missionObjective)
+		if(type==PopUps.MISSION_OBJECTIVE)
 		{
 			currentPopUp = Instantiate(pupMissionObjective) as GameObject;
 			currentPopUp.transform.parent= gameObject.transform;

@@ -35,7 +35,7 @@ public class GuiObjectiveImage : GuiObjectContainer
 	  case 6:
 	  case 12:
 	  case 13:
-	    if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == PlayerSession.DROID)
+	    if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.SEPARATIST)
 		{
 		  setTexture(droid);
 		}
@@ -63,7 +63,7 @@ public class GuiObjectiveImage : GuiObjectContainer
 	  break;
 
 	  case 11:
-	    if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == PlayerSession.DROID)
+	    if (PlayerSession.GetCharacterTeam(PlayerSession.selectedCharacter) == Team.SEPARATIST)
 		{
 		  setTexture(mission11Light);
 		}

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.SoundEngine;
-using NorvalorDataDefine;
 
 /// <summary>
 /// Pause menu controller. It wires the button handlers, switches between panels, applies the volume
@@ -611,7 +609,7 @@ public class GuiPauseManager : MonoBehaviour
 		MissionNum.text = Strings.Get(StringConsts.MISSION) + " " + (currentLevel + 1);
 		// The objective list depends on the selected team, and currentLevel indexes into that
 		// list.
-		if ( PlayerSession.GetSelectedCharacterTeam() == TeamID.REPUBLIC)
+		if ( PlayerSession.GetSelectedCharacterTeam() == Team.REPUBLIC)
 		{
 			MissionTitle.text = Levels.ObjectiveRep[currentLevel].title;
 		}

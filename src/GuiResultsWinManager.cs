@@ -172,7 +172,7 @@ public class GuiResultsWinManager : MonoBehaviour
         		case 2:
         			// GOOD team shows character 0, any other team character 3, with the matching
         			// icon.
-        			if(PlayerStateMaster.instance.team == Team.GOOD)
+        			if(PlayerStateMaster.instance.team == Team.REPUBLIC)
                     {
                         characterUnlock.FirstName.text = Characters.GetFirstName(0);
                         characterUnlock.LastName.text = Characters.GetLastName(0);
@@ -433,7 +433,7 @@ public class GuiResultsWinManager : MonoBehaviour
     /// </summary>
     void OnSaveDone(CommResult cr, string msg)
     {
-        if (cr == CommResult.DONE_SUCCESS)
+        if (cr == CommResult.DONE_OK)
         {
             int level = PlayerSession.currentPlayingLevel;
             Team team = PlayerSession.characterPrg[PlayerSession.selectedCharacter].GetTeam();
@@ -457,7 +457,7 @@ public class GuiResultsWinManager : MonoBehaviour
 
     void OnGridSaveDone(CommResult cr, string msg)
     {
-        if (cr == CommResult.DONE_SUCCESS)
+        if (cr == CommResult.DONE_OK)
         {
             int ch = PlayerSession.selectedCharacter;
             int level = PlayerSession.currentPlayingLevel;
@@ -480,7 +480,7 @@ public class GuiResultsWinManager : MonoBehaviour
 
     void onSaveScoreDone(CommResult cr, string msg)
     {
-        if (cr == CommResult.DONE_SUCCESS)
+        if (cr == CommResult.DONE_OK)
         {
             LegoBackEnd.GetGridStatus(onGetGridStatusDone);
         }
@@ -500,7 +500,7 @@ public class GuiResultsWinManager : MonoBehaviour
 
     void onGetGridStatusDone(CommResult cr, string msg)
     {
-        if (cr == CommResult.DONE_SUCCESS)
+        if (cr == CommResult.DONE_OK)
         {
             Debug.Log ("Get Grid Status Done!");
             NextButton.visible = true;

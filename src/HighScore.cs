@@ -39,7 +39,7 @@ public class LeaderBoard {
 
 	static void OnLoadScoreDone(CommResult cr, string msg)
 	{
-		if (cr == CommResult.OK)
+		if (cr == CommResult.DONE_OK)
 			_curHighscore = LegoBackEnd.GetHighscore();
 		else
 			_curHighscore = null;

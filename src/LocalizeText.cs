@@ -23,7 +23,7 @@ public class LocalizeText : MonoBehaviour {
 	public void setText() {
 		// Nothing changes for the initial id or an empty translation, so the text set in the scene
 		// stays.
-		if(( TextId == StringConsts.AB_INITIAL )||( Strings.Get(TextId) == "" ))
+		if(( TextId == StringConsts.NOT_DEF )||( Strings.Get(TextId) == "" ))
 			return;
 		
 		GuiLabel tempGuiLabel = this.gameObject.GetComponent(typeof(GuiLabel)) as GuiLabel;

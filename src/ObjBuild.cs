@@ -91,7 +91,7 @@ public class ObjBuild : MonoBehaviour, ILevelObjective
                     SoundManager.FadeOutMusic(1.0f, OnAllSoundsStopped);
                     if (marker != null) marker.SetActiveRecursively(false);
 					if (forceMarker != null) forceMarker.SetActiveRecursively(false);
-                    if (tipAtDone != StringConsts.SC_NONE)
+                    if (tipAtDone != StringConsts.NOT_DEF)
                     {
                         GuiHudTooltip.instance.showTooltip(Strings.Get(tipAtDone));
                     }

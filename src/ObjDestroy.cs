@@ -144,7 +144,7 @@ public class ObjDestroy : MonoBehaviour, ILevelObjective
 
             LevelData.objectiveComplete = true;
             SoundManager.FadeOutMusic(1.0f, OnAllSoundsStopped);
-            if (tipAtDone != StringConsts.SC_NONE)
+            if (tipAtDone != StringConsts.NOT_DEF)
             {
                 GuiHudTooltip.instance.showTooltip(Strings.Get(tipAtDone));
             }

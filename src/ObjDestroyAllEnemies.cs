@@ -38,7 +38,7 @@ public class ObjDestroyAllEnemies : MonoBehaviour, ILevelObjective
                         SoundManager.FadeOutMusic(1.0f, OnAllSoundsStopped);
                         _playOnce = true;
                     }
-                    if (tipAtDone != StringConsts.SC_NONE)
+                    if (tipAtDone != StringConsts.NOT_DEF)
                     {
                         GuiHudTooltip.instance.showTooltip(Strings.Get(tipAtDone));
                     }

@@ -109,7 +109,7 @@ public class ObjDestroyMultiple : MonoBehaviour, ILevelObjective
 			//Disable its marker
 			marker.SetActiveRecursively(false);
 
-			if(tipAtDone != StringConsts.NONE)
+			if(tipAtDone != StringConsts.NOT_DEF)
 			{
 				GuiHudTooltip.instance.showTooltip(Strings.Get(tipAtDone));
 			}

@@ -324,7 +324,7 @@ public class PlayerStateMaster : MonoBehaviour, IDamageable
 		{			
 			if (!SoundManager.IsPlayingMusic())
 			{
-				if (team == Team.GOOD)
+				if (team == Team.REPUBLIC)
 					SoundManager.PlayMusic(SndId.SND_MUSIC_EXPLORATION_BRIGHT_SIDE_V2);
 				else
 					SoundManager.PlayMusic(SndId.SND_MUSIC_EXPLORATION_DARK_SIDE);
@@ -850,7 +850,7 @@ public class PlayerStateMaster : MonoBehaviour, IDamageable
             currentState.Taunt();
 
         //Start proper music
-        if (team == Team.GOOD)
+        if (team == Team.REPUBLIC)
             SoundManager.PlayMusic(SndId.SND_MUSIC_EXPLORATION_BRIGHT_SIDE_V2);
         else
 			SoundManager.PlayMusic(SndId.SND_MUSIC_EXPLORATION_DARK_SIDE);

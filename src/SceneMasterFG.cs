@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class SceneMasterFG : MonoBehaviour {
 	
-	public Team playOnSide = Team.Republic;
+	public Team playOnSide = Team.REPUBLIC;
 	public string splash;
 	public string gameOver;
 	public string missionComplete;
@@ -363,7 +363,7 @@ public class SceneMasterFG : MonoBehaviour {
 	/// </summary>
 	int getNextRoomIdx() {
 		
-		if(playOnSide == Team.Republic ) {
+		if(playOnSide == Team.REPUBLIC ) {
 			if( _currentRoomIdx < Levels.RoomsRep[_currentLevel].Length -1 ) {
 				return _currentRoomIdx + 1;
 			}
@@ -397,7 +397,7 @@ public class SceneMasterFG : MonoBehaviour {
 		if(root != null) {
 			SideActivator sA = root.GetComponent(typeof(SideActivator)) as SideActivator;
 			
-			if(playOnSide == Team.Republic) {
+			if(playOnSide == Team.REPUBLIC) {
 				// The side's layer comes from the same level and room table entry used to pick the
 				// scene name, so both must stay aligned.
 				sA.EnableRepublicSide(Levels.RoomsRep[_instance._currentLevel][_instance._currentRoomIdx].layer);
@@ -425,7 +425,7 @@ public class SceneMasterFG : MonoBehaviour {
 		preloaderObj.gameObject.SetActiveRecursively(false);
 		GameObject startPlace;
 		
-		if(playOnSide == Team.Republic) {
+		if(playOnSide == Team.REPUBLIC) {
 			startPlace = GameObject.Find("EntitySpawnPointRepublic");
 		} else {
 			startPlace = GameObject.Find("EntitySpawnPointSeparatist");
@@ -608,7 +608,9 @@ public class SceneMasterFG : MonoBehaviour {
 	public static void LoadTrivia() {
 		_instance._loadingTrivia = true;
 		
-		GameObject triviaObj = GameObject.Find("Trivia");
+		// Searched with inactive objects included: the preloader hides its trivia at Start,
+		// before the config has loaded, and GameObject.Find skips inactive objects.
+		GameObject triviaObj = _instance.preloaderObj.GetComponentsInChildren(typeof(TriviaManager), true)[0].gameObject;
 		
 		if(triviaObj != null) {
 			_instance._triviaMgm = triviaObj.GetComponent(typeof(TriviaManager)) as TriviaManager;
@@ -711,7 +713,7 @@ public class SceneMasterFG : MonoBehaviour {
 		
 		_instance._currentRoomIdx = _instance.getFirstRoomIdx();
 				
-		if(_instance.playOnSide == Team.Republic) {
+		if(_instance.playOnSide == Team.REPUBLIC) {
 				_instance._loadingScene = Levels.RoomsRep[_instance._currentLevel][_instance._currentRoomIdx].name;
 		} else {
 			_instance._loadingScene = Levels.RoomsSep[_instance._currentLevel][_instance._currentRoomIdx].name;
@@ -925,7 +927,7 @@ public class SceneMasterFG : MonoBehaviour {
 		
 		_instance._currentRoomIdx = _instance.getFirstRoomIdx();
 				
-		if(_instance.playOnSide == Team.Republic) {
+		if(_instance.playOnSide == Team.REPUBLIC) {
 				_instance._loadingScene = Levels.RoomsRep[_instance._currentLevel][_instance._currentRoomIdx].name;
 		} else {
 			_instance._loadingScene = Levels.RoomsSep[_instance._currentLevel][_instance._currentRoomIdx].name;
@@ -1004,7 +1006,7 @@ public class SceneMasterFG : MonoBehaviour {
 		_instance.uninitCurrentRoom();
 		
 				
-		if(playOnSide == Team.Republic) {
+		if(playOnSide == Team.REPUBLIC) {
 				_instance._loadingScene = Levels.RoomsRep[_instance._currentLevel][_instance._currentRoomIdx].name;
 		} else {
 			_instance._loadingScene = Levels.RoomsSep[_instance._currentLevel][_instance._currentRoomIdx].name;
@@ -1034,7 +1036,7 @@ public class SceneMasterFG : MonoBehaviour {
 	
 	public static bool IsFinalRoom() {
 		
-		if(_instance.playOnSide == Team.Republic) {
+		if(_instance.playOnSide == Team.REPUBLIC) {
 			return _instance._currentRoomIdx == Levels.RoomsRep[_instance._currentLevel].Length - 1;
 		} else {
 			return _instance._currentRoomIdx == Levels.RoomsSep[_instance._currentLevel].Length - 1;

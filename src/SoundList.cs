@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the game's audio clips. DelayHack fills soundClips; SoundManager finds a sound's clip here
+/// by the clip's name.
+/// </summary>
+public class SoundList : MonoBehaviour
+{
+	public AudioClip[] soundClips;
+}

@@ -1,0 +1,179 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The back end client (LegoBackEnd and its commands) against the score server stand-in, driven
+/// the way the game drives it: a "BackEnd" object whose Update runs LegoBackEnd.Update each frame,
+/// and the BackEnd, Grid and LeaderBoard calls the screens make.
+/// </summary>
+public class BackEndTests : IDisposable
+{
+	private const string LoginUrl = "http://127.0.0.1/login";
+
+	private ScoreServer.Server _server;
+	private BackEnd _backEnd;
+	private CommResult _result;
+	private string _msg;
+
+	/// <summary>
+	/// Resets the world, starts the stand-in on a free port with user signed in (null: nobody),
+	/// or leaves the port closed, points the client at it and adds the "BackEnd" object.
+	/// </summary>
+	private void Setup(string user, bool serverUp = true)
+	{
+		Engine.Reset();
+		int port = FreePort();
+		if (serverUp)
+		{
+			_server = new ScoreServer.Server();
+			_server.Start(port, user, LoginUrl);
+		}
+		LegoBackEnd.SetURI("http://127.0.0.1:" + port + "/hiscore/Info");
+
+		GameObject go = new GameObject("BackEnd");
+		_backEnd = (BackEnd)go.AddComponent(typeof(BackEnd));
+		Engine.Frame();
+	}
+
+	public void Dispose()
+	{
+		if (_server != null)
+			_server.Stop();
+	}
+
+	private static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	private void Done(CommResult cr, string msg)
+	{
+		_result = cr;
+		_msg = msg;
+	}
+
+	/// <summary>Runs frames until done holds; no game message may throw on the way.</summary>
+	private static void FramesUntil(Func<bool> done, int maxFrames = 200)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++)
+			Engine.Frame();
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	/// <summary>Starts op with Done as its callback and runs frames until Done is called.</summary>
+	private CommResult Run(Action<LegoBackEndCallbackStr> op, int maxFrames = 200)
+	{
+		_result = CommResult.IN_PROGRESS;
+		op(Done);
+		FramesUntil(() => _result != CommResult.IN_PROGRESS, maxFrames);
+		return _result;
+	}
+
+	[Fact]
+	public void SaveThenLoad_RestoresThePlayerState()
+	{
+		Setup("Ann");
+
+		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Load(cb)));
+		Assert.True(_backEnd.IsLoggedIn);
+		Assert.Equal("Ann", LegoBackEnd.username);
+
+		PlayerSession.characterPrg[1].bricksToAssign = 3;
+		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Save(PlayerSession.GetXMLState(), cb)));
+
+		PlayerSession.Clear();
+		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Load(cb)));
+		Assert.Equal(3, PlayerSession.characterPrg[1].bricksToAssign);
+	}
+
+	[Fact]
+	public void GridSave_ThenGridLoad_GivesEachSidesShare()
+	{
+		Setup("Ann");
+
+		Assert.Equal(CommResult.DONE_OK, Run(cb => Grid.Save(4, Team.REPUBLIC, 300, cb)));
+		Assert.Equal(CommResult.DONE_OK, Run(cb => Grid.Save(4, Team.SEPARATIST, 100, cb)));
+		Assert.Equal(CommResult.DONE_OK, Run(cb => Grid.Load(cb)));
+
+		Assert.Equal(75, Grid.GetLightSideScoreForLevel(4));
+		Assert.Equal(25, Grid.GetDarkSideScoreForLevel(4));
+		Assert.Equal(LevelConqueror.LIGHT, Grid.GetConquerorForLevel(4));
+		Assert.Equal(300.0, Grid.GetTotalLightSideScore());
+		Assert.Equal(100.0, Grid.GetTotalDarkSideScore());
+		// A fresh 7-day round: 6 days and 23 whole hours left.
+		Assert.Equal("23", Grid.GetLeftTimeHours());
+	}
+
+	[Fact]
+	public void ScoreSaves_ThenLevelLeaderBoard_ListsTheBestFirst()
+	{
+		Setup("Ann");
+
+		// character, level index, score; the lower 400 does not replace the 500.
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 2, 500, cb)));
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(0, 2, 900, cb)));
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 3, 990, cb)));
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 2, 400, cb)));
+
+		// Level 3 on screen is level index 2.
+		LeaderBoard.QueryHighScoreByLevel(3);
+		FramesUntil(LeaderBoard.IsQueryDone);
+
+		Assert.Equal(900, LeaderBoard.GetHighScore(0).score);
+		Assert.Equal(500, LeaderBoard.GetHighScore(1).score);
+		Assert.Equal("Ann", LeaderBoard.GetHighScore(1).username);
+		Assert.Equal(2, LeaderBoard.GetHighScore(1).position);
+		Assert.Equal("", LeaderBoard.GetHighScore(2).username);
+	}
+
+	[Fact]
+	public void GetURLs_GivesTheLoginPage()
+	{
+		Setup("Ann");
+
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetURLs(cb)));
+		Assert.Equal(LoginUrl, _msg);
+	}
+
+	[Fact]
+	public void NobodySignedIn_LoadEndsNotLogged()
+	{
+		Setup(null);
+
+		Assert.Equal(CommResult.DONE_NOT_LOGGED, Run(cb => _backEnd.Load(cb)));
+		Assert.False(_backEnd.IsLoggedIn);
+		Assert.Equal("", LegoBackEnd.username);
+	}
+
+	[Fact]
+	public void ServerDown_LoadRetriesFiveTimesThenReportsTheError()
+	{
+		Setup("Ann", serverUp: false);
+		TextWriter output = Engine.Output;
+		StringWriter log = new StringWriter();
+		Engine.Output = log;
+		try
+		{
+			// Each retry waits 5 s of real time, 100 frames.
+			Assert.Equal(CommResult.DONE_ERROR, Run(cb => _backEnd.Load(cb), 1000));
+		}
+		finally
+		{
+			Engine.Output = output;
+		}
+		Assert.Equal(CommResult.DONE_ERROR, _backEnd.GetCommandResult());
+		Assert.True(Time.realtimeSinceStartup >= 5 * 5f);
+
+		// The first try and five retries, each failing at the token request.
+		string[] errors = log.ToString().Split("[BackEnd][getToken] Error");
+		Assert.Equal(1 + 5, errors.Length - 1);
+	}
+}

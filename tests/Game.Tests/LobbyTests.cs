@@ -1,0 +1,448 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The lobby as the Player builds it: booted from the start scene and joined as the splash joins it
+/// (SceneMasterFG.LoadLobby), then driven with typed clicks through the lobby's own managers.
+/// </summary>
+public class LobbyTests : IDisposable
+{
+	private ScoreServer.Server _server;
+	private CommResult _result;
+
+	public void Dispose()
+	{
+		if (_server != null)
+			_server.Stop();
+	}
+
+	private static int Section { get { return GuiMainMenuManager.GetCurrentSection(); } }
+
+	private static BackEnd TheBackEnd { get { return (BackEnd)GameObject.Find("BackEnd").GetComponent(typeof(BackEnd)); } }
+
+	private static void Click(string name)
+	{
+		Assert.True(Host.Click(name), "nothing to click: " + name);
+	}
+
+	private static void Until(Func<bool> done, float seconds = 15)
+	{
+		for (int i = 0; i < seconds / Engine.frameStep && !done(); i++)
+			Host.Frames(1);
+		Assert.True(done());
+	}
+
+	/// <summary>Starts op and runs frames until its callback comes.</summary>
+	private void Call(System.Action<LegoBackEndCallbackStr> op)
+	{
+		_result = CommResult.IN_PROGRESS;
+		op((cr, msg) => _result = cr);
+		Until(() => _result != CommResult.IN_PROGRESS);
+		Assert.Equal(CommResult.DONE_OK, _result);
+	}
+
+	/// <summary>
+	/// Boots the start scene; once the page's files are read, the player state is set (state XML,
+	/// or the server's if user is signed in there), then the lobby loads through the preloader
+	/// and its intro runs until the heroes show.
+	/// </summary>
+	private void EnterLobby(string state = null, string user = null, System.Action before = null)
+	{
+		int port = FreePort();
+		if (user != null)
+		{
+			_server = new ScoreServer.Server();
+			_server.Start(port, user, "");
+		}
+		Host.Boot(Host.DefaultSrc(port));
+		Until(() => SceneMasterFG.Instance != null && !SceneMasterFG.Instance.gameCamera.enabled);
+		if (user == null && state != null)
+			PlayerSession.ParseXMLData(state);
+		if (user != null && state != null)
+			Call(cb => LegoBackEnd.GetTokenAndSaveState(state, cb));
+		if (user != null)
+			Call(cb => TheBackEnd.Load(cb));
+		before?.Invoke();
+		SceneMasterFG.LoadLobby();
+		Until(() => Application.loadedLevelName == Scenes.LOBBY);
+		Host.Wait(3.2f);
+	}
+
+	private static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	/// <summary>Player state XML: each hero's won levels (1-based, gold-winning accuracy) and bricks.</summary>
+	private static string State(int bricks, params int[][] wonByHero)
+	{
+		StringBuilder sb = new StringBuilder("<playerPrg>");
+		for (int c = 0; c < wonByHero.Length; c++)
+		{
+			sb.AppendFormat("<charPrg id=\"{0}\" br=\"{1}\">", c, c == 1 ? bricks : 0);
+			foreach (int lvl in wonByHero[c])
+				sb.AppendFormat("<lvl id=\"{0}\" won=\"1\" scr=\"{1}\" ic=\"9999\" ek=\"9999\"/>", lvl - 1, 100 * lvl);
+			sb.Append("</charPrg>");
+		}
+		return sb.Append("</playerPrg>").ToString();
+	}
+
+	private static int[] Range(int from, int to)
+	{
+		int[] l = new int[to - from + 1];
+		for (int i = 0; i < l.Length; i++)
+			l[i] = from + i;
+		return l;
+	}
+
+	private static readonly int[] None = new int[0];
+
+	private static string Label(string name)
+	{
+		return ((GuiLabel)GameObject.Find(name).GetComponent(typeof(GuiLabel))).text;
+	}
+
+	private static bool Drawn(string text)
+	{
+		return Engine.GuiRecord.Exists(i => i.Text == text);
+	}
+
+	/// <summary>Picks Anakin, then Next to the level selection and its hotspot to the galaxy map.</summary>
+	private static void OpenGrid()
+	{
+		Click("AnakinHotspot");
+		Host.Wait(1);
+		Click("NextButton");
+		Host.Wait(1);
+		Click("LevelGridHotspot");
+		Host.Wait(2);
+		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION_GRID, Section);
+	}
+
+	[Fact]
+	public void Navigation_ArrowsAndHotspotsMoveTheCameraBetweenSections()
+	{
+		Engine.Reset();
+		EnterLobby();
+		Assert.Equal(GuiMainMenuManager.CHARACTER_SELECTION, Section);
+
+		Click("AnakinHotspot");
+		Host.Wait(1);
+		Assert.Equal(GuiMainMenuManager.CHARACTER_PROFILE, Section);
+		Click("NextButton");
+		Host.Wait(1);
+		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION, Section);
+		Click("ForwardArrow");
+		Host.Wait(1.5f);
+		Assert.Equal(GuiMainMenuManager.OPTIONS, Section);
+		Click("BackArrow");
+		Host.Wait(1.5f);
+		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION, Section);
+		Click("LevelGridHotspot");
+		Host.Wait(2);
+		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION_GRID, Section);
+		Assert.True(Vector3.Distance(GameObject.Find("LevelSelectionGridSource").transform.position, Camera.main.transform.position) < 0.001f);
+	}
+
+	[Fact]
+	public void CharacterSelect_OnlyAvailableHeroesCanBePicked()
+	{
+		Engine.Reset();
+		EnterLobby();
+		Assert.NotNull(GameObject.Find("ObiwanLock"));
+		Assert.Null(GameObject.Find("ObiwanModel"));
+
+		Click("ObiwanHotspot");
+		Host.Wait(1);
+		Assert.Equal(-1, PlayerSession.selectedCharacter);
+		Assert.Equal(GuiMainMenuManager.CHARACTER_SELECTION, Section);
+
+		Click("AsajjHotspot");
+		Host.Wait(1);
+		Assert.Equal(Characters.ASAJJ, PlayerSession.selectedCharacter);
+		Assert.Equal(GuiMainMenuManager.CHARACTER_PROFILE, Section);
+		Assert.Equal(GameObject.Find("CharacterTarget").transform.position, GameObject.Find("AsajjModel").transform.position);
+	}
+
+	[Fact]
+	public void Skills_PlusMinusConfirmSpendBricksAndSwapCancels()
+	{
+		Engine.Reset();
+		EnterLobby(State(2, None, None));
+		Click("AnakinHotspot");
+		Host.Wait(1);
+		CharacterProgress anakin = PlayerSession.characterPrg[Characters.ANAKIN];
+
+		Click("Skill1Plus");
+		Click("Skill1Plus");
+		Click("Skill1Plus");
+		Assert.Equal(0, anakin.bricksToAssign);
+		Assert.Equal(2, anakin.lifeEnergyUpgrades);
+		Click("Skill1Minus");
+		Click("ConfirmButton");
+		Host.Frames(1);
+		Assert.Equal(1, anakin.lifeEnergyUpgrades);
+		Assert.Equal("1", GuiCharProfile.instance.UpgradeCounter.text);
+		Assert.False(GuiCharProfile.instance.ConfirmButton.MouseEnabled);
+
+		Click("Skill2Plus");
+		Assert.Equal(1, anakin.jumpUpgrades);
+		Click("SwapButton");
+		Host.Wait(1);
+		Assert.Equal(0, anakin.jumpUpgrades);
+		Assert.Equal(1, anakin.bricksToAssign);
+		Assert.Equal(GuiMainMenuManager.CHARACTER_SELECTION, Section);
+	}
+
+	[Fact]
+	public void Skills_ConfirmSavesTheStateWhenLoggedIn()
+	{
+		Engine.Reset();
+		EnterLobby(State(1, None, None), "tester");
+		Click("AnakinHotspot");
+		Host.Wait(1);
+		Click("Skill3Plus");
+		Click("ConfirmButton");
+		Until(() => GuiCharProfile.instance.hotspotEnabled && !GuiConnectionPopup.instance.sendingPopup.visible);
+
+		PlayerSession.Clear();
+		Call(cb => TheBackEnd.Load(cb));
+		Assert.Equal(1, PlayerSession.characterPrg[Characters.ANAKIN].damageUpgrades);
+		Assert.Equal(0, PlayerSession.characterPrg[Characters.ANAKIN].bricksToAssign);
+	}
+
+	[Fact]
+	public void LevelGrid_ShowsLockedAndNewLevels_AndHelpOpensAndCloses()
+	{
+		Engine.Reset();
+		EnterLobby(State(0, None, new[] { 1, 2 }));
+		OpenGrid();
+		GridLevel[] levels = GuiLevelGridManager.instance.GridLevels;
+		Assert.Equal((int)LevelStatus.AVAILABLE, levels[3].levelStatus);
+		Assert.Equal((int)LevelStatus.LOCKED, levels[4].levelStatus);
+		Assert.True(Drawn("Level5Locked"));
+		Assert.False(Drawn("Level4Locked"));
+		Assert.Null(GameObject.Find("GUI/GUILevelGrid/Contents/DarkSideScore"));
+
+		GuiObject help = (GuiObject)GuiHelpPopup.instance.animSize.GetComponent(typeof(GuiObject));
+		Click("HelpButton");
+		Host.Wait(1);
+		Assert.True(help.visible);
+		Click("HelpClose");
+		Host.Wait(1);
+		Assert.False(help.visible);
+		Assert.True(GuiLevelGridManager.instance.HelpButton.MouseEnabled);
+	}
+
+	[Fact]
+	public void LevelGrid_LoggedInShowsMedalsTeamScoresAndTimeLeft()
+	{
+		Engine.Reset();
+		EnterLobby(State(0, None, new[] { 1 }), "tester");
+		OpenGrid();
+		GridLevel[] levels = GuiLevelGridManager.instance.GridLevels;
+		Assert.True(levels[0].iconGold.visible);
+		Assert.False(levels[1].iconGold.visible);
+		Assert.NotNull(GameObject.Find("GUI/GUILevelGrid/Contents/DarkSideScore"));
+		Assert.Equal("50%", GuiLevelGridManager.instance.LsGlobalPerc.text);
+		Assert.StartsWith("6 ", GuiLevelGridManager.instance.RoundDays.text);
+		Assert.Equal("23", GuiLevelGridManager.instance.RoundHours.text);
+	}
+
+	[Fact]
+	public void Briefing_StartHandsTheLevelToTheLoader()
+	{
+		Engine.Reset();
+		EnterLobby();
+		OpenGrid();
+		Click("Level2Hotspot");
+		Host.Wait(1.5f);
+		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTED, Section);
+		Assert.Equal(2, GuiLevelSelected.selectedMission);
+		Assert.Equal(Strings.Get(StringConsts.MISSION_TITLE_LIGHT2), GuiLevelSelected.instance.MissionObjective.text);
+		Assert.True(GuiLevelSelected.instance.NoAchievement.visible);
+
+		Click("StartButton");
+		Host.Wait(7);
+		Assert.Equal(Team.REPUBLIC, SceneMasterFG.Instance.playOnSide);
+		Assert.Null(GameObject.Find("GUI"));
+	}
+
+	[Fact]
+	public void Profile_ShowsStatsAndLeaderboardPages()
+	{
+		Engine.Reset();
+		EnterLobby(State(0, None, new[] { 1, 2 }), "tester", () =>
+		{
+			for (int lvl = 0; lvl < 12; lvl++)
+				Call(cb => LegoBackEnd.GetTokenAndSaveScore(lvl % 4, lvl, 1000 + lvl, cb));
+		});
+		Click("AnakinHotspot");
+		Host.Wait(1);
+		Click("NextButton");
+		Host.Wait(1);
+		Click("ForwardArrow");
+		Host.Wait(2);
+		Assert.Equal(GuiMainMenuManager.PROFILE, Section);
+		Click("ProfileHotspot");
+		Host.Wait(2);
+		Assert.Equal("TESTER", GuiProfileManager.instance.UserName.text);
+		Assert.Equal("300", GuiProfileManager.instance.TotalScore.text);
+
+		Click("LeaderboardTab");
+		Host.Wait(1);
+		Assert.Equal("tester", Label("Score1User"));
+		Assert.Equal("1011", Label("Score1Points"));
+		Click("P2");
+		Host.Wait(1);
+		Assert.Equal("11", Label("Score1Position"));
+		Assert.Equal("1000", Label("Score2Points"));
+
+		Click("LBDropDown");
+		Click("Option3");
+		Host.Wait(1);
+		Assert.Equal("1009", Label("Score1Points"));
+		Assert.Equal("0", Label("Score4Points"));
+	}
+
+	[Fact]
+	public void Options_SlidersSetTheVolumes()
+	{
+		Engine.Reset();
+		EnterLobby();
+		Click("AnakinHotspot");
+		Host.Wait(1);
+		Click("NextButton");
+		Host.Wait(1);
+		Click("ForwardArrow");
+		Host.Wait(1.5f);
+		Click("OptionsHotspot");
+		Host.Wait(1.5f);
+		Assert.Equal(GuiMainMenuManager.OPTIONS_ZOOMED, Section);
+
+		Click("MasterSlider");
+		Click("FxSlider");
+		Assert.Equal(0.5f, SoundManager.MasterVolume, 2);
+		Assert.Equal(0.5f, SoundManager.FxVolume, 2);
+		Click("OptionsBackButton");
+		Host.Wait(2);
+		Assert.Equal(GuiMainMenuManager.OPTIONS, Section);
+	}
+
+	[Fact]
+	public void WinScreens_CreditsAndGameWinLeadToTheHeroDataPage()
+	{
+		Engine.Reset();
+		int[] all = Range(1, 15);
+		EnterLobby(State(0, all, all, all, all), null, () =>
+		{
+			// As the results screen's commit leaves Anakin's first win of the last mission.
+			PlayerSession.selectedCharacter = Characters.ANAKIN;
+			typeof(LevelProgress).GetField("wonForFirstTime", BindingFlags.NonPublic | BindingFlags.Instance)
+				.SetValue(PlayerSession.characterPrg[Characters.ANAKIN].levelProgress[14], true);
+		});
+		Assert.Equal(GuiMainMenuManager.ANAKIN_WIN, Section);
+		Until(() => GuiCharacterWin.instance.visible);
+		Until(() => GuiCredits.instance.visible);
+		Until(() => GuiGameWin.instance.visible, 20);
+		Until(() => Section == GuiMainMenuManager.CHARACTER_SELECTION, 20);
+		Host.Wait(1.5f);
+
+		Click("AnakinProgress");
+		Assert.Contains("anakin.html", Engine.OpenedUrls);
+	}
+
+	[Fact]
+	public void UnlockRules_LevelsOpenInPairsAndHeroesAfterSevenWins()
+	{
+		Engine.Reset();
+		PlayerSession.Clear();
+		Assert.Equal(LevelStatus.LOCKED, LevelUnLockRules.GetLevelStatus(1));
+		PlayerSession.selectedCharacter = Characters.ANAKIN;
+		CharacterProgress anakin = PlayerSession.characterPrg[Characters.ANAKIN];
+		Assert.Equal(LevelStatus.AVAILABLE, LevelUnLockRules.GetLevelStatus(2));
+		anakin.SetLevelWon(1);
+		Assert.Equal(LevelStatus.LOCKED, LevelUnLockRules.GetLevelStatus(3));
+		anakin.SetLevelWon(2);
+		Assert.Equal(LevelStatus.AVAILABLE, LevelUnLockRules.GetLevelStatus(4));
+		Assert.Equal(LevelStatus.LOCKED, LevelUnLockRules.GetLevelStatus(5));
+
+		Assert.True(PlayerSession.IsCharacterAvailable(Characters.ASAJJ));
+		Assert.False(PlayerSession.IsCharacterAvailable(Characters.OBIWAN));
+		for (int lvl = 3; lvl <= 7; lvl++)
+			anakin.SetLevelWon(lvl);
+		Assert.True(PlayerSession.IsCharacterAvailable(Characters.OBIWAN));
+		Assert.False(PlayerSession.IsCharacterAvailable(Characters.DOOKU));
+	}
+
+	[Fact]
+	public void RanksAndMedals_FollowWonLevelsGoldsAndAccuracy()
+	{
+		Engine.Reset();
+		Strings.LoadFromFile(Path.Combine(Host.DeployPath, "lsw-strings-en.xml"));
+		PlayerSession.Clear();
+		CharacterProgress c = PlayerSession.characterPrg[Characters.ANAKIN];
+		Assert.Equal(Strings.Get(StringConsts.INITIATE), c.GetRankName());
+		int[] won = { 1, 3, 5, 7, 9, 13 };
+		StringConsts[] ranks = { StringConsts.WARRIOR, StringConsts.GUARDIAN, StringConsts.SENTINEL,
+			StringConsts.KNIGHT, StringConsts.CHAMPION, StringConsts.MASTER };
+		for (int i = 0; i < won.Length; i++)
+		{
+			c.SetLevelWon(won[i]);
+			Assert.Equal(Strings.Get(ranks[i]), c.GetRankName());
+		}
+
+		Assert.Equal(Strings.Get(StringConsts.LORD), c.GetRankPrefix());
+		for (int i = 0; i < 13; i++)
+		{
+			LevelProgress lp = c.levelProgress[i];
+			lp.won = true;
+			lp.itemsCollected = lp.enemiesKilled = 9999;
+			Assert.Equal(Strings.Get(i < 5 ? StringConsts.LORD : i < 12 ? StringConsts.HIGH : StringConsts.GRAND), c.GetRankPrefix());
+		}
+
+		LevelProgress last = c.levelProgress[14];
+		Assert.Equal(AchievementType.NONE, last.GetAchievementType(1f));
+		last.won = true;
+		Assert.Equal(AchievementType.GOLD, last.GetAchievementType(0.95f));
+		Assert.Equal(AchievementType.SILVER, last.GetAchievementType(0.94f));
+		Assert.Equal(AchievementType.SILVER, last.GetAchievementType(0.70f));
+		Assert.Equal(AchievementType.BRONZE, last.GetAchievementType(0.69f));
+	}
+
+	[Fact]
+	public void PlayerState_XmlRoundTripKeepsProgress()
+	{
+		Engine.Reset();
+		PlayerSession.Clear();
+		CharacterProgress c = PlayerSession.characterPrg[Characters.ASAJJ];
+		c.bricksToAssign = 3;
+		c.ForceDamageInc();
+		c.ConfirmSkills();
+		LevelProgress lp = c.levelProgress[4];
+		lp.won = lp.brickTaken = true;
+		lp.levelScore = 777;
+		lp.itemsCollected = 5;
+		lp.enemiesKilled = 6;
+		string xml = PlayerSession.GetXMLState();
+
+		PlayerSession.Clear();
+		PlayerSession.ParseXMLData(xml);
+		c = PlayerSession.characterPrg[Characters.ASAJJ];
+		Assert.Equal(2, c.bricksToAssign);
+		Assert.Equal(1, c.forceDamageUpgrades);
+		Assert.True(c.levelProgress[4].won && c.levelProgress[4].brickTaken);
+		Assert.Equal(777, c.levelProgress[4].levelScore);
+		Assert.Equal(xml, PlayerSession.GetXMLState());
+	}
+}
