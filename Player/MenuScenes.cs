@@ -6,6 +6,4 @@ public static partial class Scenes
 	static void BuildSplash() { }
 	static void BuildGameOver() { }
 	static void BuildMissionComplete() { }
-	static GameObject BuildMainGuiPrefab(GameObject master) { return null; }
-	static void BuildRoom(string name) { }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -30,13 +31,22 @@ public static class Host
 	/// </summary>
 	public static string DeployPath
 	{
-		get
+		get { return Path.Combine(Root(), "Deploy"); }
+	}
+
+	/// <summary>
+	/// The folder holding Game.slnx: above the binaries, else above this source file (for builds
+	/// whose output lies outside the tree).
+	/// </summary>
+	static string Root([CallerFilePath] string source = "")
+	{
+		foreach (string start in new string[] { AppContext.BaseDirectory, source })
 		{
-			string dir = AppContext.BaseDirectory;
-			while (dir != null && !File.Exists(Path.Combine(dir, "Game.slnx")))
-				dir = Path.GetDirectoryName(dir);
-			return Path.Combine(dir ?? Directory.GetCurrentDirectory(), "Deploy");
+			for (string dir = start; dir != null; dir = Path.GetDirectoryName(dir))
+				if (File.Exists(Path.Combine(dir, "Game.slnx")))
+					return dir;
 		}
+		return Directory.GetCurrentDirectory();
 	}
 
 	/// <summary>

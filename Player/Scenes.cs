@@ -61,6 +61,8 @@ public static partial class Scenes
 	{
 		GameObject root = GuiTree("Preloader", master);
 		GuiPreloaderManager pm = Add<GuiPreloaderManager>(root);
+		// The trivia plays its sounds at the main camera while the game camera is off.
+		Obj("PreloaderCamera", root, typeof(Camera)).tag = "MainCamera";
 		pm.defaultColor = Color.white;
 		pm.overColor = Color.yellow;
 
@@ -77,7 +79,7 @@ public static partial class Scenes
 		fs.color = new Color(1, 1, 1, 0);
 		Add<AnimColorFromTo>(fs.gameObject).colorFrom = new Color(1, 1, 1, 0);
 
-		GuiTexture cont = Image("ContinueButton", root, 300, 330, 150, 30);
+		GuiGroup cont = Gui<GuiGroup>("ContinueButton", root, 300, 330, 150, 30);
 		Add<AnimColorFromTo>(cont.gameObject);
 		Localize(Label("ContinueText", cont.gameObject, 0, 0, 150, 30, "Continue"), StringConsts.CONTINUE);
 		pm.continueButton = cont;

@@ -17,8 +17,8 @@ public class ActionMatcher : MonoBehaviour
 
 	public bool debug = false;
 
-	// Droid caps for the droid states, by the digit in their name: the stun fall plays the
-	// death clip and the droid then gets up.
+	// Caps the droid states set: each is the BattleDroid cap of the digit in its name. A stun
+	// plays the fall of the death clip (CAP2), then the get-up clip (CAP1).
 	public const int CAP1_IDLE = BattleDroid.CAP_GETUP;
 	public const int CAP2_STUNNED = BattleDroid.CAP_DEATH;
 	public const int CAP3_SHOOT = BattleDroid.CAP_SHOOT;

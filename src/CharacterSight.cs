@@ -28,7 +28,7 @@ public class CharacterSight {
 			if (angleOfSight / -2f <= angleBetweenTwoVectors && angleBetweenTwoVectors <= angleOfSight / 2f) {
 			
 				RaycastHit hit;
-				if (Physics.Raycast (goOriginPosition, goTo.transform.position - goOriginPosition, out hit, (float) Layers.GetAllExcept(268435456)))
+				if (Physics.Raycast (goOriginPosition, goTo.transform.position - goOriginPosition, out hit, Mathf.Infinity, Layers.GetAllExcept(268435456)))
 				{
 					// Matching is by name, so any object with the same name counts as goTo.
 					if (hit.transform.name == goTo.name) 

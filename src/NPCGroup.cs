@@ -10,11 +10,11 @@ public class NPCGroup : MonoBehaviour
 	/// <summary>
 	/// Distance between the rows of the formation, the first row included, behind the hero.
 	/// </summary>
-	public float rowDistance = 2f;
+	private const float ROW_DISTANCE = 2f;
 	/// <summary>
 	/// Sideways distance of each member from the hero's line.
 	/// </summary>
-	public float sideDistance = 1.5f;
+	private const float SIDE_DISTANCE = 1.5f;
 
 	private List<GameObject> _followers = new List<GameObject>();
 	private GameObject _player;
@@ -43,8 +43,8 @@ public class NPCGroup : MonoBehaviour
 
 		Vector3 forward = _player.transform.forward;
 		Vector3 right = new Vector3(forward.z, 0, -forward.x);
-		float side = (memberNum % 2 == 0) ? -sideDistance : sideDistance;
-		return _player.transform.position - forward * rowDistance * (memberNum / 2 + 1) + right * side;
+		float side = (memberNum % 2 == 0) ? -SIDE_DISTANCE : SIDE_DISTANCE;
+		return _player.transform.position - forward * ROW_DISTANCE * (memberNum / 2 + 1) + right * side;
 	}
 
 	/// <summary>

@@ -1,16 +1,17 @@
+using UnityEngine;
+
 /// <summary>
-/// Shared random numbers for the game code. One generator serves every caller.
+/// Random numbers for the game code, drawn from the engine's generator, so a run that starts the
+/// same repeats the same numbers.
 /// </summary>
 public class PseudoRandom
 {
-	static System.Random _random = new System.Random();
-	
 	/// <summary>
-	/// A number from 0 up to, but not including, 1.
+	/// A number from 0 to 1.
 	/// </summary>
 	public static float GetNextSingle()
 	{
-		return (float)_random.NextDouble();
+		return Random.value;
 	}
 	
 	/// <summary>
@@ -18,7 +19,7 @@ public class PseudoRandom
 	/// </summary>
 	public static int GetNextInt(int max)
 	{
-		return _random.Next(max);
+		return Random.Range(0, max);
 	}
 	
 	/// <summary>
@@ -26,6 +27,6 @@ public class PseudoRandom
 	/// </summary>
 	public static int GetNextInt(int min, int max)
 	{
-		return _random.Next(min, max);
+		return Random.Range(min, max);
 	}
 }

@@ -56,13 +56,12 @@ public class DroidTests
 	}
 
 	/// <summary>
-	/// Opens a scene with what a room holds for droids: a 40x40 floor, the managers they talk to,
+	/// After Engine.Reset, opens a scene with what a room holds for droids: a 40x40 floor, the managers they talk to,
 	/// the "PathMap" grid over -10..10 and the hero (alive, taking no hits, his own logic off).
 	/// The caller adds droids and walls, then calls Engine.EndScene.
 	/// </summary>
 	static GameObject Room(Vector3 heroPos)
 	{
-		Engine.Reset();
 		ScoreManager.Reset();
 		Engine.BeginScene();
 		Block(new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
@@ -140,6 +139,7 @@ public class DroidTests
 	[Fact]
 	public void AnIdleDroidPlaysAnIdleClipThenPatrols()
 	{
+		Engine.Reset();
 		Room(new Vector3(0, 1, -8));
 		DroidStateMaster droid = Droid("Droid", new Vector3(0, 1, 8), Team.SEPARATIST, "Idle");
 		Engine.EndScene();
@@ -155,6 +155,7 @@ public class DroidTests
 	[Fact]
 	public void APatrollingDroidWalksItsWayPath()
 	{
+		Engine.Reset();
 		Room(new Vector3(-8, 1, -8));
 		DroidStateMaster droid = Droid("Droid", new Vector3(0, 1, 0), Team.SEPARATIST, "Patrol");
 		droid.patrolWayPath = Path(new Vector3(4, 1, 0), new Vector3(4, 1, 4));
@@ -171,6 +172,7 @@ public class DroidTests
 	[Fact]
 	public void TheDroidSeesOnlyAHeroInFrontAndNear()
 	{
+		Engine.Reset();
 		GameObject hero = Room(new Vector3(0, 1, -5));
 		DroidStateMaster droid = Droid("Droid", new Vector3(0, 1, 0), Team.SEPARATIST, "Patrol");
 		droid.debugIA = true;
@@ -201,6 +203,7 @@ public class DroidTests
 	[Fact]
 	public void TheDroidChasesTheHeroRoundAWallUntilItCanShoot()
 	{
+		Engine.Reset();
 		Room(new Vector3(4, 1, 0));
 		// Low enough to see over, too high to step on.
 		Block(new Vector3(1, 0.45f, 0), new Vector3(1.2f, 0.9f, 7.6f));
@@ -224,6 +227,7 @@ public class DroidTests
 	[Fact]
 	public void AStarFindsNoPathAcrossAWallWithoutGaps()
 	{
+		Engine.Reset();
 		Room(new Vector3(-8, 1, -8));
 		Block(new Vector3(0, 1.5f, 0), new Vector3(1.2f, 3, 40));
 		Engine.EndScene();
@@ -238,6 +242,7 @@ public class DroidTests
 	[Fact]
 	public void ALethalHitKillsTheDroidWhichCountsAsAKill()
 	{
+		Engine.Reset();
 		GameObject hero = Room(new Vector3(0, 1, -15));
 		DroidStateMaster droid = Droid("Droid", new Vector3(0, 1, -12), Team.SEPARATIST, "Combat");
 		droid.droidType = DroidStateMaster.DroidType.Red;
@@ -260,6 +265,7 @@ public class DroidTests
 	[Fact]
 	public void AStunnedDroidFallsGetsUpAndFightsOn()
 	{
+		Engine.Reset();
 		GameObject hero = Room(new Vector3(0, 1, -15));
 		DroidStateMaster droid = Droid("Droid", new Vector3(0, 1, 0), Team.SEPARATIST, "Combat");
 		Engine.EndScene();
@@ -277,6 +283,7 @@ public class DroidTests
 	[Fact]
 	public void ADroidThatLostTheHeroWalksBackToItsPatrol()
 	{
+		Engine.Reset();
 		Room(new Vector3(0, 1, -15));
 		DroidStateMaster droid = Droid("Droid", new Vector3(-5, 1, -5), Team.SEPARATIST, "Combat");
 		droid.patrolWayPath = Path(new Vector3(4.5f, 1, 4.5f), new Vector3(4.5f, 1, -2.5f));
@@ -291,6 +298,7 @@ public class DroidTests
 	[Fact]
 	public void ADroidWithoutPatrolReturnsToWhereItStoodAndIdles()
 	{
+		Engine.Reset();
 		Room(new Vector3(0, 1, -15));
 		DroidStateMaster droid = Droid("Droid", new Vector3(-5, 1, -5), Team.SEPARATIST, "Combat");
 		Engine.EndScene();
@@ -305,6 +313,7 @@ public class DroidTests
 	[Fact]
 	public void ATurretShotTwiceGoesDown()
 	{
+		Engine.Reset();
 		GameObject hero = Room(new Vector3(0, 1, 0));
 		GameObject turret = new GameObject("Turret");
 		TurretStateMaster tsm = Add<TurretStateMaster>(turret);
@@ -325,6 +334,7 @@ public class DroidTests
 	[Fact]
 	public void FreedAlliesFollowTheHeroInFormation()
 	{
+		Engine.Reset();
 		Room(new Vector3(0, 1, 0));
 		GameObject roomManagers = new GameObject("RoomManagers");
 		roomManagers.tag = "RoomManagers";

@@ -28,7 +28,7 @@ public class LobbyTests : IDisposable
 
 	private static void Click(string name)
 	{
-		Assert.True(Host.Click(name), "nothing to click: " + name);
+		Assert.True(Host.Click(name), "nothing to click: " + name + " DBG " + Application.loadedLevelName + " t=" + Time.time + " sec=" + Section + " exc=" + string.Join(" | ", Engine.Exceptions));
 	}
 
 	private static void Until(Func<bool> done, float seconds = 15)
@@ -54,6 +54,8 @@ public class LobbyTests : IDisposable
 	/// </summary>
 	private void EnterLobby(string state = null, string user = null, System.Action before = null)
 	{
+		// A game static that Engine.Reset leaves: the simulated load time starts at 0 as in a fresh start.
+		typeof(SceneMasterFG).GetField("_accumTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 		int port = FreePort();
 		if (user != null)
 		{

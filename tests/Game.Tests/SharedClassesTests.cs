@@ -173,10 +173,12 @@ public class SharedClassesTests
 	}
 
 	[Fact]
-	public void GetAllExceptClearsOnlyTheMaskBits()
+	public void GetAllExceptClearsOnlyTheMaskBitsAndStaysPositive()
 	{
 		Engine.Reset();
-		Assert.Equal(~0, Layers.GetAllExcept(1 << 28) | (1 << 28));
-		Assert.Equal(0, Layers.GetAllExcept(1 << 28) & (1 << 28));
+		// CharacterSight casts the mask to float, where it becomes the raycast's distance.
+		int layers = Layers.GetAllExcept(1 << 28);
+		Assert.Equal(0, layers & (1 << 28));
+		Assert.Equal(int.MaxValue, layers | (1 << 28));
 	}
 }

@@ -40,7 +40,8 @@ namespace UnityEngine
 		{
 			_url = url;
 			byte[] body = postData;
-			_task = Task.Run(() => Load(url, body));
+			string target = Resolve(url);
+			_task = Task.Run(() => Load(target, body));
 			s_pending.Add(this);
 		}
 
@@ -138,6 +139,24 @@ namespace UnityEngine
 			{
 				_resultError = e.Message;
 			}
+		}
+
+		// A relative URL is resolved against the player's own URL (Application.srcValue), as a page
+		// resolves it; it stays as given when that is not an absolute URL.
+		private static string Resolve(string url)
+		{
+			if (url == null || url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+				return url;
+			Uri absolute;
+			if (Uri.TryCreate(url, UriKind.Absolute, out absolute) && absolute.Scheme != Uri.UriSchemeFile)
+				return url;
+			Uri baseUri;
+			Uri resolved;
+			string src = Application.srcValue;
+			if (!string.IsNullOrEmpty(src) && Uri.TryCreate(src, UriKind.Absolute, out baseUri)
+				&& Uri.TryCreate(baseUri, url, out resolved))
+				return resolved.AbsoluteUri;
+			return url;
 		}
 
 		// "file://" + a path; the path may hold "/../" parts and %-escapes.
