@@ -107,14 +107,11 @@ public static class LobbyScene
 
 	// ---- GUI shapes ----
 
-	/// <summary>A GUI element that takes no clicks, with a style object for each GUIStyle field (as a scene holds).</summary>
+	/// <summary>A GUI element that takes no clicks.</summary>
 	static T El<T>(string name, GameObject parent, int x = 0, int y = 0, int w = 0, int h = 0) where T : GuiObject
 	{
 		T g = Gui<T>(name, parent, x, y, w, h);
 		g.MouseEnabled = false;
-		foreach (FieldInfo f in typeof(T).GetFields())
-			if (f.FieldType == typeof(GUIStyle))
-				f.SetValue(g, new GUIStyle());
 		return g;
 	}
 

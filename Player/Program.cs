@@ -139,15 +139,22 @@ public static class Host
 		case "click": Click(arg); break;
 		case "key": Key(arg); break;
 		case "press":
+			// "press Jump+Attack" presses several on the same frame.
 			string[] axis = arg.Split(' ');
 			float value = axis.Length > 1 ? float.Parse(axis[1], CultureInfo.InvariantCulture) : 1f;
-			Input.SetAxis(axis[0], value);
-			Input.SetButton(axis[0], value != 0);
+			foreach (string name in axis[0].Split('+'))
+			{
+				Input.SetAxis(name, value);
+				Input.SetButton(name, value != 0);
+			}
 			Frames(1);
 			break;
 		case "release":
-			Input.SetAxis(arg, 0);
-			Input.SetButton(arg, false);
+			foreach (string name in arg.Split('+'))
+			{
+				Input.SetAxis(name, 0);
+				Input.SetButton(name, false);
+			}
 			Frames(1);
 			break;
 		case "type":
@@ -200,7 +207,8 @@ public static class Host
 		Input.SetMouseButton(0, true);
 		Frames(1);
 		Input.SetMouseButton(0, false);
-		Frames(1);
+		// One more frame, so that what the click opened is drawn.
+		Frames(2);
 		return true;
 	}
 

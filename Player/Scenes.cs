@@ -48,9 +48,12 @@ public static partial class Scenes
 		fg.gameOver = GAME_OVER;
 		fg.missionComplete = MISSION_COMPLETE;
 
-		GameObject cam = Obj("GameCamera", master, typeof(Camera), typeof(AudioListener), typeof(SmoothFollow));
+		// The pause and tutorial GUIs find the camera they place their sounds at by this name when
+		// they wake, which is in the lobby, so it is the persistent game camera.
+		GameObject cam = Obj("ScrollCamera_V2", master, typeof(Camera), typeof(AudioListener), typeof(SmoothFollow));
 		cam.tag = "MainCamera";
 		fg.gameCamera = Get<Camera>(cam);
+		Get<SmoothFollow>(cam).mainCamera = fg.gameCamera;
 
 		fg.preloaderObj = BuildPreloader(master);
 		fg.mainGUI = BuildMainGuiPrefab(master);

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Slides a GuiObject between positionFrom and positionTo; this component has no Awake or Start, so
-/// t must already exist before any call.
+/// Slides a GuiObject between positionFrom and positionTo.
 /// </summary>
 public class AnimPositionFromTo : Tweenable
 {
@@ -26,6 +25,9 @@ public class AnimPositionFromTo : Tweenable
 	GuiObject obj;
 	
 	public bool tweening;
+
+	// Mended: nothing set the tween or the object (AnimSizeFromTo does it in Awake), so every move threw.
+	void Awake () { obj = (GuiObject) gameObject.GetComponent (typeof(GuiObject)); t = new Tween (this); }
 
 	void Update ()
 	{

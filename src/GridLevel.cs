@@ -89,6 +89,9 @@ public class GridLevel : Tweenable
 	/// </summary>
 	void resetGui()
 	{
+		// MissionNum is private, so nothing assigns it: it is the card's own GridMissionNum.
+		if (MissionNum == null)
+			MissionNum = GetComponentsInChildren(typeof(GridMissionNum), true)[0] as GridMissionNum;
 		tipAvailable = (GuiLevelTip) tipAvailableLabel.Parent;
 		if (tipConqueredLabel != null) {
 			tipConquered = (GuiLevelTipExt) tipConqueredLabel.Parent;

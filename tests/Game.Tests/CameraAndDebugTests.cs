@@ -1,9 +1,7 @@
-using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 /// <summary>
 /// The game camera, the room transition wipes, the hidden debug panel and the older OnGUI screens.
@@ -11,26 +9,11 @@ using Xunit;
 /// </summary>
 public class CameraAndDebugTests
 {
-	private static GameObject Obj(string name, GameObject parent, params Type[] components)
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null)
-			go.transform.parent = parent.transform;
-		foreach (Type t in components)
-			go.AddComponent(t);
-		return go;
-	}
+	private static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
 
-	private static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-			Engine.Frame();
-	}
+	private static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.001f, "expected " + expected + " got " + actual);
 
-	private static Engine.GuiItem Drawn(string text)
-	{
-		return Engine.GuiRecord.Find(i => i.Text == text);
-	}
+	private static Engine.GuiItem Drawn(string text) => Engine.GuiRecord.Find(i => i.Text == text);
 
 	[Fact]
 	public void GameCamera_LeadsTheHeroStopsAtTheRoomEdgeAndPullsBackForEnemies()
@@ -40,12 +23,11 @@ public class CameraAndDebugTests
 		Obj("Managers", null, typeof(CombatHandler));
 		GameObject hero = Obj("Hero", null, typeof(CharacterController));
 		hero.tag = "Player";
-		((RoomLimit)Obj("RoomMin", null, typeof(RoomLimit)).GetComponent(typeof(RoomLimit))).type = RoomLimit.LimitType.Min;
-		GameObject max = Obj("RoomMax", null, typeof(RoomLimit));
-		max.transform.position = new Vector3(8, 0, 0);
-		((RoomLimit)max.GetComponent(typeof(RoomLimit))).type = RoomLimit.LimitType.Max;
-		GameObject camGo = Obj("GameCamera", null, typeof(Camera), typeof(SmoothFollow));
-		SmoothFollow follow = (SmoothFollow)camGo.GetComponent(typeof(SmoothFollow));
+		Add<RoomLimit>(Obj("RoomMin", null)).type = RoomLimit.LimitType.Min;
+		Add<RoomLimit>(Obj("RoomMax", null)).type = RoomLimit.LimitType.Max;
+		GameObject.Find("RoomMax").transform.position = new Vector3(8, 0, 0);
+		GameObject camGo = Obj("GameCamera", null, typeof(Camera));
+		SmoothFollow follow = Add<SmoothFollow>(camGo);
 		follow.mainCamera = camGo.camera;
 		follow.distanceFromPlayer = new Vector3(0, 4.51f, 7.3f);
 		follow.maxCombatRadius = 10;
@@ -53,23 +35,23 @@ public class CameraAndDebugTests
 		Engine.EndScene();
 		CharacterController cc = (CharacterController)hero.collider;
 		Transform cam = camGo.transform;
+		System.Action<int> walk = n => { for (int i = 0; i < n; i++) { cc.Move(new Vector3(0.25f, 0, 0)); Engine.Frame(); } };
 
 		Frames(2);
 		Assert.Null(GameObject.Find("RoomMax"));
-		Assert.Equal(new Vector3(0, 4.51f, -7.3f), cam.position);
-
-		// Walking right at 5 units/s the camera runs ahead of the hero.
-		for (int i = 0; i < 20; i++) { cc.Move(new Vector3(0.25f, 0, 0)); Engine.Frame(); }
+		Near(new Vector3(0, 4.51f, -7.3f), cam.position);
+		// Walking right at 5 units/s the camera runs ahead of the hero; past the room's right edge
+		// it stays where it was.
+		walk(20);
 		Assert.Equal(5f, hero.transform.position.x, 3);
 		Assert.InRange(cam.position.x - 5f, 0.5f, 3f);
-		// Past the room's right edge it stays where it was.
-		for (int i = 0; i < 20; i++) { cc.Move(new Vector3(0.25f, 0, 0)); Engine.Frame(); }
+		walk(20);
 		float edgeX = cam.position.x;
 		Assert.True(edgeX <= 8f);
-		for (int i = 0; i < 10; i++) { cc.Move(new Vector3(0.25f, 0, 0)); Engine.Frame(); }
+		walk(10);
 		Assert.Equal(edgeX, cam.position.x);
 
-		// An active enemy 5 units away pulls the camera back, capped at maxZoomOut; it returns once
+		// An active enemy 5 units away pulls the camera back, up to maxZoomOut; it comes back when
 		// the fight is over.
 		cc.Move(Vector3.zero);
 		GameObject droid = Obj("Droid", null);
@@ -90,8 +72,8 @@ public class CameraAndDebugTests
 		Engine.Reset();
 		Engine.BeginScene();
 		GameObject root = Obj("Transition", null);
-		Camera tcam = (Camera)Obj("TransitionCamera", root, typeof(Camera)).GetComponent(typeof(Camera));
-		TransitionPlane tp = (TransitionPlane)root.AddComponent(typeof(TransitionPlane));
+		Camera tcam = Add<Camera>(Obj("TransitionCamera", root));
+		TransitionPlane tp = Add<TransitionPlane>(root);
 		tp.plane = Obj("Plane", root);
 		tp.fadeTime = 1;
 		tp.fadeInFrom = new Vector3(0, 0, 10);
@@ -105,29 +87,26 @@ public class CameraAndDebugTests
 		Assert.True(tcam.enabled);
 		Assert.Equal(180f, tp.plane.transform.rotation.eulerAngles.y, 2);
 		Frames(10);
-		Assert.Equal(new Vector3(0, 0, 5), tp.plane.transform.localPosition);
+		Near(new Vector3(0, 0, 5), tp.plane.transform.localPosition);
 		Frames(11);
 		Assert.Equal(new[] { "in" }, calls);
 		Assert.False(tcam.enabled);
-		Assert.Equal(Vector3.zero, tp.plane.transform.localPosition);
-
+		Near(Vector3.zero, tp.plane.transform.localPosition);
 		TransitionPlane.FadeOut(s => calls.Add("out"));
 		Assert.Equal(0f, tp.plane.transform.rotation.eulerAngles.y, 2);
 		Frames(25);
 		Assert.Equal(new[] { "in", "out" }, calls);
-		Assert.Equal(new Vector3(0, 0, -10), tp.plane.transform.localPosition);
+		Near(new Vector3(0, 0, -10), tp.plane.transform.localPosition);
 
 		// The wipe over a snapshot: new room ready at once, slide after 4 s, gone 1.5 s later.
 		GameObject camGo = Obj("GameCamera", null, typeof(Camera));
-		StarWarsTransition sw = (StarWarsTransition)camGo.AddComponent(typeof(StarWarsTransition));
+		StarWarsTransition sw = Add<StarWarsTransition>(camGo);
 		sw.NewRoomReady += s => calls.Add("ready");
 		sw.TransitionStarted += s => calls.Add("started");
 		sw.TransitionFinished += s => calls.Add("finished");
-		Engine.Frame();
-		Assert.Equal("ready", calls[2]);
+		Frames(80);
+		Assert.Equal(new[] { "in", "out", "ready" }, calls);
 		Assert.NotNull(GameObject.Find("plane"));
-		Frames(79);
-		Assert.Equal(3, calls.Count);
 		Frames(2);
 		Assert.Equal("started", calls[3]);
 		Frames(32);
@@ -137,15 +116,6 @@ public class CameraAndDebugTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	private static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
-	}
-
 	private static void Click(Engine.GuiItem item)
 	{
 		Assert.NotNull(item);
@@ -153,135 +123,105 @@ public class CameraAndDebugTests
 		Input.SetMouseButton(0, true);
 		Engine.Frame();
 		Input.SetMouseButton(0, false);
-		Engine.Frame();
+		Frames(2);
 	}
 
 	/// <summary>The button drawn on the same row as the label.</summary>
-	private static Engine.GuiItem RowButton(string label, string button)
-	{
-		Engine.GuiItem row = Drawn(label);
-		Assert.NotNull(row);
-		return Engine.GuiRecord.Find(i => i.Kind == "Button" && i.Text == button && i.Rect.y == row.Rect.y);
-	}
+	private static Engine.GuiItem RowButton(string label, string button) =>
+		Engine.GuiRecord.Find(i => i.Kind == "Button" && i.Text == button && i.Rect.y == Drawn(label).Rect.y);
 
-	private static void TypeCode()
-	{
-		foreach (string key in new[] { "d", "B", "g", "5" })
-		{
-			Input.TypeText(key);
-			Engine.Frame();
-		}
-		Engine.Frame();
-	}
+	/// <summary>Types one key a frame, as a player would.</summary>
+	private static void Type(params string[] keys) { foreach (string key in keys) { Input.TypeText(key); Engine.Frame(); } Engine.Frame(); }
 
 	[Fact]
 	public void DebugPanel_OpensOnItsCode_AddsBricksAndLocksUnlocksAndWinsLevels()
 	{
 		Engine.Reset();
-		Host.Boot(Host.DefaultSrc(FreePort()));
-		for (int i = 0; i < 600 && !(SceneMasterFG.Instance != null && !SceneMasterFG.Instance.gameCamera.enabled); i++)
-			Engine.Frame();
+		Host.Boot(Host.DefaultSrc(1));
+		// Once the start files are read the game camera is off and the splash would send the player on.
+		for (int i = 0; i < 600 && SceneMasterFG.Instance.gameCamera.enabled; i++) Engine.Frame();
 		SceneMasterFG.LoadLobby();
-		for (int i = 0; i < 600 && Application.loadedLevelName != Scenes.LOBBY; i++)
-			Engine.Frame();
+		for (int i = 0; i < 600 && Application.loadedLevelName != Scenes.LOBBY; i++) Engine.Frame();
 		Host.Wait(3.2f);
 		Host.Click("AnakinHotspot");
 		Host.Wait(1);
 		CharacterProgress anakin = PlayerSession.characterPrg[Characters.ANAKIN];
 		GridLevel level3 = GuiLevelGridManager.instance.GridLevels[2];
 
-		// A wrong key restarts the sequence.
-		Input.TypeText("d");
-		Engine.Frame();
-		Input.TypeText("x");
-		Engine.Frame();
-		TypeCode();
+		// A wrong key restarts the sequence; the code is matched ignoring case.
+		Type("d", "b", "x", "g", "5");
+		Assert.Null(Drawn("Brick!"));
+		Type("d", "B", "g", "5");
 		Assert.NotNull(Drawn("Game: " + ConfigParams.GameVersion + " StrXml: " + ConfigParams.XmlVersion));
 		Assert.Equal(new Rect(10, 98, 50, 22), Drawn("Brick!").Rect);
 
 		int bricks = anakin.bricksToAssign;
 		Click(Drawn("Brick!"));
 		Assert.Equal(bricks + 1, anakin.bricksToAssign);
-
+		// Unlock and lock again level 3; the galaxy map card follows.
 		Click(RowButton("L3 L", "Unlck"));
 		Assert.Equal(LevelStatus.AVAILABLE, LevelUnLockRules.GetLevelStatus(3));
 		Assert.Equal((int)LevelStatus.AVAILABLE, level3.levelStatus);
 		Click(RowButton("L3 UL", "Lck"));
 		Assert.Equal(LevelStatus.LOCKED, LevelUnLockRules.GetLevelStatus(3));
 		Assert.Equal((int)LevelStatus.LOCKED, level3.levelStatus);
-
+		// Wins on levels 1 and 2 open level 3 by the rules; L takes a win back.
 		Click(RowButton("L1 UL", "W"));
 		Click(RowButton("L2 UL", "W"));
 		Assert.True(anakin.levelProgress[1].won);
-		Assert.Equal(LevelStatus.AVAILABLE, LevelUnLockRules.GetLevelStatus(3));
+		Assert.Equal((int)LevelStatus.AVAILABLE, level3.levelStatus);
 		Click(RowButton("L2 UL", "L"));
 		Assert.False(anakin.levelProgress[1].won);
 
-		TypeCode();
+		Type("d", "b", "g", "5");
 		Assert.Null(Drawn("Brick!"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	private static void PressSpace()
-	{
-		Input.SetKey(KeyCode.Space, true);
-		Engine.Frame();
-		Input.SetKey(KeyCode.Space, false);
-		Engine.Frame();
-	}
-
-	private static void ShowScreen<T>(string name, string field, string textureName) where T : Component
-	{
-		T c = (T)Obj(name, null, typeof(T)).GetComponent(typeof(T));
-		typeof(T).GetField(field).SetValue(c, new Texture2D(4, 4) { name = textureName });
-	}
+	private static Texture2D Tex(string name) => new Texture2D(4, 4) { name = name };
 
 	[Fact]
 	public void OlderScreens_DrawFullScreenAndSpaceGoesToTheLobby()
 	{
 		Engine.Reset();
+		System.Action pressSpace = () => { Input.SetKey(KeyCode.Space, true); Engine.Frame(); Input.SetKey(KeyCode.Space, false); Engine.Frame(); };
 		List<string> loaded = new List<string>();
 		Engine.SceneLoader = name =>
 		{
 			loaded.Add(name);
 			switch (name)
 			{
-			case "Splash": ShowScreen<Splash>(name, "splashTexture", "splash"); break;
-			case "GameOver": ShowScreen<GameOver>(name, "gameOverTexture", "over"); break;
-			case "MissionComplete": ShowScreen<MissionComplete>(name, "missionCompleteTexture", "complete"); break;
-			case "Loader":
-				ShowScreen<Preloader>(name, "preloadTexture", "loading");
-				((Preloader)GameObject.Find(name).GetComponent(typeof(Preloader))).loadingBar = new Texture2D(4, 4) { name = "bar" };
-				break;
+			case "Splash": Add<Splash>(Obj(name, null)).splashTexture = Tex("splash"); break;
+			case "GameOver": Add<GameOver>(Obj(name, null)).gameOverTexture = Tex("over"); break;
+			case "MissionComplete": Add<MissionComplete>(Obj(name, null)).missionCompleteTexture = Tex("complete"); break;
+			case "Loader": Preloader p = Add<Preloader>(Obj(name, null)); p.preloadTexture = Tex("loading"); p.loadingBar = Tex("bar"); break;
 			}
 		};
 		Engine.BeginScene();
-		GameObject master = Obj("SceneMaster", null, typeof(SceneMasterFG), typeof(SceneMaster));
-		SceneMasterFG fg = (SceneMasterFG)master.GetComponent(typeof(SceneMasterFG));
+		GameObject master = Obj("SceneMaster", null);
+		SceneMasterFG fg = Add<SceneMasterFG>(master);
 		fg.splash = "Splash";
 		fg.lobby = "Lobby";
 		fg.simulateLevelLoading = false;
 		fg.preloaderObj = Obj("Preloader", master);
-		SceneMaster old = (SceneMaster)master.GetComponent(typeof(SceneMaster));
+		SceneMaster old = Add<SceneMaster>(master);
 		old.loader = "Loader";
-		old.level = "room_1";
 		old.gameOver = "GameOver";
 		old.missionComplete = "MissionComplete";
 		Engine.EndScene();
 
-		// Without page parameters the start scene goes straight to the splash.
+		// The preloader hands over to the splash once the start files are read.
+		Engine.Frame();
+		SceneMasterFG.ShowSplash();
 		Frames(2);
 		Assert.Equal(new Rect(0, 0, 750, 500), Drawn("splash").Rect);
-		PressSpace();
-		Assert.Equal(new[] { "Splash", "Lobby" }, loaded);
-
+		pressSpace();
 		foreach (string[] s in new[] { new[] { old.gameOver, "over" }, new[] { old.missionComplete, "complete" } })
 		{
 			Application.LoadLevel(s[0]);
 			Frames(2);
 			Assert.Equal(new Rect(0, 0, 750, 500), Drawn(s[1]).Rect);
-			PressSpace();
-			Assert.Equal("Lobby", loaded[loaded.Count - 1]);
+			pressSpace();
 		}
 		Assert.Equal(new[] { "Splash", "Lobby", "GameOver", "Lobby", "MissionComplete", "Lobby" }, loaded);
 

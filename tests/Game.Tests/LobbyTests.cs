@@ -1,34 +1,35 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The lobby as the Player builds it: booted from the start scene and joined as the splash joins it
-/// (SceneMasterFG.LoadLobby), then driven with typed clicks through the lobby's own managers.
+/// The lobby as the Player builds it: booted from the start scene and joined as the splash joins
+/// it (SceneMasterFG.LoadLobby), then driven with typed clicks through the lobby's own managers.
 /// </summary>
 public class LobbyTests : IDisposable
 {
 	private ScoreServer.Server _server;
 	private CommResult _result;
 
-	public void Dispose()
+	public void Dispose() => _server?.Stop();
+
+	private static int Section => GuiMainMenuManager.GetCurrentSection();
+
+	private static BackEnd TheBackEnd => (BackEnd)GameObject.Find("BackEnd").GetComponent(typeof(BackEnd));
+
+	private static string Label(string name) => ((GuiLabel)GameObject.Find(name).GetComponent(typeof(GuiLabel))).text;
+
+	private static void Click(string name) => Assert.True(Host.Click(name), "nothing to click: " + name);
+
+	/// <summary>Clicks each in turn, letting the lobby's moves and fades finish after each.</summary>
+	private static void Go(params string[] names)
 	{
-		if (_server != null)
-			_server.Stop();
-	}
-
-	private static int Section { get { return GuiMainMenuManager.GetCurrentSection(); } }
-
-	private static BackEnd TheBackEnd { get { return (BackEnd)GameObject.Find("BackEnd").GetComponent(typeof(BackEnd)); } }
-
-	private static void Click(string name)
-	{
-		Assert.True(Host.Click(name), "nothing to click: " + name + " DBG " + Application.loadedLevelName + " t=" + Time.time + " sec=" + Section + " exc=" + string.Join(" | ", Engine.Exceptions));
+		foreach (string name in names) { Click(name); Host.Wait(2); }
 	}
 
 	private static void Until(Func<bool> done, float seconds = 15)
@@ -38,7 +39,7 @@ public class LobbyTests : IDisposable
 		Assert.True(done());
 	}
 
-	/// <summary>Starts op and runs frames until its callback comes.</summary>
+	/// <summary>Starts a back end call and runs frames until its callback comes.</summary>
 	private void Call(System.Action<LegoBackEndCallbackStr> op)
 	{
 		_result = CommResult.IN_PROGRESS;
@@ -47,26 +48,20 @@ public class LobbyTests : IDisposable
 		Assert.Equal(CommResult.DONE_OK, _result);
 	}
 
-	/// <summary>
-	/// Boots the start scene; once the page's files are read, the player state is set (state XML,
-	/// or the server's if user is signed in there), then the lobby loads through the preloader
-	/// and its intro runs until the heroes show.
-	/// </summary>
+	/// <summary>Boots; when the splash is next, sets the player state as the splash's BackEnd.Load leaves
+	/// it (with user: from the score server), then loads the lobby and runs its intro.</summary>
 	private void EnterLobby(string state = null, string user = null, System.Action before = null)
 	{
 		// A game static that Engine.Reset leaves: the simulated load time starts at 0 as in a fresh start.
 		typeof(SceneMasterFG).GetField("_accumTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 		int port = FreePort();
 		if (user != null)
-		{
-			_server = new ScoreServer.Server();
-			_server.Start(port, user, "");
-		}
+			(_server = new ScoreServer.Server()).Start(port, user, "");
 		Host.Boot(Host.DefaultSrc(port));
 		Until(() => SceneMasterFG.Instance != null && !SceneMasterFG.Instance.gameCamera.enabled);
-		if (user == null && state != null)
+		if (state != null && user == null)
 			PlayerSession.ParseXMLData(state);
-		if (user != null && state != null)
+		else if (state != null)
 			Call(cb => LegoBackEnd.GetTokenAndSaveState(state, cb));
 		if (user != null)
 			Call(cb => TheBackEnd.Load(cb));
@@ -80,56 +75,16 @@ public class LobbyTests : IDisposable
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
+		try { return ((IPEndPoint)l.LocalEndpoint).Port; }
+		finally { l.Stop(); }
 	}
 
-	/// <summary>Player state XML: each hero's won levels (1-based, gold-winning accuracy) and bricks.</summary>
-	private static string State(int bricks, params int[][] wonByHero)
-	{
-		StringBuilder sb = new StringBuilder("<playerPrg>");
-		for (int c = 0; c < wonByHero.Length; c++)
-		{
-			sb.AppendFormat("<charPrg id=\"{0}\" br=\"{1}\">", c, c == 1 ? bricks : 0);
-			foreach (int lvl in wonByHero[c])
-				sb.AppendFormat("<lvl id=\"{0}\" won=\"1\" scr=\"{1}\" ic=\"9999\" ek=\"9999\"/>", lvl - 1, 100 * lvl);
-			sb.Append("</charPrg>");
-		}
-		return sb.Append("</playerPrg>").ToString();
-	}
-
-	private static int[] Range(int from, int to)
-	{
-		int[] l = new int[to - from + 1];
-		for (int i = 0; i < l.Length; i++)
-			l[i] = from + i;
-		return l;
-	}
+	/// <summary>Player state XML: Anakin's bricks and each hero's won levels (1-based, gold accuracy, score 100×level).</summary>
+	private static string State(int bricks, params int[][] wonByHero) => "<playerPrg>" + string.Concat(wonByHero.Select((won, c) =>
+		$"<charPrg id=\"{c}\" br=\"{(c == Characters.ANAKIN ? bricks : 0)}\">" + string.Concat(won.Select(l =>
+		$"<lvl id=\"{l - 1}\" won=\"1\" scr=\"{100 * l}\" ic=\"9999\" ek=\"9999\"/>")) + "</charPrg>")) + "</playerPrg>";
 
 	private static readonly int[] None = new int[0];
-
-	private static string Label(string name)
-	{
-		return ((GuiLabel)GameObject.Find(name).GetComponent(typeof(GuiLabel))).text;
-	}
-
-	private static bool Drawn(string text)
-	{
-		return Engine.GuiRecord.Exists(i => i.Text == text);
-	}
-
-	/// <summary>Picks Anakin, then Next to the level selection and its hotspot to the galaxy map.</summary>
-	private static void OpenGrid()
-	{
-		Click("AnakinHotspot");
-		Host.Wait(1);
-		Click("NextButton");
-		Host.Wait(1);
-		Click("LevelGridHotspot");
-		Host.Wait(2);
-		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION_GRID, Section);
-	}
 
 	[Fact]
 	public void Navigation_ArrowsAndHotspotsMoveTheCameraBetweenSections()
@@ -137,22 +92,13 @@ public class LobbyTests : IDisposable
 		Engine.Reset();
 		EnterLobby();
 		Assert.Equal(GuiMainMenuManager.CHARACTER_SELECTION, Section);
-
-		Click("AnakinHotspot");
-		Host.Wait(1);
-		Assert.Equal(GuiMainMenuManager.CHARACTER_PROFILE, Section);
-		Click("NextButton");
-		Host.Wait(1);
-		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION, Section);
-		Click("ForwardArrow");
-		Host.Wait(1.5f);
-		Assert.Equal(GuiMainMenuManager.OPTIONS, Section);
-		Click("BackArrow");
-		Host.Wait(1.5f);
-		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION, Section);
-		Click("LevelGridHotspot");
-		Host.Wait(2);
-		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION_GRID, Section);
+		foreach (var (click, section) in new[] { ("AnakinHotspot", GuiMainMenuManager.CHARACTER_PROFILE),
+			("NextButton", GuiMainMenuManager.LEVEL_SELECTION), ("ForwardArrow", GuiMainMenuManager.OPTIONS),
+			("BackArrow", GuiMainMenuManager.LEVEL_SELECTION), ("LevelGridHotspot", GuiMainMenuManager.LEVEL_SELECTION_GRID) })
+		{
+			Go(click);
+			Assert.Equal(section, Section);
+		}
 		Assert.True(Vector3.Distance(GameObject.Find("LevelSelectionGridSource").transform.position, Camera.main.transform.position) < 0.001f);
 	}
 
@@ -163,14 +109,10 @@ public class LobbyTests : IDisposable
 		EnterLobby();
 		Assert.NotNull(GameObject.Find("ObiwanLock"));
 		Assert.Null(GameObject.Find("ObiwanModel"));
-
-		Click("ObiwanHotspot");
-		Host.Wait(1);
+		Go("ObiwanHotspot");
 		Assert.Equal(-1, PlayerSession.selectedCharacter);
 		Assert.Equal(GuiMainMenuManager.CHARACTER_SELECTION, Section);
-
-		Click("AsajjHotspot");
-		Host.Wait(1);
+		Go("AsajjHotspot");
 		Assert.Equal(Characters.ASAJJ, PlayerSession.selectedCharacter);
 		Assert.Equal(GuiMainMenuManager.CHARACTER_PROFILE, Section);
 		Assert.Equal(GameObject.Find("CharacterTarget").transform.position, GameObject.Find("AsajjModel").transform.position);
@@ -181,10 +123,8 @@ public class LobbyTests : IDisposable
 	{
 		Engine.Reset();
 		EnterLobby(State(2, None, None));
-		Click("AnakinHotspot");
-		Host.Wait(1);
+		Go("AnakinHotspot");
 		CharacterProgress anakin = PlayerSession.characterPrg[Characters.ANAKIN];
-
 		Click("Skill1Plus");
 		Click("Skill1Plus");
 		Click("Skill1Plus");
@@ -192,15 +132,12 @@ public class LobbyTests : IDisposable
 		Assert.Equal(2, anakin.lifeEnergyUpgrades);
 		Click("Skill1Minus");
 		Click("ConfirmButton");
-		Host.Frames(1);
 		Assert.Equal(1, anakin.lifeEnergyUpgrades);
 		Assert.Equal("1", GuiCharProfile.instance.UpgradeCounter.text);
 		Assert.False(GuiCharProfile.instance.ConfirmButton.MouseEnabled);
-
 		Click("Skill2Plus");
 		Assert.Equal(1, anakin.jumpUpgrades);
-		Click("SwapButton");
-		Host.Wait(1);
+		Go("SwapButton");
 		Assert.Equal(0, anakin.jumpUpgrades);
 		Assert.Equal(1, anakin.bricksToAssign);
 		Assert.Equal(GuiMainMenuManager.CHARACTER_SELECTION, Section);
@@ -211,12 +148,10 @@ public class LobbyTests : IDisposable
 	{
 		Engine.Reset();
 		EnterLobby(State(1, None, None), "tester");
-		Click("AnakinHotspot");
-		Host.Wait(1);
+		Go("AnakinHotspot");
 		Click("Skill3Plus");
 		Click("ConfirmButton");
 		Until(() => GuiCharProfile.instance.hotspotEnabled && !GuiConnectionPopup.instance.sendingPopup.visible);
-
 		PlayerSession.Clear();
 		Call(cb => TheBackEnd.Load(cb));
 		Assert.Equal(1, PlayerSession.characterPrg[Characters.ANAKIN].damageUpgrades);
@@ -224,24 +159,21 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
-	public void LevelGrid_ShowsLockedAndNewLevels_AndHelpOpensAndCloses()
+	public void LevelGrid_ShowsLockedAndAvailableLevels_AndHelpOpensAndCloses()
 	{
 		Engine.Reset();
 		EnterLobby(State(0, None, new[] { 1, 2 }));
-		OpenGrid();
+		Go("AnakinHotspot", "NextButton", "LevelGridHotspot");
 		GridLevel[] levels = GuiLevelGridManager.instance.GridLevels;
 		Assert.Equal((int)LevelStatus.AVAILABLE, levels[3].levelStatus);
 		Assert.Equal((int)LevelStatus.LOCKED, levels[4].levelStatus);
-		Assert.True(Drawn("Level5Locked"));
-		Assert.False(Drawn("Level4Locked"));
+		Assert.Contains(Engine.GuiRecord, i => i.Text == "Level5Locked");
+		Assert.DoesNotContain(Engine.GuiRecord, i => i.Text == "Level4Locked");
 		Assert.Null(GameObject.Find("GUI/GUILevelGrid/Contents/DarkSideScore"));
-
 		GuiObject help = (GuiObject)GuiHelpPopup.instance.animSize.GetComponent(typeof(GuiObject));
-		Click("HelpButton");
-		Host.Wait(1);
+		Go("HelpButton");
 		Assert.True(help.visible);
-		Click("HelpClose");
-		Host.Wait(1);
+		Go("HelpClose");
 		Assert.False(help.visible);
 		Assert.True(GuiLevelGridManager.instance.HelpButton.MouseEnabled);
 	}
@@ -251,7 +183,7 @@ public class LobbyTests : IDisposable
 	{
 		Engine.Reset();
 		EnterLobby(State(0, None, new[] { 1 }), "tester");
-		OpenGrid();
+		Go("AnakinHotspot", "NextButton", "LevelGridHotspot");
 		GridLevel[] levels = GuiLevelGridManager.instance.GridLevels;
 		Assert.True(levels[0].iconGold.visible);
 		Assert.False(levels[1].iconGold.visible);
@@ -266,14 +198,11 @@ public class LobbyTests : IDisposable
 	{
 		Engine.Reset();
 		EnterLobby();
-		OpenGrid();
-		Click("Level2Hotspot");
-		Host.Wait(1.5f);
+		Go("AnakinHotspot", "NextButton", "LevelGridHotspot", "Level2Hotspot");
 		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTED, Section);
 		Assert.Equal(2, GuiLevelSelected.selectedMission);
 		Assert.Equal(Strings.Get(StringConsts.MISSION_TITLE_LIGHT2), GuiLevelSelected.instance.MissionObjective.text);
 		Assert.True(GuiLevelSelected.instance.NoAchievement.visible);
-
 		Click("StartButton");
 		Host.Wait(7);
 		Assert.Equal(Team.REPUBLIC, SceneMasterFG.Instance.playOnSide);
@@ -289,30 +218,18 @@ public class LobbyTests : IDisposable
 			for (int lvl = 0; lvl < 12; lvl++)
 				Call(cb => LegoBackEnd.GetTokenAndSaveScore(lvl % 4, lvl, 1000 + lvl, cb));
 		});
-		Click("AnakinHotspot");
-		Host.Wait(1);
-		Click("NextButton");
-		Host.Wait(1);
-		Click("ForwardArrow");
-		Host.Wait(2);
+		Go("AnakinHotspot", "NextButton", "ForwardArrow");
 		Assert.Equal(GuiMainMenuManager.PROFILE, Section);
-		Click("ProfileHotspot");
-		Host.Wait(2);
+		Go("ProfileHotspot");
 		Assert.Equal("TESTER", GuiProfileManager.instance.UserName.text);
 		Assert.Equal("300", GuiProfileManager.instance.TotalScore.text);
-
-		Click("LeaderboardTab");
-		Host.Wait(1);
+		Go("LeaderboardTab");
 		Assert.Equal("tester", Label("Score1User"));
 		Assert.Equal("1011", Label("Score1Points"));
-		Click("P2");
-		Host.Wait(1);
+		Go("P2");
 		Assert.Equal("11", Label("Score1Position"));
 		Assert.Equal("1000", Label("Score2Points"));
-
-		Click("LBDropDown");
-		Click("Option3");
-		Host.Wait(1);
+		Go("LBDropDown", "Option3");
 		Assert.Equal("1009", Label("Score1Points"));
 		Assert.Equal("0", Label("Score4Points"));
 	}
@@ -322,22 +239,13 @@ public class LobbyTests : IDisposable
 	{
 		Engine.Reset();
 		EnterLobby();
-		Click("AnakinHotspot");
-		Host.Wait(1);
-		Click("NextButton");
-		Host.Wait(1);
-		Click("ForwardArrow");
-		Host.Wait(1.5f);
-		Click("OptionsHotspot");
-		Host.Wait(1.5f);
+		Go("AnakinHotspot", "NextButton", "ForwardArrow", "OptionsHotspot");
 		Assert.Equal(GuiMainMenuManager.OPTIONS_ZOOMED, Section);
-
 		Click("MasterSlider");
 		Click("FxSlider");
 		Assert.Equal(0.5f, SoundManager.MasterVolume, 2);
 		Assert.Equal(0.5f, SoundManager.FxVolume, 2);
-		Click("OptionsBackButton");
-		Host.Wait(2);
+		Go("OptionsBackButton");
 		Assert.Equal(GuiMainMenuManager.OPTIONS, Section);
 	}
 
@@ -345,7 +253,7 @@ public class LobbyTests : IDisposable
 	public void WinScreens_CreditsAndGameWinLeadToTheHeroDataPage()
 	{
 		Engine.Reset();
-		int[] all = Range(1, 15);
+		int[] all = Enumerable.Range(1, 15).ToArray();
 		EnterLobby(State(0, all, all, all, all), null, () =>
 		{
 			// As the results screen's commit leaves Anakin's first win of the last mission.
@@ -359,8 +267,7 @@ public class LobbyTests : IDisposable
 		Until(() => GuiGameWin.instance.visible, 20);
 		Until(() => Section == GuiMainMenuManager.CHARACTER_SELECTION, 20);
 		Host.Wait(1.5f);
-
-		Click("AnakinProgress");
+		Go("AnakinProgress");
 		Assert.Contains("anakin.html", Engine.OpenedUrls);
 	}
 
@@ -378,7 +285,6 @@ public class LobbyTests : IDisposable
 		anakin.SetLevelWon(2);
 		Assert.Equal(LevelStatus.AVAILABLE, LevelUnLockRules.GetLevelStatus(4));
 		Assert.Equal(LevelStatus.LOCKED, LevelUnLockRules.GetLevelStatus(5));
-
 		Assert.True(PlayerSession.IsCharacterAvailable(Characters.ASAJJ));
 		Assert.False(PlayerSession.IsCharacterAvailable(Characters.OBIWAN));
 		for (int lvl = 3; lvl <= 7; lvl++)
@@ -403,7 +309,6 @@ public class LobbyTests : IDisposable
 			c.SetLevelWon(won[i]);
 			Assert.Equal(Strings.Get(ranks[i]), c.GetRankName());
 		}
-
 		Assert.Equal(Strings.Get(StringConsts.LORD), c.GetRankPrefix());
 		for (int i = 0; i < 13; i++)
 		{
@@ -412,7 +317,6 @@ public class LobbyTests : IDisposable
 			lp.itemsCollected = lp.enemiesKilled = 9999;
 			Assert.Equal(Strings.Get(i < 5 ? StringConsts.LORD : i < 12 ? StringConsts.HIGH : StringConsts.GRAND), c.GetRankPrefix());
 		}
-
 		LevelProgress last = c.levelProgress[14];
 		Assert.Equal(AchievementType.NONE, last.GetAchievementType(1f));
 		last.won = true;
@@ -434,10 +338,7 @@ public class LobbyTests : IDisposable
 		LevelProgress lp = c.levelProgress[4];
 		lp.won = lp.brickTaken = true;
 		lp.levelScore = 777;
-		lp.itemsCollected = 5;
-		lp.enemiesKilled = 6;
 		string xml = PlayerSession.GetXMLState();
-
 		PlayerSession.Clear();
 		PlayerSession.ParseXMLData(xml);
 		c = PlayerSession.characterPrg[Characters.ASAJJ];

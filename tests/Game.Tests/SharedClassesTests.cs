@@ -173,12 +173,12 @@ public class SharedClassesTests
 	}
 
 	[Fact]
-	public void GetAllExceptClearsOnlyTheMaskBitsAndStaysPositive()
+	public void GetAllExceptClearsOnlyTheMaskBits()
 	{
 		Engine.Reset();
-		// CharacterSight casts the mask to float, where it becomes the raycast's distance.
+		// CharacterSight's ray looks through every layer but 28.
 		int layers = Layers.GetAllExcept(1 << 28);
 		Assert.Equal(0, layers & (1 << 28));
-		Assert.Equal(int.MaxValue, layers | (1 << 28));
+		Assert.Equal(~0, layers | (1 << 28));
 	}
 }

@@ -231,8 +231,23 @@ namespace UnityEngine
                     AddComponent(go, req.m_Type0);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
+            if (type.Assembly != s_engineAssembly) FillSerializedDefaults(c);
             Attach(go, c);
             return c;
+        }
+
+        /// As the engine's serializer leaves them on a new script: a public string, array, list or
+        /// serializable class field is never null ("" / empty / a new instance).
+        private static void FillSerializedDefaults(Component c)
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = f.FieldType;
+                if (!IsSerializedField(f) || f.GetValue(c) != null || typeof(Object).IsAssignableFrom(t)) continue;
+                if (t == typeof(string)) f.SetValue(c, string.Empty);
+                else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsClass && t.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(t));
+            }
         }
 
         private static readonly Dictionary<string, Type> s_typeByName = new Dictionary<string, Type>();
