@@ -7,6 +7,8 @@ public static partial class Scenes
 	static void BuildLobby()
 	{
 		LobbyScene.Build();
+		// The persistent heroes, which the level start picks from.
+		BuildCharacters();
 	}
 }
 

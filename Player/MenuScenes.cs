@@ -67,8 +67,8 @@ public static class MenuScenes
 		Localize(Text("LoosePhrase", panel.gameObject, 250, 140, 250, 20), StringConsts.LOOSE_PHRASE);
 		m.CrystalScore = Score("CrystalScore", panel.gameObject, 200, StringConsts.CRYSTALS);
 		m.NewHighscoreMsg = Blinking(Localize(Text("NewHighscore", gui, 300, 300, 150, 20), StringConsts.NEW_HIGHSCORE));
-		m.restartButton = Button("RestartButton", gui, 200, StringConsts.RESTART_LEVEL);
-		m.abandonButton = Button("AbandonButton", gui, 420, StringConsts.BACK);
+		m.restartButton = Button("GameOverRestart", gui, 200, StringConsts.RESTART_LEVEL);
+		m.abandonButton = Button("GameOverAbandon", gui, 420, StringConsts.BACK);
 		ConnectionPopup(gui);
 	}
 
@@ -84,13 +84,13 @@ public static class MenuScenes
 
 		GuiGroup panel = Panel("ScorePanel", gui);
 		m.ScorePanelAnim = Get<AnimIntermitence>(panel.gameObject);
-		m.MissionTitle = TeamColored(Text("MissionTitle", panel.gameObject, 250, 60, 250, 30));
+		m.MissionTitle = TeamColored(Text("MissionNumber", panel.gameObject, 250, 60, 250, 30));
 		m.LifeScore = Score("LifeScore", panel.gameObject, 110, StringConsts.LIFE);
 		m.CrystalScore = Score("CrystalScore", panel.gameObject, 140, StringConsts.CRYSTALS);
 		m.TimeScore = Score("TimeScore", panel.gameObject, 170, StringConsts.TIME_BONUS);
 		GuiGroup second = Panel("SecondLine", panel.gameObject);
-		m.AccuracyLabel = Text("AccuracyLabel", Group("Accuracy", second.gameObject).gameObject, 200, 210, 100, 20);
-		m.MultiplierLabel = Text("MultiplierLabel", Group("Multiplier", second.gameObject).gameObject, 350, 210, 100, 20);
+		m.AccuracyLabel = Text("AccuracyLabel", Group("Accuracy", second.gameObject), 200, 210, 100, 20);
+		m.MultiplierLabel = Text("MultiplierLabel", Group("Multiplier", second.gameObject), 350, 210, 100, 20);
 		m.Achievement = Art("Medal", second.gameObject, 500, 200, 40, 40);
 		m.Bronce = Blank("Bronze", 40, 40);
 		m.Silver = Blank("Silver", 40, 40);
@@ -132,7 +132,7 @@ public static class MenuScenes
 		Add<AnimColorFromTo>(next.gameObject).colorTo = Color.yellow;
 		Blinking(next);
 		Localize(Text("NextText", next.gameObject, 30, 0, 70, 30), StringConsts.NEXT);
-		Grow(Art("NextIcon", next.gameObject, 0, 0, 30, 30));
+		Grow(Art("NextIcon", next.gameObject, 0, 0, 30, 30), 1, 1.2f);
 		ConnectionPopup(gui);
 	}
 
@@ -229,11 +229,6 @@ public static class MenuScenes
 		return Still<GuiGroup>(name, parent, 0, 0, 0, 0);
 	}
 
-	static GuiGroup Group(string name, GuiObject parent)
-	{
-		return Group(name, parent.gameObject);
-	}
-
 	/// <summary>A group that blinks in when its manager says so.</summary>
 	static GuiGroup Panel(string name, GameObject parent)
 	{
@@ -287,12 +282,12 @@ public static class MenuScenes
 		return a;
 	}
 
-	/// <summary>Grows from half to full size in a second.</summary>
-	static AnimSizeFromTo Grow(GuiObject g)
+	/// <summary>Grows from half (or from) to full (or to) size in a second.</summary>
+	static AnimSizeFromTo Grow(GuiObject g, float from = 0.5f, float to = 1)
 	{
 		AnimSizeFromTo a = Add<AnimSizeFromTo>(g.gameObject);
-		a.scaleFrom = new Vector2(0.5f, 0.5f);
-		a.scaleTo = new Vector2(1, 1);
+		a.scaleFrom = new Vector2(from, from);
+		a.scaleTo = new Vector2(to, to);
 		a.scaleToDuration = a.scaleFromDuration = 1;
 		return a;
 	}

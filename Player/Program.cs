@@ -85,6 +85,9 @@ public static class Host
 			src = DefaultSrc(port);
 
 		ScoreServerLauncher.EnsureRunning(src, user);
+		// The engine's fixed step: the hero reads input and a saber swing hits in FixedUpdate,
+		// whose short windows a longer frame would skip.
+		Engine.frameStep = 0.02f;
 		Boot(src);
 	}
 

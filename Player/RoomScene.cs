@@ -47,6 +47,7 @@ public static partial class Scenes
 		ParticleManager particles = Get<ParticleManager>(managers);
 		particles.sparks = RoomKit.Effect("Sparks");
 		particles.smoke = RoomKit.Effect("Smoke");
+		Add<ParticleEmitter>(particles.sparks);
 		Add<ParticleEmitter>(particles.smoke);
 
 		// The fade between rooms: a camera that shows a plane sliding across it.

@@ -89,6 +89,9 @@ public class GridLevel : Tweenable
 	/// </summary>
 	void resetGui()
 	{
+		// Like the other Tweenables, the card needs its own Tween; nothing else creates it.
+		if (t == null)
+			t = new Tween(this);
 		// MissionNum is private, so nothing assigns it: it is the card's own GridMissionNum.
 		if (MissionNum == null)
 			MissionNum = GetComponentsInChildren(typeof(GridMissionNum), true)[0] as GridMissionNum;

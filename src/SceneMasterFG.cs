@@ -273,6 +273,8 @@ public class SceneMasterFG : MonoBehaviour {
 					showGameOver();
 					
 				} else if(_loadingScene == missionComplete) {
+					// Mended: cleared first, else this ran every frame and restarted the fade, so the scene never loaded.
+					_loadingScene = string.Empty;
 					showMissionComplete();
 				} else if( _loadingScene == lobby ) {
 					ShowLobby();

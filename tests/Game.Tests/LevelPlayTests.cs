@@ -53,7 +53,7 @@ public class LevelPlayTests
 	/// <summary>
 	/// A level started, its objective popup acknowledged and the hero in control.
 	/// </summary>
-	PlayerStateMaster StartLevel(int level = 0, int hero = 1)
+	internal PlayerStateMaster StartLevel(int level = 0, int hero = 1)
 	{
 		PlayerStateMaster psm = Begin(level, hero, false);
 		// The popup comes 1 s after the room, and takes clicks half a second later.
@@ -69,7 +69,7 @@ public class LevelPlayTests
 		return string.Join("|", Engine.GuiRecord.Select(i => i.Text));
 	}
 
-	static void Run(params string[] commands)
+	internal static void Run(params string[] commands)
 	{
 		foreach (string c in commands)
 			Host.Execute(c);

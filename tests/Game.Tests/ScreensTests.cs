@@ -16,27 +16,17 @@ public class ScreensTests : IDisposable
 	ScoreServer.Server _server;
 	readonly List<string> _loaded = new List<string>();
 
-	public void Dispose()
-	{
-		if (_server != null)
-			_server.Stop();
-	}
+	public void Dispose() { _server?.Stop(); }
 
 	static BackEnd TheBackEnd { get { return (BackEnd)GameObject.Find("BackEnd").GetComponent(typeof(BackEnd)); } }
 
 	static string Drawn { get { return string.Join("|", Engine.GuiRecord.Select(i => i.Text)); } }
 
-	static GuiObject Gui(string name)
-	{
-		return (GuiObject)GameObject.Find(name).GetComponent(typeof(GuiObject));
-	}
+	static GuiObject Gui(string name) { return (GuiObject)GameObject.Find(name).GetComponent(typeof(GuiObject)); }
 
 	static bool Shown(string name) { return Gui(name).visible; }
 
-	static void Click(string name)
-	{
-		Assert.True(Host.Click(name), "nothing to click: " + name + " in " + Drawn);
-	}
+	static void Click(string name) { Assert.True(Host.Click(name), "nothing to click: " + name + " in " + Drawn); }
 
 	static void Until(Func<bool> done, float seconds = 20)
 	{
@@ -49,9 +39,7 @@ public class ScreensTests : IDisposable
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
+		try { return ((IPEndPoint)l.LocalEndpoint).Port; } finally { l.Stop(); }
 	}
 
 	static string SignIn(int port) { return "http://127.0.0.1:" + port + "/signin"; }
@@ -71,7 +59,6 @@ public class ScreensTests : IDisposable
 	/// </summary>
 	void Boot(int port)
 	{
-		Engine.Reset();
 		Host.Boot(Host.DefaultSrc(port).Replace("http://127.0.0.1/", "file://" + Host.DeployPath + "/"));
 		Engine.SceneLoader = name =>
 		{
@@ -109,6 +96,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void Splash_LoggedIn_TheCrawlShowsTheTitleImage_ThenTheLobbyLoads()
 	{
+		Engine.Reset();
 		ThroughTheCrawl(Serve("luke"));
 		Renderer crawl = GameObject.Find("Crawl").renderer;
 		Assert.Equal(512, crawl.material.mainTexture.height);
@@ -123,6 +111,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void Splash_NotLoggedIn_LoginOpensThePortal_ContinueWithoutSavingGoesToTheLobby()
 	{
+		Engine.Reset();
 		int port = Serve(null);
 		ThroughTheCrawl(port);
 		Assert.Contains("Log in to save your progress and your scores.", Drawn);
@@ -138,6 +127,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void Splash_ServerDown_OffersARetry_WhichGoesOnOnceTheServerAnswers()
 	{
+		Engine.Reset();
 		int port = FreePort();
 		ThroughTheCrawl(port);
 		Assert.Contains("Could not connect to the server. Please try again.", Drawn);
@@ -153,31 +143,68 @@ public class ScreensTests : IDisposable
 
 	// ---- Results ----
 
+	/// <summary>The crawl's BackEnd.Load, done while the splash shows.</summary>
+	static void LogIn()
+	{
+		CommResult loaded = CommResult.IN_PROGRESS;
+		TheBackEnd.Load((cr, msg) => loaded = cr);
+		Until(() => loaded != CommResult.IN_PROGRESS);
+		Assert.Equal(CommResult.DONE_OK, loaded);
+	}
+
 	/// <summary>
-	/// The world as a level leaves it: booted to the splash (logged in through BackEnd.Load as the
-	/// crawl does), hero 1 on level 1 with the hero's state master kept inactive, every crystal and
-	/// enemy of the level taken (a gold run), two lives left, the outcome set as
-	/// LoadMissionComplete/LoadGameOver set it; then the scene loads as the game loads it.
+	/// A played level, ended by a typed cheat code: booted to the splash, the lobby as the crawl
+	/// loads it, the lobby's part (the heroes, hero 1, the briefing's Start of level 1), the
+	/// preloader, the first room with its objective acknowledged, then the pause menu's cheat field.
 	/// </summary>
-	void EndLevel(int port, bool won, bool login, System.Action afterLogin = null)
+	string PlayLevel(int port, bool login, string cheat)
 	{
 		ToSplash(port);
 		if (login)
+			LogIn();
+		Engine.SceneLoader += name => { if (name.StartsWith("room_")) Scenes.Load(name); };
+		SceneMasterFG.LoadLobby();
+		Until(() => Application.loadedLevelName == Scenes.LOBBY);
+		Engine.BeginScene();
+		Scenes.BuildCharacters();
+		Engine.EndScene();
+		PlayerSession.selectedCharacter = 1;
+		PlayerSession.characterPrg[1].levelProgress[0].levelScore = 1;
+		SceneMasterFG.ShowLoadLevelPreloader(0);
+		Host.Wait(14);
+		Host.Click("ContinueButton");
+		string room = Levels.RoomsRep[0][0].name;
+		Until(() => Application.loadedLevelName == room);
+		Host.Wait(2);
+		Click("ObjectiveOk");
+		Host.Wait(1);
+		foreach (string typed in new[] { "press Pause 1", "release Pause", "click CheatsButton", "frames 1", "type " + cheat, "key Return" })
+			Host.Execute(typed);
+		return room;
+	}
+
+	/// <summary>
+	/// The world as a level leaves it: booted to the splash (with afterLogin: logged in through
+	/// BackEnd.Load as the crawl does, then afterLogin), hero 1 on level 1 with the hero's state master kept inactive, every crystal and
+	/// enemy of the level taken (a gold run), two lives left, the outcome set as
+	/// LoadMissionComplete/LoadGameOver set it; then the scene loads as the game loads it.
+	/// </summary>
+	void EndLevel(int port, bool won, System.Action afterLogin = null)
+	{
+		ToSplash(port);
+		if (afterLogin != null)
 		{
-			CommResult loaded = CommResult.IN_PROGRESS;
-			TheBackEnd.Load((cr, msg) => loaded = cr);
-			Until(() => loaded != CommResult.IN_PROGRESS);
-			Assert.Equal(CommResult.DONE_OK, loaded);
-			afterLogin?.Invoke();
+			LogIn();
+			afterLogin();
 		}
 		PlayerSession.selectedCharacter = 1;
 		PlayerSession.SetCurrentPlayingLevel(0);
 		GameObject hero = new GameObject("Anakin");
 		hero.active = false;
 		UnityEngine.Object.DontDestroyOnLoad(hero);
-		PlayerStateMaster.instance = (PlayerStateMaster)hero.AddComponent(typeof(PlayerStateMaster));
-		PlayerStateMaster.instance.lives = 2;
-		PlayerStateMaster.instance.team = Team.REPUBLIC;
+		PlayerStateMaster psm = PlayerStateMaster.instance = (PlayerStateMaster)hero.AddComponent(typeof(PlayerStateMaster));
+		psm.lives = 2;
+		psm.team = Team.REPUBLIC;
 
 		ScoreManager.Reset();
 		foreach (Levels.LevelNameAndLayer room in Levels.RoomsRep[0])
@@ -200,7 +227,8 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void MissionComplete_NotLoggedIn_ScoresMedalAndHighScore_NextShowsTheUnlocks_ThenTheLobby()
 	{
-		EndLevel(FreePort(), won: true, login: false);
+		Engine.Reset();
+		EndLevel(FreePort(), won: true);
 		GuiResultsWinManager m = GuiResultsWinManager.instance;
 		Host.Wait(6);
 		Assert.Equal("Mission 1", m.MissionTitle.text);
@@ -224,9 +252,11 @@ public class ScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void MissionComplete_LoggedIn_TheSaveChainStoresTheLevel_ThenNextShows()
+	public void MissionComplete_LoggedIn_AfterAPlayedLevel_TheSaveChainStoresIt_ThenNextShows()
 	{
-		EndLevel(Serve("luke"), won: true, login: true);
+		Engine.Reset();
+		PlayLevel(Serve("luke"), true, CheatMaster.WIN);
+		Until(() => Application.loadedLevelName == Scenes.MISSION_COMPLETE);
 		Until(() => Shown("NextButton"));
 		Host.Wait(6);
 		Assert.DoesNotContain("Sending data...", Drawn);
@@ -242,15 +272,16 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void GameOver_NotLoggedIn_ShowsTheCrystals_RestartAndAbandonAppear_AbandonGoesToTheLobby()
 	{
-		EndLevel(FreePort(), won: false, login: false);
+		Engine.Reset();
+		EndLevel(FreePort(), won: false);
 		GuiResultsLooseManager m = (GuiResultsLooseManager)UnityEngine.Object.FindObjectOfType(typeof(GuiResultsLooseManager));
 		Host.Wait(4);
 		Assert.Equal(Crystals.ToString(), m.CrystalScore.score.text);
 		Assert.Contains("Mission failed", Drawn);
-		Assert.True(Shown("RestartButton"));
-		Assert.True(Shown("AbandonButton"));
+		Assert.True(Shown("GameOverRestart"));
+		Assert.True(Shown("GameOverAbandon"));
 
-		Click("AbandonButton");
+		Click("GameOverAbandon");
 		Until(() => _loaded.Contains(Scenes.LOBBY));
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -258,8 +289,9 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void GameOver_LoggedIn_ASessionEndedAtThePortalBringsTheLoginPopup_ContinueLetsThePlayerLeave()
 	{
+		Engine.Reset();
 		int port = Serve("luke");
-		EndLevel(port, won: false, login: true, afterLogin: () => { _server.Stop(); Serve(null, port); });
+		EndLevel(port, won: false, afterLogin: () => { _server.Stop(); Serve(null, port); });
 		Until(() => Drawn.Contains("Log in to save your progress and your scores."));
 		Assert.False(TheBackEnd.IsLoggedIn);
 
@@ -267,9 +299,22 @@ public class ScreensTests : IDisposable
 		Click("Continue without saving");
 		Host.Wait(3);
 		Assert.False(GuiConnectionPopup.instance.IsErrorPopupVisible());
-		Assert.True(Shown("RestartButton"));
-		Assert.True(Shown("AbandonButton"));
+		Assert.True(Shown("GameOverRestart"));
+		Assert.True(Shown("GameOverAbandon"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]
+	public void GameOver_AfterAPlayedLevel_RestartLoadsItsFirstRoomAgain()
+	{
+		Engine.Reset();
+		string room = PlayLevel(FreePort(), false, CheatMaster.LOSE);
+		Until(() => Application.loadedLevelName == Scenes.GAME_OVER);
+
+		Host.Wait(4);
+		Click("GameOverRestart");
+		Until(() => Application.loadedLevelName == room);
+		Assert.Equal(2, _loaded.Count(n => n == room));
+		Assert.Empty(Engine.Exceptions);
+	}
 }
