@@ -49,7 +49,7 @@ public static class LobbyScene
 		BuildOptions(gui);
 		BuildWinScreens(gui);
 		BuildHelpPopup(gui);
-		BuildConnectionPopup(gui);
+		MenuScenes.ConnectionPopup(gui);
 	}
 
 	// ---- 3D ----
@@ -574,27 +574,9 @@ public static class LobbyScene
 			out help.animShadowColor, out help.animContentColor);
 		Say(Text("HelpTitle", c, 200, 150, 350, 20), StringConsts.GRID_HELP_TITLE);
 		Say(Text("HelpText", c, 200, 180, 350, 120), StringConsts.GRID_HELP_TEXT);
-		help.bt1 = HitPic("HelpClose", c, 320, 320, 110, 30);
+		help.bt1 = Gui<GuiGroup>("HelpClose", c, 320, 320, 110, 30);
 		Say(Text("HelpCloseText", help.bt1.gameObject, 0, 0, 110, 30), StringConsts.BACK);
 		help.defaultColor = Color.white;
 		help.overColor = Color.yellow;
-	}
-
-	// Found by name by GuiCharProfile: the save's sending, error and login popups.
-	static void BuildConnectionPopup(GameObject gui)
-	{
-		GuiConnectionPopup popup = El<GuiConnectionPopup>("ConnectionPopup", gui);
-		popup.depth = -6;
-		GameObject c = PopupPanel("Connection", popup.gameObject, out popup.animSize, out popup.animBlackColor,
-			out popup.animShadowColor, out popup.animContentColor);
-		popup.popupText = Text("ConnectionText", c, 200, 160, 350, 100);
-		popup.bt1 = HitPic("ConnectionButton1", c, 230, 300, 130, 30);
-		popup.bt1Text = Text("ConnectionButton1Text", popup.bt1.gameObject, 0, 0, 130, 30);
-		popup.bt2 = HitPic("ConnectionButton2", c, 390, 300, 130, 30);
-		popup.bt2Text = Text("ConnectionButton2Text", popup.bt2.gameObject, 0, 0, 130, 30);
-		popup.waitingPopup = Say(Text("ConnectionWaiting", popup.gameObject, 300, 240, 150, 20), StringConsts.WAITING_FOR_LOGIN);
-		popup.sendingPopup = Say(Text("ConnectionSending", popup.gameObject, 300, 240, 150, 20), StringConsts.SENDING_DATA);
-		popup.defaultColor = Color.white;
-		popup.overColor = Color.yellow;
 	}
 }

@@ -185,13 +185,13 @@ public static class MenuScenes
 		return u;
 	}
 
-	// ---- Connection popup (all three scenes) ----
+	// ---- Connection popup (these three scenes and the lobby) ----
 
 	/// <summary>
 	/// "ConnectionPopup": the animated panel (size, black backdrop, shadow, content with the text and
 	/// two buttons) and the waiting and sending notes, on top of the scene's other controls.
 	/// </summary>
-	static GuiConnectionPopup ConnectionPopup(GameObject gui)
+	public static GuiConnectionPopup ConnectionPopup(GameObject gui)
 	{
 		GuiConnectionPopup p = Gui<GuiConnectionPopup>("ConnectionPopup", gui, 0, 0, 0, 0);
 		p.MouseEnabled = false;

@@ -50,12 +50,13 @@ public static class Host
 	}
 
 	/// <summary>
-	/// The page's query string, pointing at Deploy/ and at the score server on this machine.
+	/// The page's src value: the game in Deploy/, so that the file names the config gives resolve
+	/// there, and its parameters, pointing at Deploy/ and at the score server on this machine.
 	/// </summary>
 	public static string DefaultSrc(int port)
 	{
 		string deploy = "file://" + DeployPath + "/";
-		return "http://127.0.0.1/game.unity3d?config=" + deploy + "lsw-strings-en.xml"
+		return deploy + "game.unity3d?config=" + deploy + "lsw-strings-en.xml"
 			+ "&starWarText=" + deploy + "starwarstext-en.png"
 			+ "&trivia=" + deploy + "starwars-trivia.xml"
 			+ "&be=http://127.0.0.1:" + port + "/Info&retUrl="
@@ -220,7 +221,7 @@ public static class Host
 		screen = Vector3.zero;
 		foreach (GuiObject g in UnityEngine.Object.FindObjectsOfType(typeof(GuiObject)))
 		{
-			if (g.name == name && g.visible && g.finalRect.width > 0)
+			if (g.name == name && Shown(g) && g.finalRect.width > 0)
 			{
 				screen = ToScreen(g.finalRect);
 				return true;
@@ -241,6 +242,20 @@ public static class Host
 			return true;
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// Visible with every GUI element above it.
+	/// </summary>
+	static bool Shown(GuiObject g)
+	{
+		for (Transform t = g.transform; t != null; t = t.parent)
+		{
+			GuiObject o = (GuiObject)t.GetComponent(typeof(GuiObject));
+			if (o != null && !o.visible)
+				return false;
+		}
+		return true;
 	}
 
 	static Vector3 ToScreen(Rect r)

@@ -26,8 +26,12 @@ public class AnimPositionFromTo : Tweenable
 	
 	public bool tweening;
 
-	// Mended: nothing set the tween or the object (AnimSizeFromTo does it in Awake), so every move threw.
-	void Awake () { obj = (GuiObject) gameObject.GetComponent (typeof(GuiObject)); t = new Tween (this); }
+	void Awake ()
+	{
+		// As AnimSizeFromTo does: every move needs the tween and the object.
+		obj = (GuiObject) gameObject.GetComponent (typeof(GuiObject));
+		t = new Tween (this);
+	}
 
 	void Update ()
 	{

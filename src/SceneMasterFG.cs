@@ -273,7 +273,8 @@ public class SceneMasterFG : MonoBehaviour {
 					showGameOver();
 					
 				} else if(_loadingScene == missionComplete) {
-					// Mended: cleared first, else this ran every frame and restarted the fade, so the scene never loaded.
+					// Cleared here, as showGameOver does, so the fade that the load waits for starts
+					// once and not again every frame.
 					_loadingScene = string.Empty;
 					showMissionComplete();
 				} else if( _loadingScene == lobby ) {

@@ -59,7 +59,7 @@ public class ScreensTests : IDisposable
 	/// </summary>
 	void Boot(int port)
 	{
-		Host.Boot(Host.DefaultSrc(port).Replace("http://127.0.0.1/", "file://" + Host.DeployPath + "/"));
+		Host.Boot(Host.DefaultSrc(port));
 		Engine.SceneLoader = name =>
 		{
 			_loaded.Add(name);
