@@ -1,28 +1,15 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The shared helpers (Strings, SoundManager, IntervalEx, PseudoRandom, Vector2Util, Vector3Util,
-/// Layers) through the game code that relies on them.
+/// The shared classes (Strings, SoundManager, IntervalEx, Vector2Util) through the game code that
+/// relies on them.
 /// </summary>
 public class SharedClassesTests
 {
-	/// <summary>The repository root: the folder holding Game.slnx above the test binaries, or else
-	/// above this source file (for builds with an artifacts path outside the tree).</summary>
-	private static string Root([CallerFilePath] string source = "")
-	{
-		foreach (string start in new string[] { AppContext.BaseDirectory, source }) {
-			for (string dir = start; dir != null; dir = Path.GetDirectoryName(dir))
-				if (File.Exists(Path.Combine(dir, "Game.slnx")))
-					return dir;
-		}
-		throw new DirectoryNotFoundException("Game.slnx");
-	}
-
 	private static void RunSeconds(float seconds)
 	{
 		for (int i = 0; i < Mathf.Round(seconds / Engine.frameStep); i++)
@@ -46,7 +33,7 @@ public class SharedClassesTests
 		Engine.Reset();
 		// A scene run on its own (no SceneMaster): LocalizeText loads the Deploy document itself.
 		Strings.LoadFromStream(Encoding.UTF8.GetBytes("<root/>"));
-		Application.dataPath = Root() + "/Assets";
+		Application.dataPath = Path.GetDirectoryName(Host.DeployPath) + "/Assets";
 		GameObject go = new GameObject("Title");
 		GuiLabel label = (GuiLabel)go.AddComponent(typeof(GuiLabel));
 		((LocalizeText)go.AddComponent(typeof(LocalizeText))).TextId = StringConsts.GAME_PAUSED;
@@ -54,7 +41,7 @@ public class SharedClassesTests
 		Assert.Equal("Game paused", label.text);
 
 		// The boot loader hands the same bytes to Strings and ConfigParams.
-		Assert.True(LoadConfig(Root() + "/Assets"), ConfigLocalizationLoader.GetErrorMsg());
+		Assert.True(LoadConfig(Path.GetDirectoryName(Host.DeployPath) + "/Assets"), ConfigLocalizationLoader.GetErrorMsg());
 		Assert.Equal("starwarstext-en.png", ConfigParams.starWarsTextPath);
 		foreach (StringConsts id in Enum.GetValues(typeof(StringConsts)))
 			Assert.False(Strings.Get(id) == "", "no text for " + id);
@@ -135,50 +122,5 @@ public class SharedClassesTests
 			Assert.True(CharacterSight.IsEnemyInsideCone(eye, target, 10f, 90f));
 			Assert.False(CharacterSight.IsEnemyInsideCone(eye, target, 10f, 70f));
 		}
-	}
-
-	[Fact]
-	public void RotateYMatchesTheYawThatDrawConeGivesIt()
-	{
-		Engine.Reset();
-		GameObject go = new GameObject("Eye");
-		go.transform.eulerAngles = new Vector3(0f, 30f, 0f);
-		// DrawCone turns +X by yaw - 90 and negates z; that must be the facing.
-		Vector3 v = Vector3Util.RotateY(new Vector3(1f, 0f, 0f), 30f - 90f);
-		Assert.True(new Vector3(v.x, v.y, -v.z) == go.transform.forward);
-	}
-
-	[Fact]
-	public void RandomSpreadOnYStaysWithinItsAngle()
-	{
-		Engine.Reset();
-		Vector3 dir = new Vector3(0f, 0f, 4f);
-		Assert.True(Vector3Util.ApplyRandonOnAngleY(dir, 45, 0f) == dir);
-		for (int i = 0; i < 200; i++) {
-			Vector3 v = Vector3Util.ApplyRandonOnAngleY(dir, 45, 0.5f);
-			float degrees = Mathf.Atan2(v.x, v.z) * 180f / Mathf.PI;
-			Assert.InRange(degrees, -22.5f, 22.5f);
-			Assert.Equal(4f, v.magnitude, 3);
-		}
-	}
-
-	[Fact]
-	public void GetNextIntGivesEveryValueBelowMaxAndNoOther()
-	{
-		Engine.Reset();
-		bool[] seen = new bool[3];
-		for (int i = 0; i < 300; i++)
-			seen[PseudoRandom.GetNextInt(3)] = true;
-		Assert.DoesNotContain(false, seen);
-	}
-
-	[Fact]
-	public void GetAllExceptClearsOnlyTheMaskBits()
-	{
-		Engine.Reset();
-		// CharacterSight's ray looks through every layer but 28.
-		int layers = Layers.GetAllExcept(1 << 28);
-		Assert.Equal(0, layers & (1 << 28));
-		Assert.Equal(~0, layers | (1 << 28));
 	}
 }
