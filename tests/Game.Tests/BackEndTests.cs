@@ -176,4 +176,36 @@ public class BackEndTests : IDisposable
 		string[] errors = log.ToString().Split("[BackEnd][getToken] Error");
 		Assert.Equal(1 + 5, errors.Length - 1);
 	}
+
+	[Fact]
+	public void ServerNeverAnswers_LoadTimesOutAfter39sAndRetries()
+	{
+		Setup("Ann", serverUp: false);
+		// Accepts every connection and holds it without a reply.
+		TcpListener hold = new TcpListener(IPAddress.Loopback, 0);
+		hold.Start();
+		var held = new System.Collections.Concurrent.ConcurrentQueue<TcpClient>();
+		System.Threading.Tasks.Task.Run(() => { try { while (true) held.Enqueue(hold.AcceptTcpClient()); } catch (Exception) { } });
+		LegoBackEnd.SetURI("http://127.0.0.1:" + ((IPEndPoint)hold.LocalEndpoint).Port + "/hiscore/Info");
+		TextWriter output = Engine.Output;
+		StringWriter log = new StringWriter();
+		Engine.Output = log;
+		try
+		{
+			// One retry: two requests of 39 s each with a 5 s wait between (the stand-in stalls
+			// about 5 s of wall time on each unanswered request).
+			Assert.Equal(CommResult.DONE_TIMEOUT, Run(cb => _backEnd.Load(cb, 1), 2000));
+		}
+		finally
+		{
+			Engine.Output = output;
+			hold.Stop();
+			foreach (TcpClient c in held) c.Close();
+		}
+		Assert.Equal(CommResult.DONE_TIMEOUT, _backEnd.GetCommandResult());
+		Assert.InRange(Time.realtimeSinceStartup, 2 * 39f + 5f, 2 * 39f + 5f + 1f);
+		Assert.Equal(2, log.ToString().Split("[BackEnd][getToken] Timeout").Length - 1);
+		Assert.DoesNotContain("[BackEnd][getToken] Error", log.ToString());
+		Assert.Equal(2, held.Count);
+	}
 }

@@ -98,7 +98,7 @@ public class DroidTests
 	/// A droid as a room holds one: root with avatar, controller and action matcher, a rig with the
 	/// bones the avatar looks for, and the state master with one child object per state.
 	/// </summary>
-	static DroidStateMaster Droid(string name, Vector3 pos, Team team, string firstState)
+	internal static DroidStateMaster Droid(string name, Vector3 pos, Team team, string firstState)
 	{
 		GameObject root = new GameObject(name);
 		root.transform.position = pos;
@@ -131,7 +131,7 @@ public class DroidTests
 		return (ActionMatcher)dsm.parentGO.GetComponent(typeof(ActionMatcher));
 	}
 
-	static BattleDroid Avatar(DroidStateMaster dsm)
+	internal static BattleDroid Avatar(DroidStateMaster dsm)
 	{
 		return (BattleDroid)dsm.parentGO.GetComponent(typeof(BattleDroid));
 	}
