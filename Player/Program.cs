@@ -264,11 +264,13 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Prints what the GUI drew on the last frame.
+	/// Prints what the GUI drew on the last frame, and the sounds played since the last show.
 	/// </summary>
 	public static void Show(TextWriter output)
 	{
 		output.WriteLine("scene: " + Application.loadedLevelName);
+		output.WriteLine("sounds: " + string.Join(", ", Engine.AudioPlayed));
+		Engine.AudioPlayed.Clear();
 		foreach (Engine.GuiItem item in Engine.GuiRecord)
 		{
 			output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0,-9} \"{1}\" at ({2:0},{3:0}) {4:0}x{5:0}",

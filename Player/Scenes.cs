@@ -41,6 +41,12 @@ public static partial class Scenes
 	{
 		GameObject master = Obj("SceneMaster", null, typeof(SceneMasterFG), typeof(SoundManager), typeof(Interval));
 		Obj("BackEnd", master, typeof(BackEnd));
+		// No sound files: a blank clip for each sound, named as SoundManager looks them up.
+		string[] sounds = Enum.GetNames(typeof(SndId));
+		SoundList list = Add<SoundList>(master);
+		list.soundClips = new AudioClip[sounds.Length];
+		for (int i = 0; i < sounds.Length; i++)
+			list.soundClips[i] = new AudioClip { name = sounds[i] };
 
 		SceneMasterFG fg = Get<SceneMasterFG>(master);
 		fg.splash = SPLASH;
