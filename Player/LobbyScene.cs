@@ -221,7 +221,9 @@ public static class LobbyScene
 	{
 		GuiTooltip tip = El<GuiTooltip>("Tooltip", gui, 0, 0, 200, 20);
 		tip.depth = -10;
-		Text("TooltipText", tip.gameObject, 0, 0, 200, 20);
+		// Laid out as the saved scene holds it (the editor draws the GUI): the tooltip measures its
+		// text against the label's drawn width before it is first drawn.
+		Text("TooltipText", tip.gameObject, 0, 0, 200, 20).finalRect = new Rect(0, 0, 200, 20);
 	}
 
 	// The hero badge at the top: a click opens the hero's profile (GuiCharacterName).

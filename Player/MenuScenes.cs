@@ -25,6 +25,8 @@ public static class MenuScenes
 	public static void Splash()
 	{
 		GameObject gui = GuiTree("SplashGUI", null);
+		// The scene's own camera: the connection popup plays its hover sound at the main camera.
+		Obj("SplashCamera", gui, typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
 		GuiSplashManager splash = Add<GuiSplashManager>(gui);
 
 		GuiGroup elements = Group("SplashElements", gui);

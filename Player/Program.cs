@@ -264,13 +264,27 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Prints what the GUI drew on the last frame, and the sounds played since the last show.
+	/// Prints what the GUI drew on the last frame, the sounds played since the last show and those
+	/// playing, and the camera's and the hero's places.
 	/// </summary>
 	public static void Show(TextWriter output)
 	{
 		output.WriteLine("scene: " + Application.loadedLevelName);
 		output.WriteLine("sounds: " + string.Join(", ", Engine.AudioPlayed));
 		Engine.AudioPlayed.Clear();
+		// The sources playing on (music, background, loops), with the volume each plays at.
+		output.Write("playing:");
+		foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
+			if (source.isPlaying)
+				output.Write(string.Format(CultureInfo.InvariantCulture, " {0} at {1:0.00}{2};", source.clip.name, source.volume, source.loop ? " looped" : ""));
+		output.WriteLine();
+		// The 3D view: where the main camera stands, and the hero the game finds as the player.
+		if (Camera.main != null)
+			output.WriteLine("camera: " + Camera.main.transform.position);
+		GameObject hero = GameObject.FindWithTag("Player");
+		PlayerStateMaster state = hero != null ? (PlayerStateMaster)hero.GetComponent(typeof(PlayerStateMaster)) : null;
+		if (state != null)
+			output.WriteLine("hero: " + hero.name + " at " + hero.transform.position + ", " + state.currentState.GetType().Name);
 		foreach (Engine.GuiItem item in Engine.GuiRecord)
 		{
 			output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0,-9} \"{1}\" at ({2:0},{3:0}) {4:0}x{5:0}",

@@ -14,8 +14,9 @@ public static partial class Scenes
 
 	/// <summary>
 	/// What every room holds: the room root with one inactive group per side and layer (the exit
-	/// to the next room in each), the floor on layer 20 under both spawn points, the checkpoints,
-	/// the managers and singletons the room code calls, the path grid and the ally squad.
+	/// to the next room in each), the floor on layer 20 under both spawn points with a wall and a
+	/// camera limit marker at each end, the checkpoints, the managers and singletons the room code
+	/// calls, the path grid and the ally squad.
 	/// </summary>
 	static void BuildRoom(string name)
 	{
@@ -27,6 +28,14 @@ public static partial class Scenes
 		sides.separatistSides = RoomKit.Sides("Separatist", room, layers, -RoomKit.EXIT_X);
 
 		RoomKit.Box("Floor", room, new Vector3(0, -0.5f, 0), new Vector3(2 * RoomKit.HALF_LENGTH, 1, 12), false).layer = 20;
+		// At each floor end: a wall, and the marker of the camera's limit there.
+		foreach (int side in new int[] { -1, 1 })
+		{
+			RoomKit.Box("Wall", room, new Vector3(side * (RoomKit.HALF_LENGTH + 0.5f), 5, 0), new Vector3(1, 10, 12), false);
+			GameObject limit = Obj(side < 0 ? "RoomMin" : "RoomMax", room);
+			limit.transform.position = new Vector3(side * RoomKit.HALF_LENGTH, 0, 0);
+			Add<RoomLimit>(limit).type = side < 0 ? RoomLimit.LimitType.Min : RoomLimit.LimitType.Max;
+		}
 		RoomKit.Marker("EntitySpawnPointRepublic", room, new Vector3(-RoomKit.SPAWN_X, 1, 0));
 		RoomKit.Marker("EntitySpawnPointSeparatist", room, new Vector3(RoomKit.SPAWN_X, 1, 0));
 
@@ -50,16 +59,6 @@ public static partial class Scenes
 		Add<ParticleEmitter>(particles.sparks);
 		Add<ParticleEmitter>(particles.smoke);
 
-		// The fade between rooms: a camera that shows a plane sliding across it.
-		GameObject transition = Obj("TransitionPlane", room);
-		GameObject transitionCamera = Obj("TransitionCamera", transition, typeof(Camera));
-		TransitionPlane plane = Add<TransitionPlane>(transition);
-		plane.plane = Obj("Plane", transitionCamera, typeof(MeshRenderer));
-		plane.fadeTime = 1;
-		plane.fadeInFrom = new Vector3(-3, 0, 2);
-		plane.fadeInTo = plane.fadeOutFrom = new Vector3(0, 0, 2);
-		plane.fadeOutTo = new Vector3(3, 0, 2);
-
 		GameObject map = Obj("PathMap", room);
 		PathGrid grid = Add<PathGrid>(map);
 		grid.posY = 5;
@@ -68,6 +67,22 @@ public static partial class Scenes
 		Obj("PointB", map).transform.position = new Vector3(RoomKit.HALF_LENGTH, 0, 5);
 
 		Obj("RoomManagers", room, typeof(NPCGroup)).tag = "RoomManagers";
+	}
+
+	/// <summary>
+	/// The fade between rooms: a camera that shows a plane sliding across it. On the persistent
+	/// start object, so that it wipes in before a room change and out after it.
+	/// </summary>
+	static void BuildTransition(GameObject master)
+	{
+		GameObject transition = Obj("TransitionPlane", master);
+		GameObject transitionCamera = Obj("TransitionCamera", transition, typeof(Camera));
+		TransitionPlane plane = Add<TransitionPlane>(transition);
+		plane.plane = Obj("Plane", transitionCamera, typeof(MeshRenderer));
+		plane.fadeTime = 1;
+		plane.fadeInFrom = new Vector3(-3, 0, 2);
+		plane.fadeInTo = plane.fadeOutFrom = new Vector3(0, 0, 2);
+		plane.fadeOutTo = new Vector3(3, 0, 2);
 	}
 
 	/// <summary>

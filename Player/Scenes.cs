@@ -59,7 +59,14 @@ public static partial class Scenes
 		GameObject cam = Obj("ScrollCamera_V2", master, typeof(Camera), typeof(AudioListener), typeof(SmoothFollow));
 		cam.tag = "MainCamera";
 		fg.gameCamera = Get<Camera>(cam);
-		Get<SmoothFollow>(cam).mainCamera = fg.gameCamera;
+		SmoothFollow follow = Get<SmoothFollow>(cam);
+		follow.mainCamera = fg.gameCamera;
+		// Behind and above the hero as LocateCamera places it, pulled back by up to 3 for enemies
+		// within 10.
+		follow.distanceFromPlayer = new Vector3(0, 4.51f, 7.3f);
+		follow.maxCombatRadius = 10;
+		follow.maxZoomOut = 3;
+		BuildTransition(master);
 
 		fg.preloaderObj = BuildPreloader(master);
 		fg.mainGUI = BuildMainGuiPrefab(master);
@@ -108,6 +115,9 @@ public static partial class Scenes
 		tm.overColorGlow = Color.white;
 		tm.correctColorGlow = Color.green;
 		tm.incorrectColorGlow = Color.red;
+		tm.mouseOver = new AudioClip { name = "mouseOver" };
+		tm.triviaRight = new AudioClip { name = "triviaRight" };
+		tm.triviaWrong = new AudioClip { name = "triviaWrong" };
 		Label("Question", trivia, 100, 150, 550, 40, "");
 		string[] letters = { "A", "B", "C" };
 		for (int i = 0; i < 3; i++)

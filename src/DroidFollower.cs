@@ -121,7 +121,7 @@ public class DroidFollower : MonoBehaviour, IState {
 							_evading = true;
 							_accumTimeEvading = 0f;
 							// Turn the translation dir a little bit.
-							_translationDir *= PseudoRandom.GetNextSingle();
+							_translationDir = Quaternion.Euler(0, 90 * PseudoRandom.GetNextSingle(), 0) * _translationDir;
 							_translationDir.Normalize();
 							_cc.SimpleMove(_translationDir * _sm.persuitSpeed);
 						}
@@ -167,7 +167,7 @@ public class DroidFollower : MonoBehaviour, IState {
 							_evading = true;
 							_accumTimeEvading = 0f;
 							// Turn the translation dir a little bit.
-							_translationDir *= PseudoRandom.GetNextSingle();
+							_translationDir = Quaternion.Euler(0, 90 * PseudoRandom.GetNextSingle(), 0) * _translationDir;
 							_translationDir.Normalize();
 							_cc.SimpleMove(_translationDir * _sm.persuitSpeed);
 						}

@@ -596,6 +596,7 @@ public class GuiMainMenuManager : MonoBehaviour
       //Character Profile -----
       case  CHARACTER_PROFILE:
 	GuiCharProfile.instance.Hide();
+	enableHotspot(GuiMainMenuManager.instance.LevelGridHotspot);
 	break;
 
       //Level Selection -----

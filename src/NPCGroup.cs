@@ -48,8 +48,9 @@ public class NPCGroup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// False when another member stands closer than minDistance ahead of pos along dir (XZ), so
-	/// members do not walk into each other.
+	/// False when another member stands closer than minDistance ahead of pos along dir (XZ), or a
+	/// ray cast along dir hits anything (the hero, a wall) within minDistance, so members do not
+	/// walk into each other or into the hero and walls.
 	/// </summary>
 	public bool CanMove(Vector3 pos, Vector3 dir, int memberNum, float minDistance)
 	{
@@ -63,6 +64,7 @@ public class NPCGroup : MonoBehaviour
 			if(toMember.magnitude < minDistance && toMember.x * dir.x + toMember.z * dir.z > 0)
 				return false;
 		}
-		return true;
+		RaycastHit hit;
+		return !Physics.Raycast(pos, dir, out hit, minDistance);
 	}
 }

@@ -1,13 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays the game's sounds by SndId through a static API. One SoundManager component (DelayHack adds
-/// it to "Managers") does the work; before it exists the calls do nothing, except that a fade's
-/// callback comes at once. A sound's clip is the one in SoundList.soundClips named like the
-/// sound, and a sound without a clip is not played. Every clip starts through
-/// AudioSource.PlayClipAtPoint at its volume, so this class keeps what is playing: the music, the
-/// background loop and the looped sounds. Fades run on real time, so they end while the game is
-/// paused with Time.timeScale = 0.
+/// Plays the game's sounds by SndId through a static API. One SoundManager component does the work
+/// (the Player adds it and SoundList to the persistent "SceneMaster"; DelayHack, which would add
+/// them to a "Managers", is not started, as a persistent "Managers" would be found instead of each
+/// room's own); before it exists the calls do nothing, except that a fade's callback comes at
+/// once. A sound's clip is the one in SoundList.soundClips named like the sound, and a sound
+/// without a clip is not played. The music, the background loop and the looped sounds play
+/// through AudioSources on this object, so they pause, fade and follow volume changes while they
+/// play; other sounds start through AudioSource.PlayClipAtPoint. Fades run on real time, so they
+/// end while the game is paused with Time.timeScale = 0.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
@@ -129,13 +132,27 @@ public class SoundManager : MonoBehaviour
 	static float _fxVolume = 1f;
 	
 	/// <summary>
-	/// The music, the background loop and the looped sounds playing; null where nothing plays. The
-	/// index in _loops is the handle that StopSound takes.
+	/// The music, the background loop and the looped sounds, each with the entry it plays (null
+	/// where nothing plays). The index in _loops is the handle that StopSound takes.
 	/// </summary>
 	SoundProp _music;
 	SoundProp _background;
 	SoundProp[] _loops = new SoundProp[MAX_CHANNELS];
-	bool _paused;
+	AudioSource _musicSource;
+	AudioSource _backgroundSource;
+	AudioSource[] _loopSources = new AudioSource[MAX_CHANNELS];
+	List<AudioSource> _paused = new List<AudioSource>();
+	
+	/// <summary>
+	/// The fades' share of the volume: _fadeIn ramps the music up, _fadeOut ramps the music (and with
+	/// _fadeOutAll every sound) down from _fadeOutFrom.
+	/// </summary>
+	float _fadeIn = 1f;
+	float _fadeInStart;
+	float _fadeInSecs;
+	float _fadeOut = 1f;
+	float _fadeOutFrom = 1f;
+	float _fadeOutStart;
 	
 	bool _fadingOut;
 	bool _fadeOutAll;
@@ -143,37 +160,49 @@ public class SoundManager : MonoBehaviour
 	SoundManagerCallback _fadeOutCallback;
 	
 	/// <summary>
-	/// Volumes run from 0 to 1. A sound starts at its own volume times MasterVolume times
-	/// MusicVolume or FxVolume.
+	/// Volumes run from 0 to 1. A sound plays at its own volume times MasterVolume times
+	/// MusicVolume or FxVolume, and a change reaches what is playing at once.
 	/// </summary>
 	public static float MasterVolume {
 		get { return _masterVolume; }
-		set { _masterVolume = value; }
+		set { _masterVolume = value; applyVolumes(); }
 	}
 	
 	public static float MusicVolume {
 		get { return _musicVolume; }
-		set { _musicVolume = value; }
+		set { _musicVolume = value; applyVolumes(); }
 	}
 	
 	public static float FxVolume {
 		get { return _fxVolume; }
-		set { _fxVolume = value; }
+		set { _fxVolume = value; applyVolumes(); }
 	}
 	
 	void Awake()
 	{
 		_instance = this;
+		_musicSource = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
+		_backgroundSource = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
+		for (int i = 0; i < MAX_CHANNELS; ++i)
+			_loopSources[i] = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
 	}
 	
 	void Update()
 	{
-		if (_fadingOut && Time.realtimeSinceStartup >= _fadeOutEnd) {
+		float now = Time.realtimeSinceStartup;
+		if (_fadeIn < 1f)
+			_fadeIn = now - _fadeInStart >= _fadeInSecs ? 1f : (now - _fadeInStart) / _fadeInSecs;
+		if (_fadingOut)
+			_fadeOut = _fadeOutFrom * (now >= _fadeOutEnd ? 0f : 1f - (now - _fadeOutStart) / (_fadeOutEnd - _fadeOutStart));
+		applyVolumes();
+		
+		if (_fadingOut && now >= _fadeOutEnd) {
 			_fadingOut = false;
+			_fadeOut = 1f;
 			if (_fadeOutAll)
 				StopAll();
 			else
-				_music = null;
+				stop(ref _music, _musicSource);
 			
 			// Cleared before the call, so the callback may start new music or another fade.
 			SoundManagerCallback callback = _fadeOutCallback;
@@ -193,12 +222,18 @@ public class SoundManager : MonoBehaviour
 			return -1;
 		
 		SoundProp prop = _sounds[(int)id];
-		if (!play(prop, pos) || !prop.loop)
+		AudioClip clip = clipOf(prop);
+		if (clip == null)
 			return -1;
+		if (!prop.loop) {
+			AudioSource.PlayClipAtPoint(clip, pos, volumeOf(prop));
+			return -1;
+		}
 		
 		for (int i = 0; i < MAX_CHANNELS; ++i) {
 			if (_instance._loops[i] == null) {
 				_instance._loops[i] = prop;
+				play(_instance._loopSources[i], clip, true);
 				return i;
 			}
 		}
@@ -224,7 +259,7 @@ public class SoundManager : MonoBehaviour
 		if (_instance == null || handle == -1)
 			return;
 		
-		_instance._loops[handle] = null;
+		stop(ref _instance._loops[handle], _instance._loopSources[handle]);
 	}
 	
 	/// <summary>
@@ -236,22 +271,33 @@ public class SoundManager : MonoBehaviour
 		if (_instance == null)
 			return;
 		
-		_instance._music = null;
-		_instance._background = null;
+		stop(ref _instance._music, _instance._musicSource);
+		stop(ref _instance._background, _instance._backgroundSource);
 		for (int i = 0; i < MAX_CHANNELS; ++i)
-			_instance._loops[i] = null;
+			stop(ref _instance._loops[i], _instance._loopSources[i]);
 	}
 	
 	/// <summary>
-	/// PauseAll(true) holds the music, the background and the looped sounds where they are, and
-	/// PauseAll(false) lets them go on. Paused music does not count as playing.
+	/// PauseAll(true) pauses the music, the background and the looped sounds that are playing, and
+	/// PauseAll(false) resumes them. Paused music does not count as playing.
 	/// </summary>
 	public static void PauseAll(bool pause)
 	{
 		if (_instance == null)
 			return;
 		
-		_instance._paused = pause;
+		if (pause) {
+			pauseIfPlaying(_instance._musicSource);
+			pauseIfPlaying(_instance._backgroundSource);
+			for (int i = 0; i < MAX_CHANNELS; ++i)
+				pauseIfPlaying(_instance._loopSources[i]);
+		} else {
+			// A source stopped meanwhile has no clip, and one started again plays already.
+			foreach (AudioSource source in _instance._paused)
+				if (!source.isPlaying)
+					source.Play();
+			_instance._paused.Clear();
+		}
 	}
 	
 	/// <summary>
@@ -263,8 +309,8 @@ public class SoundManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Replaces the music with id. Music that is not looped still counts as playing until it is
-	/// stopped or faded out, as no clip lengths are known.
+	/// Replaces the music with id. Music that is not looped stops counting as playing once its clip
+	/// has played through.
 	/// </summary>
 	public static void PlayMusic(SndId id, bool loop)
 	{
@@ -272,7 +318,13 @@ public class SoundManager : MonoBehaviour
 			return;
 		
 		SoundProp prop = _sounds[(int)id];
-		_instance._music = play(prop, _instance.transform.position) ? prop : null;
+		AudioClip clip = clipOf(prop);
+		_instance._fadeIn = 1f;
+		stop(ref _instance._music, _instance._musicSource);
+		if (clip == null)
+			return;
+		_instance._music = prop;
+		play(_instance._musicSource, clip, loop);
 	}
 	
 	/// <summary>
@@ -284,22 +336,34 @@ public class SoundManager : MonoBehaviour
 			return;
 		
 		SoundProp prop = _sounds[(int)id];
-		_instance._background = play(prop, _instance.transform.position) ? prop : null;
+		AudioClip clip = clipOf(prop);
+		stop(ref _instance._background, _instance._backgroundSource);
+		if (clip == null)
+			return;
+		_instance._background = prop;
+		play(_instance._backgroundSource, clip, true);
 	}
 	
 	/// <summary>
-	/// Starts the music id. A clip starts at one volume, so the music starts at its volume and secs
-	/// adds nothing.
+	/// Starts the music id silent and ramps it up to its volume over secs seconds.
 	/// </summary>
 	public static void FadeInMusic(SndId id, float secs)
 	{
 		PlayMusic(id);
+		if (_instance == null)
+			return;
+		
+		_instance._fadeIn = 0f;
+		_instance._fadeInStart = Time.realtimeSinceStartup;
+		_instance._fadeInSecs = secs;
+		applyVolumes();
 	}
 	
 	/// <summary>
-	/// Stops the music secs seconds from now, then calls callback. Scene changes wait for that call,
-	/// so it comes even with no music playing, and at once with no SoundManager. A fade started
-	/// during another restarts the count, and both callbacks come at its end.
+	/// Ramps the music down to silence over secs seconds, stops it, then calls callback. Scene changes
+	/// wait for that call, so it comes even with no music playing, and at once with no SoundManager.
+	/// A fade started during another restarts the count from the volume reached, and both callbacks
+	/// come at its end.
 	/// </summary>
 	public static void FadeOutMusic(float secs, SoundManagerCallback callback)
 	{
@@ -316,7 +380,7 @@ public class SoundManager : MonoBehaviour
 	
 	public static bool IsPlayingMusic()
 	{
-		return _instance != null && _instance._music != null && !_instance._paused;
+		return _instance != null && _instance._musicSource.isPlaying;
 	}
 	
 	static void fadeOut(float secs, SoundManagerCallback callback, bool all)
@@ -329,26 +393,74 @@ public class SoundManager : MonoBehaviour
 		
 		_instance._fadeOutAll = all || (_instance._fadingOut && _instance._fadeOutAll);
 		_instance._fadingOut = true;
+		_instance._fadeOutFrom = _instance._fadeOut;
+		_instance._fadeOutStart = Time.realtimeSinceStartup;
 		_instance._fadeOutEnd = Time.realtimeSinceStartup + secs;
 		_instance._fadeOutCallback += callback;
 	}
 	
 	/// <summary>
-	/// Starts prop's clip at pos and its volume; false when it has no clip.
+	/// prop's clip in SoundList.soundClips; null when it has none.
 	/// </summary>
-	static bool play(SoundProp prop, Vector3 pos)
+	static AudioClip clipOf(SoundProp prop)
 	{
 		SoundList list = FindObjectOfType(typeof(SoundList)) as SoundList;
 		if (list == null || list.soundClips == null)
-			return false;
+			return null;
 		
-		foreach (AudioClip clip in list.soundClips) {
-			if (clip != null && clip.name == prop.name) {
-				float typeVolume = prop.type == SndType.SND_MUSIC ? _musicVolume : _fxVolume;
-				AudioSource.PlayClipAtPoint(clip, pos, prop.volume / 100f * _masterVolume * typeVolume);
-				return true;
-			}
+		foreach (AudioClip clip in list.soundClips)
+			if (clip != null && clip.name == prop.name)
+				return clip;
+		return null;
+	}
+	
+	static float volumeOf(SoundProp prop)
+	{
+		float typeVolume = prop.type == SndType.SND_MUSIC ? _musicVolume : _fxVolume;
+		return prop.volume / 100f * _masterVolume * typeVolume;
+	}
+	
+	/// <summary>
+	/// Sets the volume of what is playing from the volumes and the fades.
+	/// </summary>
+	static void applyVolumes()
+	{
+		if (_instance == null)
+			return;
+		
+		float others = _instance._fadeOutAll ? _instance._fadeOut : 1f;
+		if (_instance._music != null)
+			_instance._musicSource.volume = volumeOf(_instance._music) * _instance._fadeIn * _instance._fadeOut;
+		if (_instance._background != null)
+			_instance._backgroundSource.volume = volumeOf(_instance._background) * others;
+		for (int i = 0; i < MAX_CHANNELS; ++i)
+			if (_instance._loops[i] != null)
+				_instance._loopSources[i].volume = volumeOf(_instance._loops[i]) * others;
+	}
+	
+	static void play(AudioSource source, AudioClip clip, bool loop)
+	{
+		source.clip = clip;
+		source.loop = loop;
+		applyVolumes();
+		source.Play();
+	}
+	
+	/// <summary>
+	/// Stops source and forgets its entry and clip, so that resuming after a pause leaves it stopped.
+	/// </summary>
+	static void stop(ref SoundProp prop, AudioSource source)
+	{
+		prop = null;
+		source.Stop();
+		source.clip = null;
+	}
+	
+	static void pauseIfPlaying(AudioSource source)
+	{
+		if (source.isPlaying) {
+			source.Pause();
+			_instance._paused.Add(source);
 		}
-		return false;
 	}
 }

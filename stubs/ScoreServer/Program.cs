@@ -12,7 +12,7 @@ namespace ScoreServer
 		{
 			int port = 8642;
 			string user = null;
-			string loginUrl = string.Empty;
+			string loginUrl = null;
 			double roundSeconds = Server.DefaultRoundSeconds;
 
 			for (int i = 0; i + 1 < args.Length; i += 2)
@@ -30,7 +30,7 @@ namespace ScoreServer
 			}
 
 			Server server = new Server(roundSeconds);
-			server.Start(port, user, loginUrl);
+			server.Start(port, user, loginUrl ?? "http://127.0.0.1:" + port + "/signin");
 			Console.WriteLine("Score server stand-in on http://127.0.0.1:{0}/ (user: {1})", port, user ?? "none, not logged in");
 
 			ManualResetEventSlim stop = new ManualResetEventSlim();

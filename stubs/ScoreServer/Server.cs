@@ -292,8 +292,8 @@ namespace ScoreServer
 			return Ok("savescoretotoplist", string.Empty);
 		}
 
-		// The kept bests that match the optional stage and difficulty (hero), best first; a user
-		// appears once per stage and hero.
+		// Each user once, best first, among the kept bests that match the optional stage and
+		// difficulty (hero): the sum over stages of the user's best score on each stage.
 		private string TopList(XElement root)
 		{
 			int? stage = root.Element("stage") == null ? (int?)null : Int(root, "stage");
@@ -301,13 +301,16 @@ namespace ScoreServer
 
 			var rows = best
 				.Where(p => (stage == null || p.Key.Item2 == stage) && (hero == null || p.Key.Item3 == hero))
-				.OrderByDescending(p => p.Value).ThenBy(p => p.Key.Item1, StringComparer.Ordinal)
+				.GroupBy(p => (p.Key.Item1, p.Key.Item2), p => p.Value)
+				.GroupBy(g => g.Key.Item1, g => g.Max())
+				.Select(g => (User: g.Key, Score: g.Sum()))
+				.OrderByDescending(r => r.Score).ThenBy(r => r.User, StringComparer.Ordinal)
 				.Take(TopListLength);
 
 			StringBuilder sb = new StringBuilder("<data>");
-			foreach (var p in rows)
+			foreach (var r in rows)
 			{
-				sb.AppendFormat(CultureInfo.InvariantCulture, "<scoredata user=\"{0}\" totalscore=\"{1}\"/>", SecurityElement.Escape(p.Key.Item1), p.Value);
+				sb.AppendFormat(CultureInfo.InvariantCulture, "<scoredata user=\"{0}\" totalscore=\"{1}\"/>", SecurityElement.Escape(r.User), r.Score);
 			}
 			sb.Append("</data>");
 			return Ok("questformatsearchtoplist", sb.ToString());

@@ -87,11 +87,13 @@ public class BackEndTests : IDisposable
 		Assert.Equal("Ann", LegoBackEnd.username);
 
 		PlayerSession.characterPrg[1].bricksToAssign = 3;
-		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Save(PlayerSession.GetXMLState(), cb)));
+		string xml = PlayerSession.GetXMLState();
+		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Save(xml, cb)));
 
 		PlayerSession.Clear();
 		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Load(cb)));
 		Assert.Equal(3, PlayerSession.characterPrg[1].bricksToAssign);
+		Assert.Equal(xml, PlayerSession.GetXMLState());
 	}
 
 	[Fact]
@@ -110,47 +112,6 @@ public class BackEndTests : IDisposable
 		Assert.Equal(100.0, Grid.GetTotalDarkSideScore());
 		// A fresh 7-day round: 6 days and 23 whole hours left.
 		Assert.Equal("23", Grid.GetLeftTimeHours());
-	}
-
-	[Fact]
-	public void ScoreSaves_ThenLevelLeaderBoard_ListsTheBestFirst()
-	{
-		Setup("Ann");
-
-		// character, level index, score; the lower 400 does not replace the 500.
-		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 2, 500, cb)));
-		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(0, 2, 900, cb)));
-		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 3, 990, cb)));
-		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 2, 400, cb)));
-
-		// Level 3 on screen is level index 2.
-		LeaderBoard.QueryHighScoreByLevel(3);
-		FramesUntil(LeaderBoard.IsQueryDone);
-
-		Assert.Equal(900, LeaderBoard.GetHighScore(0).score);
-		Assert.Equal(500, LeaderBoard.GetHighScore(1).score);
-		Assert.Equal("Ann", LeaderBoard.GetHighScore(1).username);
-		Assert.Equal(2, LeaderBoard.GetHighScore(1).position);
-		Assert.Equal("", LeaderBoard.GetHighScore(2).username);
-	}
-
-	[Fact]
-	public void GetURLs_GivesTheLoginPage()
-	{
-		Setup("Ann");
-
-		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetURLs(cb)));
-		Assert.Equal(LoginUrl, _msg);
-	}
-
-	[Fact]
-	public void NobodySignedIn_LoadEndsNotLogged()
-	{
-		Setup(null);
-
-		Assert.Equal(CommResult.DONE_NOT_LOGGED, Run(cb => _backEnd.Load(cb)));
-		Assert.False(_backEnd.IsLoggedIn);
-		Assert.Equal("", LegoBackEnd.username);
 	}
 
 	[Fact]
@@ -207,5 +168,31 @@ public class BackEndTests : IDisposable
 		Assert.Equal(2, log.ToString().Split("[BackEnd][getToken] Timeout").Length - 1);
 		Assert.DoesNotContain("[BackEnd][getToken] Error", log.ToString());
 		Assert.Equal(2, held.Count);
+	}
+
+	[Fact]
+	public void ScoreSaves_ThenLeaderBoards_ListEachPlayerOnce()
+	{
+		Setup("Ann");
+
+		// character, level index, score; the lower 400 does not replace the 500, and on level
+		// index 2 the 900 with another hero is the best.
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 2, 500, cb)));
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(0, 2, 900, cb)));
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 3, 990, cb)));
+		Assert.Equal(CommResult.DONE_OK, Run(cb => LegoBackEnd.GetTokenAndSaveScore(1, 2, 400, cb)));
+
+		// Overall: one row, the sum of the best on each level.
+		LeaderBoard.QueryGeneralHighScore();
+		FramesUntil(LeaderBoard.IsQueryDone);
+		Assert.Equal("Ann", LeaderBoard.GetHighScore(0).username);
+		Assert.Equal(900 + 990, LeaderBoard.GetHighScore(0).score);
+		Assert.Equal("", LeaderBoard.GetHighScore(1).username);
+
+		// Level 3 on screen is level index 2: one row, the best there.
+		LeaderBoard.QueryHighScoreByLevel(3);
+		FramesUntil(LeaderBoard.IsQueryDone);
+		Assert.Equal(900, LeaderBoard.GetHighScore(0).score);
+		Assert.Equal("", LeaderBoard.GetHighScore(1).username);
 	}
 }

@@ -357,4 +357,34 @@ public class DroidTests
 		Assert.Equal(new Vector3(1.5f, 1, -2), group.GetPositionInFormation(1));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void FreedTroopersPassTheHeroRoundTheRoomWithoutJamming()
+	{
+		Engine.Reset();
+		GameObject hero = Room(new Vector3(0.5f, 1, 0.5f));
+		GameObject roomManagers = new GameObject("RoomManagers");
+		roomManagers.tag = "RoomManagers";
+		NPCGroup group = Add<NPCGroup>(roomManagers);
+		// In front of the hero, who faces +z: their ways to their places behind him run through his spot.
+		DroidStateMaster[] allies = {
+			Droid("Trooper1", new Vector3(0.5f, 1, 6.5f), Team.REPUBLIC, "Idle"),
+			Droid("Trooper2", new Vector3(0.5f, 1, 8.5f), Team.REPUBLIC, "Idle") };
+		Engine.EndScene();
+		Engine.Frame();
+		foreach (DroidStateMaster ally in allies)
+		{
+			ally.npcType = DroidStateMaster.NPCType.Trooper;
+			group.AddFollower(ally.parentGO);
+		}
+
+		// Round the room; after each stop the hero turns about, so the squad has to pass him again.
+		foreach (Vector3 stop in new[] { new Vector3(0.5f, 1, 0.5f), new Vector3(0.5f, 1, 0.5f), new Vector3(6.5f, 1, 4.5f), new Vector3(-4.5f, 1, -3.5f) })
+		{
+			hero.transform.position = stop;
+			Assert.True(RunUntil(() => DistanceXZ(allies[0].parentGO, group.GetPositionInFormation(0)) < 1.5f
+				&& DistanceXZ(allies[1].parentGO, group.GetPositionInFormation(1)) < 1.5f, 10));
+			hero.transform.Rotate(0, 180, 0);
+		}
+	}
 }

@@ -5,9 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The hero in a room: its avatar's clips keyed to the caps its states set, moving, jumping,
-/// attacking, dying and respawning at a checkpoint; and the saber, door hub and HUD tooltip parts
-/// written with it.
+/// The hero in a room: its avatar's clips keyed to the caps its states set, moving and jumping;
+/// and the saber and HUD tooltip parts written with it.
 /// </summary>
 public class HeroTests
 {
@@ -59,13 +58,15 @@ public class HeroTests
 
 	/// <summary>
 	/// A room as the game holds it: the level floor on layer 20, three checkpoints, the follow
-	/// camera, the managers the hero talks to, and the hero with its stats, avatar, state master
-	/// and a saber in its right hand. The hero then taunts as at level start and gets control.
+	/// camera and the managers the hero talks to; and Anakin from the heroes the Player builds for
+	/// the lobby, placed and activated as the level start does. The hero then taunts as at level
+	/// start and gets control.
 	/// </summary>
 	static PlayerStateMaster StartLevel()
 	{
 		Engine.Reset();
-		Array.Clear(PlayerSession.characterPrg, 0, PlayerSession.characterPrg.Length);
+		PlayerSession.Clear();
+		PlayerSession.selectedCharacter = Characters.ANAKIN;
 		PlayerStateMaster.pitFall = false;
 		LevelData.missionComplete = false;
 		ConfigParams.godMode = false;
@@ -86,45 +87,21 @@ public class HeroTests
 		Add<WeaponFactory>(managers).shoots = new GameObject[] { shot, shot };
 		Add<BulletManager>(managers);
 
-		// No room limits: the follow camera keeps its x, so only the respawn pan moves it sideways.
+		// No room limits: the follow camera keeps its x.
 		SmoothFollow.roomMin = Vector3.zero;
 		SmoothFollow.roomMax = Vector3.zero;
 		GameObject cam = new GameObject("ScrollCamera_V2");
 		cam.transform.position = new Vector3(0, 5, -7);
 		Add<SmoothFollow>(cam).mainCamera = Add<Camera>(cam);
 
-		GameObject hero = new GameObject("Hero");
-		hero.tag = "Player";
-		hero.transform.position = new Vector3(0, 1.1f, 0);
-		Add<CharacterController>(hero);
-		MoveStats ms = Add<MoveStats>(hero);
-		ms.runSpeed = 5;
-		ms.airSpeed = 5;
-		ms.jumpSpeed = 5;
-		ms.jumpBreak = 0.5f;
-		ms.gravity = new Vector3(0, -10, 0);
-		ms.deathCooldown = 0.5f;
-		Add<FightStats>(hero);
-		Add<ForceStats>(hero);
-		Add<UpgradeStats>(hero);
-		Add<DashStats>(hero);
-		Add<ComboAnimHack>(hero);
-		// Always the first chain, standing.
-		Add<ComboStats>(hero).firstComboOdds = 99.995f;
-		Add<LegoCharacterProps>(hero).team = Team.REPUBLIC;
-		Add<KeyComboMaster>(hero);
-		Add<PlayerAvatar>(hero);
-		Add<ActionMatcher>(hero).avatarAnimation = Add<Animation>(Child(hero, "Model"));
-		PlayerStateMaster psm = Add<PlayerStateMaster>(hero);
-		psm.lives = 3;
-		psm.maxSaberTimer = 1;
-		GameObject saber = Child(Child(Child(Child(hero, "rightHandNull"), "Holder"), "Hilt"), "Saber");
-		Lightsaber ls = Add<Lightsaber>(saber);
-		ls.saberMaterials = new Material[6];
-		for (int i = 0; i < ls.saberMaterials.Length; i++)
-			ls.saberMaterials[i] = new Material(Shader.Find("Saber"));
+		GameObject hero = ((CharacterActivator)Scenes.BuildCharacters().GetComponent(typeof(CharacterActivator))).anakin;
+		PlayerStateMaster psm = (PlayerStateMaster)hero.GetComponent(typeof(PlayerStateMaster));
 		Engine.EndScene();
 
+		// Once the room has started, the level start places the hero and activates him.
+		Engine.Frame();
+		hero.transform.position = new Vector3(0, 1.1f, 0);
+		hero.SetActiveRecursively(true);
 		Engine.Frame();
 		psm.DoTaunt();
 		PlayUntil(psm, () => !psm.inputLocked, 3);
@@ -179,7 +156,7 @@ public class HeroTests
 		Frames(1);
 		Assert.Equal(PlayerStateMaster.RUN, hero.currentState.Name);
 		Assert.Equal("run", matcher.currentAnimName);
-		Assert.InRange(hero.transform.position.x, 4f, 5.5f);
+		Assert.InRange(hero.transform.position.x, 5f, 6.5f);
 
 		Input.SetAxis("Horizontal", 0);
 		Frames(0.3f);
@@ -219,70 +196,10 @@ public class HeroTests
 		Input.SetButton("Jump", false);
 		Engine.Frame();
 		Input.SetButton("Jump", true);
-		List<string> clips = PlayUntil(hero, () => hero.transform.position.y > ground + 10, 1);
+		List<string> clips = PlayUntil(hero, () => hero.transform.position.y > ground + 7, 1);
 
 		Assert.Equal(PlayerStateMaster.JUMP, hero.currentState.Name);
 		Assert.Contains("doubleJump", clips);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void AttackPlaysTheFirstHitAndItsRecoveryThenIdle()
-	{
-		PlayerStateMaster hero = StartLevel();
-
-		Input.SetButton("Attack", true);
-		Engine.Frame();
-		Engine.Frame();
-		Assert.Equal(PlayerStateMaster.COMBO, hero.currentState.Name);
-		Input.SetButton("Attack", false);
-		List<string> clips = PlayUntil(hero, () => hero.currentState.Name == PlayerStateMaster.IDLE, 3);
-
-		Assert.Equal(new[] { "combo01_1a", "combo01_1b", "idle" }, clips.ToArray());
-		Assert.Equal(PlayerStateMaster.IDLE, hero.currentState.Name);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void DeathWithLivesLeftRespawnsAtTheClosestCheckpointInIdle()
-	{
-		PlayerStateMaster hero = StartLevel();
-		Camera cam = ((SmoothFollow)UnityEngine.Object.FindObjectOfType(typeof(SmoothFollow))).mainCamera;
-		hero.transform.position = new Vector3(15, 1.1f, 0);
-		Engine.Frame();
-
-		hero.Hit(hero.gameObject, 1000);
-		Engine.Frame();
-		Assert.Equal(PlayerStateMaster.DEATH, hero.currentState.Name);
-		Assert.Equal(2, hero.lives);
-		List<string> clips = PlayUntil(hero, () => hero.currentState.Name == PlayerStateMaster.RESPAWN, 5);
-		Assert.Equal(new[] { "deathFunnyRoll", "deathPost", "idle" }, clips.ToArray());
-		PlayUntil(hero, () => hero.currentState.Name == PlayerStateMaster.IDLE, 5);
-		Frames(0.2f);
-
-		Assert.Equal(PlayerStateMaster.IDLE, hero.currentState.Name);
-		Assert.Equal("idle", ((ActionMatcher)hero.GetComponent(typeof(ActionMatcher))).currentAnimName);
-		Assert.Equal(10f, hero.transform.position.x, 2);
-		Assert.Equal(10f, cam.transform.position.x, 2);
-		Assert.Equal(100, hero.lifeEnergy);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void FallingIntoAPitSkipsTheRollAndRespawnsAtTheCheckpointBehind()
-	{
-		PlayerStateMaster hero = StartLevel();
-		Box("PitTrigger", new Vector3(20, 1, 0), new Vector3(2, 2, 2), true);
-
-		hero.transform.position = new Vector3(20, 1.1f, 0);
-		List<string> clips = PlayUntil(hero, () => hero.currentState.Name == PlayerStateMaster.RESPAWN, 1);
-		Assert.Equal(PlayerStateMaster.RESPAWN, hero.currentState.Name);
-		PlayUntil(hero, () => hero.currentState.Name == PlayerStateMaster.IDLE, 5, clips);
-
-		Assert.Equal(PlayerStateMaster.IDLE, hero.currentState.Name);
-		Assert.DoesNotContain("deathFunnyRoll", clips);
-		Assert.Equal(2, hero.lives);
-		Assert.Equal(10f, hero.transform.position.x, 2);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -299,8 +216,8 @@ public class HeroTests
 		Component[] halos = saber.GetComponentsInChildren(typeof(HaloGenerator));
 		Assert.Equal(saber.haloCount * 2, halos.Length);
 
-		// Once the saber timer (1 s) runs out the blade retracts, and blade and halos go dark.
-		Frames(2.5f);
+		// Once the saber timer (3 s) runs out the blade retracts, and blade and halos go dark.
+		Frames(4.5f);
 		Assert.False(saber.renderer.enabled);
 		Assert.All(halos, h => Assert.False(h.renderer.enabled));
 

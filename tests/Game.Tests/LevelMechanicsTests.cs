@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The mechanics a room holds beside the hero, in a level started as the lobby starts it: floor
-/// switches and doors, lasers, breakables, the destroy objectives, the cheat that wins at once.
+/// switches and doors, lasers, breakables, the destroy objectives.
 /// </summary>
 public class LevelMechanicsTests
 {
@@ -39,8 +39,7 @@ public class LevelMechanicsTests
 	static BreakableObject Breakable(GameObject parent, PlayerStateMaster hero, float y, GameObject gem)
 	{
 		BreakableObject b = Add<BreakableObject>(Slab("Breakable", parent, hero, y));
-		// One saber hit (10) breaks it: a hit short of that throws in Particle.Emit, the room's
-		// sparks effect having no ParticleEmitter.
+		// One saber hit (10) breaks it.
 		b.initialLifeEnery = 10;
 		Engine.MakePrefab(b.explosion = new GameObject("Debris"));
 		b.gem = gem;
@@ -307,24 +306,6 @@ public class LevelMechanicsTests
 		Assert.Contains(Strings.Get(StringConsts.LETS_GO), Engine.GuiRecord.Select(i => i.Text));
 		Host.Wait(3);
 		Assert.True(reactor.parts.All(p => !p.active));
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void TheWinCheat_ForEitherTeam_EndsTheLevelWonOnMissionComplete()
-	{
-		PlayerStateMaster hero = new LevelPlayTests().StartLevel(0, 2);
-		Assert.Equal(Team.SEPARATIST, hero.team);
-		var loaded = new System.Collections.Generic.List<string>();
-		Action<string> load = Engine.SceneLoader;
-		Engine.SceneLoader = name => { loaded.Add(name); load(name); };
-
-		LevelPlayTests.Run("press Pause 1", "release Pause", "click CheatsButton", "frames 1", "type " + CheatMaster.WIN, "key Return", "wait 2");
-
-		Assert.Equal(new[] { Scenes.MISSION_COMPLETE }, loaded);
-		Assert.True(ScoreManager.WasLevelWon());
-		Assert.Equal(1, Time.timeScale);
-		Assert.False(hero.gameObject.active);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

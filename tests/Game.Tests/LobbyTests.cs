@@ -224,13 +224,14 @@ public class LobbyTests : IDisposable
 		Assert.Equal("TESTER", GuiProfileManager.instance.UserName.text);
 		Assert.Equal("300", GuiProfileManager.instance.TotalScore.text);
 		Go("LeaderboardTab");
+		// One row for the player: the sum of the best on each level (1000 + ... + 1011).
 		Assert.Equal("tester", Label("Score1User"));
-		Assert.Equal("1011", Label("Score1Points"));
+		Assert.Equal("12066", Label("Score1Points"));
 		Go("P2");
 		Assert.Equal("11", Label("Score1Position"));
-		Assert.Equal("1000", Label("Score2Points"));
+		Assert.Equal("0", Label("Score2Points"));
 		Go("LBDropDown", "Option3");
-		Assert.Equal("1009", Label("Score1Points"));
+		Assert.Equal("3015", Label("Score1Points"));
 		Assert.Equal("0", Label("Score4Points"));
 	}
 
@@ -327,25 +328,14 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
-	public void PlayerState_XmlRoundTripKeepsProgress()
+	public void ProfileOpenedFromOptions_ThenBack_TheLevelGridHotspotOpensTheGrid()
 	{
 		Engine.Reset();
-		PlayerSession.Clear();
-		CharacterProgress c = PlayerSession.characterPrg[Characters.ASAJJ];
-		c.bricksToAssign = 3;
-		c.ForceDamageInc();
-		c.ConfirmSkills();
-		LevelProgress lp = c.levelProgress[4];
-		lp.won = lp.brickTaken = true;
-		lp.levelScore = 777;
-		string xml = PlayerSession.GetXMLState();
-		PlayerSession.Clear();
-		PlayerSession.ParseXMLData(xml);
-		c = PlayerSession.characterPrg[Characters.ASAJJ];
-		Assert.Equal(2, c.bricksToAssign);
-		Assert.Equal(1, c.forceDamageUpgrades);
-		Assert.True(c.levelProgress[4].won && c.levelProgress[4].brickTaken);
-		Assert.Equal(777, c.levelProgress[4].levelScore);
-		Assert.Equal(xml, PlayerSession.GetXMLState());
+		EnterLobby(null, "tester");
+		// Back from the hero's profile to Options, then My profile zoomed and back.
+		Go("AnakinHotspot", "NextButton", "BackArrow", "BackArrow", "ProfileHotspot", "ProfileBackButton");
+		Assert.Equal(GuiMainMenuManager.PROFILE, Section);
+		Go("LevelGridHotspot");
+		Assert.Equal(GuiMainMenuManager.LEVEL_SELECTION_GRID, Section);
 	}
 }

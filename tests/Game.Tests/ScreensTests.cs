@@ -115,6 +115,7 @@ public class ScreensTests : IDisposable
 		int port = Serve(null);
 		ThroughTheCrawl(port);
 		Assert.Contains("Log in to save your progress and your scores.", Drawn);
+		Assert.False(TheBackEnd.IsLoggedIn);
 
 		Click("Log in");
 		Assert.Equal(new[] { SignIn(port) }, Engine.OpenedUrls);

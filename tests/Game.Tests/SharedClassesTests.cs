@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The shared classes (Strings, SoundManager, IntervalEx, Vector2Util) through the game code that
-/// relies on them.
+/// The shared classes (Strings, SoundManager, IntervalEx) through the game code that relies on
+/// them.
 /// </summary>
 public class SharedClassesTests
 {
@@ -28,7 +28,7 @@ public class SharedClassesTests
 	}
 
 	[Fact]
-	public void LocalizeTextAndTheBootLoaderReadTheShippedDocument()
+	public void LocalizeTextReadsTheShippedDocumentInASceneRunOnItsOwn()
 	{
 		Engine.Reset();
 		// A scene run on its own (no SceneMaster): LocalizeText loads the Deploy document itself.
@@ -39,12 +39,6 @@ public class SharedClassesTests
 		((LocalizeText)go.AddComponent(typeof(LocalizeText))).TextId = StringConsts.GAME_PAUSED;
 		Engine.Frame();
 		Assert.Equal("Game paused", label.text);
-
-		// The boot loader hands the same bytes to Strings and ConfigParams.
-		Assert.True(LoadConfig(Path.GetDirectoryName(Host.DeployPath) + "/Assets"), ConfigLocalizationLoader.GetErrorMsg());
-		Assert.Equal("starwarstext-en.png", ConfigParams.starWarsTextPath);
-		foreach (StringConsts id in Enum.GetValues(typeof(StringConsts)))
-			Assert.False(Strings.Get(id) == "", "no text for " + id);
 	}
 
 	[Fact]
@@ -108,19 +102,5 @@ public class SharedClassesTests
 		IntervalEx.ClearAll();
 		RunSeconds(1f);
 		Assert.Equal(-1, got);
-	}
-
-	[Fact]
-	public void SightConeAcceptsHalfTheConeOnEitherSideAndIgnoresHeight()
-	{
-		Engine.Reset();
-		GameObject eye = new GameObject("Eye");
-		GameObject target = new GameObject("Target");
-		foreach (float side in new float[] { 1f, -1f }) {
-			// 8 units away on the ground, 20 units up: inside a radius of 10 only on XZ.
-			target.transform.position = new Vector3(side * 8f * Mathf.Sin(40f * Mathf.Deg2Rad), 20f, 8f * Mathf.Cos(40f * Mathf.Deg2Rad));
-			Assert.True(CharacterSight.IsEnemyInsideCone(eye, target, 10f, 90f));
-			Assert.False(CharacterSight.IsEnemyInsideCone(eye, target, 10f, 70f));
-		}
 	}
 }

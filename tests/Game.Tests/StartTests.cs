@@ -41,6 +41,8 @@ public class StartTests
 		int image = log.IndexOf("Load Splash");
 		Assert.True(0 <= config && config < trivia && trivia < image, log);
 		Assert.Equal("Press F to switch full screen on or off", Strings.Get(StringConsts.FULLSCREEN_MSG));
+		foreach (StringConsts id in System.Enum.GetValues(typeof(StringConsts)))
+			Assert.False(Strings.Get(id) == "", "no text for " + id);
 
 		// Loading is simulated over ten seconds; the trivia came up after two, so the preloader
 		// waits for Continue.

@@ -11,7 +11,6 @@ namespace UnityEngine
         OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
-        OSXWebPlayer = 3,
         WindowsWebPlayer = 5,
         WindowsEditor = 7,
     }

@@ -52,7 +52,7 @@ namespace UnityEngine
         // Frame
         // =====================================================================
 
-        /// Runs one frame: input edges, time, invokes, Start, FixedUpdate, Update, LateUpdate,
+        /// Runs one frame: input edges, time, invokes, Start, FixedUpdate (unless paused), Update, LateUpdate,
         /// animation, OnGUI, end-of-frame destruction and a pending LoadLevel.
         public static void Frame()
         {
@@ -68,8 +68,12 @@ namespace UnityEngine
 
             RunInvokes();
             RunStarts();
-            RunPass("FixedUpdate");
-            MediaAfterFixedUpdate();
+            // Fixed steps follow game time: none run while it stands still (timeScale 0).
+            if (dt > 0f)
+            {
+                RunPass("FixedUpdate");
+                MediaAfterFixedUpdate();
+            }
             RunStarts();
             RunPass("Update");
             RunPass("LateUpdate");

@@ -102,7 +102,8 @@ namespace UnityEngine
             if (!wasHeld && value != 0f) s_buttonsPendingDown.Add(name);
         }
 
-        public static void SetButton(string name, bool down) { SetAxis(name, down ? 1f : 0f); }
+        /// A button held through its axis keeps the axis value.
+        public static void SetButton(string name, bool down) { if (!down || GetAxisRaw(name) == 0f) SetAxis(name, down ? 1f : 0f); }
 
         /// The text becomes Input.inputString on the next frame.
         public static void TypeText(string text) { s_pendingText += text ?? ""; }

@@ -5,11 +5,9 @@ namespace UnityEngine
 {
 	public enum WrapMode
 	{
-		Default = 0,
 		Once = 1,
 		Clamp = 1,
 		Loop = 2,
-		PingPong = 4,
 		ClampForever = 8
 	}
 
@@ -26,8 +24,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Time advances by deltaTime * speed while the state plays. Once (and Default) stops at the end and
-	/// rewinds to 0; Loop, PingPong and ClampForever keep playing and their time keeps growing past the
+	/// Time advances by deltaTime * speed while the state plays. Once stops at the end and
+	/// rewinds to 0; Loop and ClampForever keep playing and their time keeps growing past the
 	/// length (as in the engine, where time is not wrapped).
 	/// </summary>
 	public class AnimationState
@@ -95,8 +93,7 @@ namespace UnityEngine
 				_time = _length; // playing backwards from the start begins at the end
 			_justStarted = false;
 			_time += dt * _speed;
-			WrapMode mode = _wrapMode == WrapMode.Default ? WrapMode.Once : _wrapMode;
-			if (mode == WrapMode.Once)
+			if (_wrapMode == WrapMode.Once)
 			{
 				if ((_speed >= 0f && _time >= _length) || (_speed < 0f && _time <= 0f))
 				{
@@ -112,7 +109,7 @@ namespace UnityEngine
 		private readonly List<AnimationState> _states = new List<AnimationState>();
 		private readonly Dictionary<string, AnimationState> _byName = new Dictionary<string, AnimationState>();
 		private AnimationClip _clip;
-		private WrapMode _wrapMode = WrapMode.Default;
+		private WrapMode _wrapMode = WrapMode.Once;
 
 		/// <summary>The state for a clip name, created on first access.</summary>
 		public AnimationState this[string name]

@@ -421,17 +421,13 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		internal CharacterController _controller;
 		internal Collider _collider;
 		internal Vector3 _moveDirection;
-		internal float _moveLength;
 
-		public CharacterController controller { get { return _controller; } }
 		public Collider collider { get { return _collider; } }
 		public GameObject gameObject { get { return _collider != null ? _collider.gameObject : null; } }
 		public Rigidbody rigidbody { get { return _collider != null ? _collider.AttachedRigidbody() : null; } }
 		public Vector3 moveDirection { get { return _moveDirection; } }
-		public float moveLength { get { return _moveLength; } }
 	}
 
 	/// <summary>
@@ -539,10 +535,8 @@ namespace UnityEngine
 				foreach (Collider c in hits)
 				{
 					ControllerColliderHit h = new ControllerColliderHit();
-					h._controller = this;
 					h._collider = c;
 					h._moveDirection = dir;
-					h._moveLength = len;
 					Engine.SendToGameObject(gameObject, "OnControllerColliderHit", h, true);
 				}
 			}

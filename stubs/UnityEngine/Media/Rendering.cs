@@ -361,7 +361,6 @@ namespace UnityEngine
 	{
 		private readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 		private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-		private readonly Dictionary<string, Vector4> _vectors = new Dictionary<string, Vector4>();
 		private readonly Dictionary<string, Matrix4x4> _matrices = new Dictionary<string, Matrix4x4>();
 		private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
 		private readonly Dictionary<string, Vector2> _offsets = new Dictionary<string, Vector2>();
@@ -398,7 +397,7 @@ namespace UnityEngine
 		{
 			return propertyName == "_Color" || propertyName == "_MainTex"
 				|| _colors.ContainsKey(propertyName) || _floats.ContainsKey(propertyName)
-				|| _vectors.ContainsKey(propertyName) || _matrices.ContainsKey(propertyName)
+				|| _matrices.ContainsKey(propertyName)
 				|| _textures.ContainsKey(propertyName) || _offsets.ContainsKey(propertyName)
 				|| _scales.ContainsKey(propertyName);
 		}
@@ -426,21 +425,10 @@ namespace UnityEngine
 			_floats[propertyName] = value;
 		}
 
+		/// <summary>Nothing sets vectors here, so every one reads as zero.</summary>
 		public Vector4 GetVector(string propertyName)
 		{
-			Vector4 v;
-			return _vectors.TryGetValue(propertyName, out v) ? v : new Vector4();
-		}
-
-		public void SetVector(string propertyName, Vector4 vector)
-		{
-			_vectors[propertyName] = vector;
-		}
-
-		public Matrix4x4 GetMatrix(string propertyName)
-		{
-			Matrix4x4 m;
-			return _matrices.TryGetValue(propertyName, out m) ? m : Matrix4x4.identity;
+			return new Vector4();
 		}
 
 		public void SetMatrix(string propertyName, Matrix4x4 matrix)
@@ -470,12 +458,6 @@ namespace UnityEngine
 			_offsets[propertyName] = offset;
 		}
 
-		public Vector2 GetTextureScale(string propertyName)
-		{
-			Vector2 v;
-			return _scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f);
-		}
-
 		public void SetTextureScale(string propertyName, Vector2 scale)
 		{
 			_scales[propertyName] = scale;
@@ -488,7 +470,6 @@ namespace UnityEngine
 			m.name = (name ?? "") + " (Instance)";
 			foreach (KeyValuePair<string, Color> kv in _colors) m._colors[kv.Key] = kv.Value;
 			foreach (KeyValuePair<string, float> kv in _floats) m._floats[kv.Key] = kv.Value;
-			foreach (KeyValuePair<string, Vector4> kv in _vectors) m._vectors[kv.Key] = kv.Value;
 			foreach (KeyValuePair<string, Matrix4x4> kv in _matrices) m._matrices[kv.Key] = kv.Value;
 			foreach (KeyValuePair<string, Texture> kv in _textures) m._textures[kv.Key] = kv.Value;
 			foreach (KeyValuePair<string, Vector2> kv in _offsets) m._offsets[kv.Key] = kv.Value;

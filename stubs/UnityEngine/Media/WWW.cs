@@ -17,7 +17,6 @@ namespace UnityEngine
 		private static readonly List<WWW> s_pending = new List<WWW>();
 		private static HttpClient s_http;
 
-		private readonly string _url;
 		private readonly Task _task;
 		private long _waitDeadline; // Stopwatch ticks; 0 until a frame start first waits for it
 
@@ -38,14 +37,11 @@ namespace UnityEngine
 		/// <summary>POST with the body as given (GET when postData is null).</summary>
 		public WWW(string url, byte[] postData)
 		{
-			_url = url;
 			byte[] body = postData;
 			string target = Resolve(url);
 			_task = Task.Run(() => Load(target, body));
 			s_pending.Add(this);
 		}
-
-		public string url { get { return _url; } }
 
 		public bool isDone { get { return _done; } }
 

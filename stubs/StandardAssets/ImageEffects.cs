@@ -1,3 +1,5 @@
+// Stand-in for the engine maker's standard-asset helper ImageEffects, which the game's
+// EdgeDetectEffect calls; it binds the source image and draws nothing.
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,5 @@
+// Stand-in for the engine maker's standard-asset helper MeshCombineUtility, which the game's
+// CombinerUtility calls to merge meshes.
 using UnityEngine;
 
 /// <summary>
