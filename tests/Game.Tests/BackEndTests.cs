@@ -17,7 +17,6 @@ public class BackEndTests : IDisposable
 	private ScoreServer.Server _server;
 	private BackEnd _backEnd;
 	private CommResult _result;
-	private string _msg;
 
 	/// <summary>
 	/// Resets the world, starts the stand-in on a free port with user signed in (null: nobody),
@@ -57,7 +56,6 @@ public class BackEndTests : IDisposable
 	private void Done(CommResult cr, string msg)
 	{
 		_result = cr;
-		_msg = msg;
 	}
 
 	/// <summary>Runs frames until done holds; no game message may throw on the way.</summary>
