@@ -361,7 +361,8 @@ public static class LobbyScene
 		g.DsGlobalPerc = Text("DsGlobalPerc", Hit<GuiGroup>("DsPercGroup", ds, 600, 40, 130, 20).gameObject, 0, 0, 130, 20);
 		g.LsGlobalScore = Text("LsGlobalScore", Hit<GuiGroup>("LsScoreGroup", ls, 20, 20, 130, 20).gameObject, 0, 0, 130, 20);
 		g.LsGlobalPerc = Text("LsGlobalPerc", Hit<GuiGroup>("LsPercGroup", ls, 20, 40, 130, 20).gameObject, 0, 0, 130, 20);
-		GameObject clock = Group("RoundClock", Hit<GuiGroup>("RoundTime", Group("RoundInfo", c), 300, 20, 150, 20).gameObject);
+		// Under the hero badge (y 10 to 40), which would take its clicks.
+		GameObject clock = Group("RoundClock", Hit<GuiGroup>("RoundTime", Group("RoundInfo", c), 300, 50, 150, 20).gameObject);
 		g.RoundDays = Text("RoundDays", clock, 0, 0, 70, 20);
 		g.RoundHours = Text("RoundHours", clock, 70, 0, 40, 20);
 		g.RoundMins = Text("RoundMins", clock, 110, 0, 40, 20);

@@ -22,6 +22,8 @@ public static partial class Scenes
 	{
 		GameObject room = Obj(name, null, typeof(SideActivator));
 		room.tag = "RoomRoot";
+		GameObject managers = Managers(room, typeof(CharacterManager), typeof(CombatHandler), typeof(CheatMaster),
+			typeof(WeaponFactory), typeof(BulletManager), typeof(FXManager), typeof(ParticleManager));
 		SideActivator sides = Get<SideActivator>(room);
 		int layers = RoomKit.LayerCount(name);
 		sides.republicSides = RoomKit.Sides("Republic", room, layers, RoomKit.EXIT_X);
@@ -43,8 +45,6 @@ public static partial class Scenes
 		foreach (float x in new float[] { -RoomKit.SPAWN_X, 0, RoomKit.SPAWN_X })
 			Obj("Checkpoint", checkpoints, typeof(Checkpoint)).transform.position = new Vector3(x, 0.5f, 0);
 
-		GameObject managers = Obj("Managers", room, typeof(CharacterManager), typeof(CombatHandler), typeof(CheatMaster),
-			typeof(WeaponFactory), typeof(BulletManager), typeof(FXManager), typeof(ParticleManager));
 		WeaponFactory weapons = Get<WeaponFactory>(managers);
 		weapons.weapons = new GameObject[] { RoomKit.Prefab("Blaster"), RoomKit.Prefab("HandGun") };
 		weapons.shoots = new GameObject[] { RoomKit.Prefab("RedShot"), RoomKit.Prefab("BlueShot") };
@@ -70,12 +70,12 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The fade between rooms: a camera that shows a plane sliding across it. On the persistent
-	/// start object, so that it wipes in before a room change and out after it.
+	/// The fade between rooms: a camera that shows a plane sliding across it. In "MainGUI", so
+	/// that it wipes in before a room change and out after it, and each level starts with its own.
 	/// </summary>
-	static void BuildTransition(GameObject master)
+	static void BuildTransition(GameObject gui)
 	{
-		GameObject transition = Obj("TransitionPlane", master);
+		GameObject transition = Obj("TransitionPlane", gui);
 		GameObject transitionCamera = Obj("TransitionCamera", transition, typeof(Camera));
 		TransitionPlane plane = Add<TransitionPlane>(transition);
 		plane.plane = Obj("Plane", transitionCamera, typeof(MeshRenderer));
@@ -88,8 +88,8 @@ public static partial class Scenes
 	/// <summary>
 	/// The "MainGUI" prefab: GuiMaster and Options on the persistent root, and one GUI tree per part (the fade
 	/// from black at level start, the HUD, the pause menu, the tutorial, the HUD tooltip), so each
-	/// part registers its elements again when it is shown. The mission objective popup is a prefab
-	/// of its own that GuiMaster instantiates.
+	/// part registers its elements again when it is shown, and the room transition. The mission
+	/// objective popup is a prefab of its own that GuiMaster instantiates.
 	/// </summary>
 	static GameObject BuildMainGuiPrefab(GameObject master)
 	{
@@ -114,6 +114,7 @@ public static partial class Scenes
 		gm.pupMissionObjective = RoomKit.ObjectivePopup();
 		RoomKit.Tutorial(gui);
 		RoomKit.Tooltip(gui);
+		BuildTransition(gui);
 
 		Engine.MakePrefab(gui);
 		return gui;

@@ -18,6 +18,9 @@ public static partial class Scenes
 	/// </summary>
 	public static void Load(string name)
 	{
+		// A room's "Managers" carries more, so the room makes its own.
+		if (!name.StartsWith("room_"))
+			Managers(null);
 		switch (name)
 		{
 		case SPLASH: BuildSplash(); break;
@@ -34,19 +37,33 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The scene the game starts in: the persistent "SceneMaster" with the preloader and its
-	/// trivia, the back end and the managers used from the start on.
+	/// The scene's own "Managers", made first in each scene: DelayHack's Start gives it the
+	/// scene's SoundList and SoundManager before the scene's other Starts ask for sounds, and a
+	/// scene change ends them with all they play. No sound files: a blank clip for each sound,
+	/// named as SoundManager looks them up.
+	/// </summary>
+	static GameObject Managers(GameObject parent, params Type[] components)
+	{
+		GameObject managers = Obj("Managers", parent, typeof(DelayHack));
+		foreach (Type t in components)
+			managers.AddComponent(t);
+		string[] sounds = Enum.GetNames(typeof(SndId));
+		DelayHack hack = Get<DelayHack>(managers);
+		hack.soundClips = new AudioClip[sounds.Length];
+		for (int i = 0; i < sounds.Length; i++)
+			hack.soundClips[i] = new AudioClip { name = sounds[i] };
+		return managers;
+	}
+
+	/// <summary>
+	/// The scene the game starts in: its "Managers", and the persistent "SceneMaster" with the
+	/// preloader and its trivia, the back end and the managers used from the start on.
 	/// </summary>
 	public static SceneMasterFG BuildStartup()
 	{
-		GameObject master = Obj("SceneMaster", null, typeof(SceneMasterFG), typeof(SoundManager), typeof(Interval));
+		Managers(null);
+		GameObject master = Obj("SceneMaster", null, typeof(SceneMasterFG), typeof(Interval));
 		Obj("BackEnd", master, typeof(BackEnd));
-		// No sound files: a blank clip for each sound, named as SoundManager looks them up.
-		string[] sounds = Enum.GetNames(typeof(SndId));
-		SoundList list = Add<SoundList>(master);
-		list.soundClips = new AudioClip[sounds.Length];
-		for (int i = 0; i < sounds.Length; i++)
-			list.soundClips[i] = new AudioClip { name = sounds[i] };
 
 		SceneMasterFG fg = Get<SceneMasterFG>(master);
 		fg.splash = SPLASH;
@@ -66,7 +83,6 @@ public static partial class Scenes
 		follow.distanceFromPlayer = new Vector3(0, 4.51f, 7.3f);
 		follow.maxCombatRadius = 10;
 		follow.maxZoomOut = 3;
-		BuildTransition(master);
 
 		fg.preloaderObj = BuildPreloader(master);
 		fg.mainGUI = BuildMainGuiPrefab(master);

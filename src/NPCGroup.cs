@@ -15,6 +15,10 @@ public class NPCGroup : MonoBehaviour
 	/// Sideways distance of each member from the hero's line.
 	/// </summary>
 	private const float SIDE_DISTANCE = 1.5f;
+	/// <summary>
+	/// Two half widths of 0.5: how much further apart than a gap the centres of two bodies stand.
+	/// </summary>
+	private const float BODY_WIDTH = 1f;
 
 	private List<GameObject> _followers = new List<GameObject>();
 	private GameObject _player;
@@ -48,23 +52,27 @@ public class NPCGroup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// False when another member stands closer than minDistance ahead of pos along dir (XZ), or a
-	/// ray cast along dir hits anything (the hero, a wall) within minDistance, so members do not
-	/// walk into each other or into the hero and walls.
+	/// False when another member or the hero stands ahead of pos along dir with less than
+	/// minDistance between the two bodies (on the ground plane, XZ), or a ray cast along dir
+	/// flattened to the ground hits anything (a wall) within minDistance, so members stop short of
+	/// each other, the hero and walls.
 	/// </summary>
 	public bool CanMove(Vector3 pos, Vector3 dir, int memberNum, float minDistance)
 	{
-		for(int i = 0; i < _followers.Count; ++i)
+		if(_player == null)
+			_player = GameObject.FindGameObjectWithTag("Player");
+		for(int i = -1; i < _followers.Count; ++i)
 		{
-			if(i == memberNum)
+			if(i == memberNum || (i < 0 && _player == null))
 				continue;
 
-			Vector3 toMember = _followers[i].transform.position - pos;
+			Vector3 toMember = (i < 0 ? _player : _followers[i]).transform.position - pos;
 			toMember.y = 0;
-			if(toMember.magnitude < minDistance && toMember.x * dir.x + toMember.z * dir.z > 0)
+			if(toMember.magnitude < minDistance + BODY_WIDTH && toMember.x * dir.x + toMember.z * dir.z > 0)
 				return false;
 		}
+		dir.y = 0;
 		RaycastHit hit;
-		return !Physics.Raycast(pos, dir, out hit, minDistance);
+		return !Physics.Raycast(pos, dir.normalized, out hit, minDistance);
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the game's audio clips. The Player fills soundClips (DelayHack, which would, is not
-/// started); SoundManager finds a sound's clip here by the clip's name.
+/// Holds the game's audio clips. DelayHack adds it to the scene's "Managers" and fills soundClips;
+/// SoundManager finds a sound's clip here by the clip's name.
 /// </summary>
 public class SoundList : MonoBehaviour
 {

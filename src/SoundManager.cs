@@ -2,12 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays the game's sounds by SndId through a static API. One SoundManager component does the work
-/// (the Player adds it and SoundList to the persistent "SceneMaster"; DelayHack, which would add
-/// them to a "Managers", is not started, as a persistent "Managers" would be found instead of each
-/// room's own); before it exists the calls do nothing, except that a fade's callback comes at
-/// once. A sound's clip is the one in SoundList.soundClips named like the sound, and a sound
-/// without a clip is not played. The music, the background loop and the looped sounds play
+/// Plays the game's sounds by SndId through a static API. One SoundManager component does the work:
+/// DelayHack adds it and SoundList to each scene's "Managers", so a scene change ends it with all
+/// it plays, and the scene's next one takes over. Before it exists the calls do nothing, except
+/// that a fade's callback comes at once. The volumes are static and carry across scenes. A
+/// sound's clip is the one in SoundList.soundClips named like the sound, and a sound without a
+/// clip is not played. The music, the background loop and the looped sounds play
 /// through AudioSources on this object, so they pause, fade and follow volume changes while they
 /// play; other sounds start through AudioSource.PlayClipAtPoint. Fades run on real time, so they
 /// end while the game is paused with Time.timeScale = 0.
@@ -371,7 +371,8 @@ public class SoundManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Like FadeOutMusic for every sound, ending with StopAll. callback may be null.
+	/// Like FadeOutMusic for the music, the background and the looped sounds, ending with StopAll.
+	/// callback may be null.
 	/// </summary>
 	public static void FadeOutAll(float secs, SoundManagerCallback callback)
 	{

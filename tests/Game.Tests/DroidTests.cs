@@ -362,7 +362,7 @@ public class DroidTests
 	public void FreedTroopersPassTheHeroRoundTheRoomWithoutJamming()
 	{
 		Engine.Reset();
-		GameObject hero = Room(new Vector3(0.5f, 1, 0.5f));
+		GameObject hero = Room(new Vector3(0.2f, 1, 0.2f));
 		GameObject roomManagers = new GameObject("RoomManagers");
 		roomManagers.tag = "RoomManagers";
 		NPCGroup group = Add<NPCGroup>(roomManagers);
@@ -378,13 +378,23 @@ public class DroidTests
 			group.AddFollower(ally.parentGO);
 		}
 
-		// Round the room; after each stop the hero turns about, so the squad has to pass him again.
-		foreach (Vector3 stop in new[] { new Vector3(0.5f, 1, 0.5f), new Vector3(0.5f, 1, 0.5f), new Vector3(6.5f, 1, 4.5f), new Vector3(-4.5f, 1, -3.5f) })
+		// Round the room, 0.3 off the path cells' centres so path nodes lie inside the hero's box off
+		// the troopers' line; after each stop the hero turns about, so the squad has to pass him again.
+		foreach (Vector3 stop in new[] { new Vector3(0.2f, 1, 0.2f), new Vector3(0.2f, 1, 0.2f), new Vector3(6.2f, 1, 4.2f), new Vector3(-4.8f, 1, -3.8f) })
 		{
 			hero.transform.position = stop;
 			Assert.True(RunUntil(() => DistanceXZ(allies[0].parentGO, group.GetPositionInFormation(0)) < 1.5f
 				&& DistanceXZ(allies[1].parentGO, group.GetPositionInFormation(1)) < 1.5f, 10));
 			hero.transform.Rotate(0, 180, 0);
 		}
+		// The squad now stands in front of him: walking on through it for 3 s, he is not held up.
+		CharacterController cc = (CharacterController)hero.GetComponent(typeof(CharacterController));
+		Vector3 from = hero.transform.position;
+		for (int i = 0; i < 3 / Engine.frameStep; i++)
+		{
+			cc.SimpleMove(hero.transform.forward * 3);
+			Engine.Frame();
+		}
+		Assert.True(DistanceXZ(hero, from) > 8.5f);
 	}
 }

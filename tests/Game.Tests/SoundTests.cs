@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The music and loops as the Player's start scene plays them through SoundManager: the lobby's
-/// music and its audio options, and a level's music under the pause menu.
+/// The music and loops as each scene of the Player plays them through its own SoundManager: the
+/// lobby's music and its audio options, and a level's music under the pause menu and after it.
 /// </summary>
 public class SoundTests
 {
@@ -78,5 +78,15 @@ public class SoundTests
 		Assert.Equal(playing, Playing());
 		// Resumed where they were, not started again.
 		Assert.Empty(Engine.AudioPlayed);
+	}
+
+	[Fact]
+	public void LeavingALevelForTheLobbyByThePauseMenuEndsTheRoomsLoop()
+	{
+		new LevelPlayTests().StartLevel();
+		Engine.SceneLoader = Scenes.Load;
+		LevelPlayTests.Run("press Pause 1", "release Pause", "click MainMenuButton", "frames 1", "click MainMenuYes");
+		Until(() => Application.loadedLevelName == Scenes.LOBBY && SoundManager.IsPlayingMusic());
+		Assert.Equal(new[] { "SND_LOBBY_LOOP" }, Playing().Select(s => s.clip.name));
 	}
 }
