@@ -298,6 +298,7 @@ public class AnimCameraPosition : Tweenable
 		// factor.
 		t.begin = 0;
 		t.finish = 1;
+		tweening = true;
 		
 		start();
 		
