@@ -10,6 +10,7 @@ public class AnimFadeToBlack : Tweenable
 	public Color endColor;
 	
 	private GuiObject obj;
+	private bool fadeFinished;
 
 	void Start ()
 	{
@@ -35,13 +36,17 @@ public class AnimFadeToBlack : Tweenable
 	
 	public override void onMotionFinished (Tween tween)
 	{
-		// Destroying the object ends the fade; the pending ShowObjective call then fires only if
-		// animDuration is at least 1 second.
-		Destroy (gameObject);
+		// Destroying the object ends the fade; if ShowObjective is still pending, it destroys
+		// the object after showing the popup.
+		fadeFinished = true;
+		if (!IsInvoking ("ShowObjective"))
+			Destroy (gameObject);
 	}
 	
 	void ShowObjective()
 	{
 		GuiMaster.instance.ShowPopUp (PopUps.MISSION_OBJECTIVE);
+		if (fadeFinished)
+			Destroy (gameObject);
 	}
 }

@@ -117,6 +117,11 @@ namespace UnityEngine
             Engine.CancelInvokes(this, methodName);
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.IsInvoking(this, methodName);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);

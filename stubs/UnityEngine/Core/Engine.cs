@@ -796,6 +796,11 @@ namespace UnityEngine
             s_invokes.RemoveAll(e => e.cancelled);
         }
 
+        internal static bool IsInvoking(MonoBehaviour target, string name)
+        {
+            return s_invokes.Exists(e => (object)e.target == (object)target && e.name == name && !e.cancelled);
+        }
+
         private static void RunInvokes()
         {
             const double eps = 1e-5;
