@@ -14,7 +14,7 @@ public class AnimIntermitence : MonoBehaviour
 	
 	private GuiObject obj;
 	private bool currentlyVisible;
-	private int playIntervalId;
+	private int playIntervalId = -1;
 	private int inIntervalId;
 	private int outIntervalId;
 
@@ -37,6 +37,7 @@ public class AnimIntermitence : MonoBehaviour
 		if (playFPS != 0)
 		{
 			float intervalDuration = 1 / playFPS;
+			Interval.ClearInterval (playIntervalId);
 			playIntervalId = Interval.SetInterval (intervalDuration, new TimerElapsed (changeVisibility), true);
 		}
 	}	
@@ -44,6 +45,7 @@ public class AnimIntermitence : MonoBehaviour
 	public void stopIntermitence ()
 	{
 		Interval.ClearInterval (playIntervalId);
+		playIntervalId = -1;
 	}	
 	
 	public void skipIntermitenceIn (string id)
@@ -89,6 +91,7 @@ public class AnimIntermitence : MonoBehaviour
 	
 				// The steady blink is cleared first so two timers do not toggle the same object.
 				Interval.ClearInterval (playIntervalId);
+				playIntervalId = -1;
 				outIntervalId = Interval.SetInterval (intervalDuration, new TimerElapsed (changeVisibility), true);
 				
 				Invoke ("cancelIntermitenceOut", fadeDuration);
