@@ -26,6 +26,7 @@ public class AnimLabelTextType : MonoBehaviour
 		if (id == name)
 		{
 			currentCharNum = 0;
+			obj.text = "";
 
 			// The first character appears at once rather than one interval later.
 			typeChar (this, null);
