@@ -24,7 +24,9 @@ public class AnimPreloaderColor : Tweenable
 		
 		t = new Tween(this);
 		
-		hiddenColor = endColor = startColor =  hiddenColor;
+		shownColor = obj.color;
+		hiddenColor = new Color(shownColor.r, shownColor.g, shownColor.b, 0f);
+		endColor = startColor =  hiddenColor;
         t.duration = animDuration;
 		t.rewind();
 	}
