@@ -25,6 +25,9 @@ public class AnimR2D2Color : Tweenable
 		
 		// Start and end are both the shown color, so the element stays unchanged until a fade is
 		// started.
+		shownColor = obj.color;
+		hiddenColor = shownColor;
+		hiddenColor.a = 0f;
 		startColor = endColor = shownColor;
 		
 		t.duration = animDuration;
