@@ -19,6 +19,10 @@ public class AnimR2D2Light : Tweenable
 		
 		obj = gameObject.GetComponent("GuiObject") as GuiObject;
 		
+		// Each flash fades the light's own colour in from fully transparent.
+		toColor = obj.color;
+		fromColor = new Color(toColor.r, toColor.g, toColor.b, 0f);
+		
 		t = new Tween(this);
 	}
 	
