@@ -24,6 +24,8 @@ public class AnimScrollTextAlpha : Tweenable
     {
 		t = new Tween(this);
 	    // With all colours equal, Lerp leaves the colour unchanged until hideScrollText runs.
+	    originalColor = renderer.material.color;
+	    colorTo = new Color(originalColor.r, originalColor.g, originalColor.b, 0f);
 	    startColor = endColor = currentColor = originalColor;
         t.duration = animDurationTo;
         t.func = None.easeNone;
