@@ -21,6 +21,7 @@ public class BackEnd : MonoBehaviour {
 	private bool 	isLoggedIn;
 	
 	private int		_retries;
+	private bool	_retryIsSave;
 
 	// Comm support
 	private CommResult		commResult;
@@ -72,11 +73,17 @@ public class BackEnd : MonoBehaviour {
 			{
 				_tryLogInOnceAgain = false;
 				
-				Debug.Log("Call Load from update. retries: " + _retries);
-				// Every delayed retry goes through Load, even when the failure came from
-				// OnSaveDone. Each pass lowers the count by one, so a count of 5 allows five
-				// retries after the first failure.
-				Load(_retries - 1);
+				Debug.Log("Call Load or Save from update. retries: " + _retries);
+				// A delayed retry repeats the operation that failed, Load or Save. Each pass lowers
+				// the count by one, so a count of 5 allows five retries after the first failure.
+				if (_retryIsSave)
+				{
+					Save(_retries - 1);
+				}
+				else
+				{
+					Load(_retries - 1);
+				}
 			}	
 		}
 	}
@@ -102,6 +109,7 @@ public class BackEnd : MonoBehaviour {
 	public void Load(int retries)
 	{
 		_retries = retries;
+		_retryIsSave = false;
 		
 		if (_useBackEnd)
 		{
@@ -225,6 +233,8 @@ public class BackEnd : MonoBehaviour {
 	
 	private void Save(int retries)
 	{
+		_retries = retries;
+		_retryIsSave = true;
 		if (_useBackEnd)
 		{
 			// A save attempted while not logged in fails at once with DONE_NOT_LOGGED and is not

@@ -17,6 +17,7 @@ public class BackEndTests : IDisposable
 	private ScoreServer.Server _server;
 	private BackEnd _backEnd;
 	private CommResult _result;
+	private int _port;
 
 	/// <summary>
 	/// Resets the world, starts the stand-in on a free port with user signed in (null: nobody),
@@ -25,13 +26,13 @@ public class BackEndTests : IDisposable
 	private void Setup(string user, bool serverUp = true)
 	{
 		Engine.Reset();
-		int port = FreePort();
+		_port = FreePort();
 		if (serverUp)
 		{
 			_server = new ScoreServer.Server();
-			_server.Start(port, user, LoginUrl);
+			_server.Start(_port, user, LoginUrl);
 		}
-		LegoBackEnd.SetURI("http://127.0.0.1:" + port + "/hiscore/Info");
+		LegoBackEnd.SetURI("http://127.0.0.1:" + _port + "/hiscore/Info");
 
 		GameObject go = new GameObject("BackEnd");
 		_backEnd = (BackEnd)go.AddComponent(typeof(BackEnd));
@@ -134,6 +135,30 @@ public class BackEndTests : IDisposable
 		// The first try and five retries, each failing at the token request.
 		string[] errors = log.ToString().Split("[BackEnd][getToken] Error");
 		Assert.Equal(1 + 5, errors.Length - 1);
+	}
+
+	[Fact]
+	public void ServerDownDuringASave_TheDelayedRetrySavesTheStateOnceItIsBack()
+	{
+		Setup("Ann");
+		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Load(cb)));
+		_server.Stop();
+
+		PlayerSession.characterPrg[1].bricksToAssign = 3;
+		string xml = PlayerSession.GetXMLState();
+		_result = CommResult.IN_PROGRESS;
+		_backEnd.Save(xml, Done);
+		// The save fails at the token request and its retry waits 5 s of real time, 100 frames.
+		FramesUntil(() => false, 50);
+		Assert.Equal(CommResult.IN_PROGRESS, _result);
+		_server = new ScoreServer.Server();
+		_server.Start(_port, "Ann", LoginUrl);
+		FramesUntil(() => _result != CommResult.IN_PROGRESS, 300);
+		Assert.Equal(CommResult.DONE_OK, _result);
+
+		PlayerSession.Clear();
+		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Load(cb)));
+		Assert.Equal(xml, PlayerSession.GetXMLState());
 	}
 
 	[Fact]
