@@ -97,7 +97,7 @@ public class BulletManager : MonoBehaviour
             {
                 // The 180 offset makes a bullet flying straight at the facing direction measure
                 // near zero.
-                ang = Vector2Util.GetAngleBetweenVectors( playerDir, tmpBullet[ i ].GetBulletDirXZ() ) - 180;
+                ang = 180 - Mathf.Abs( Vector2Util.GetAngleBetweenVectors( playerDir, tmpBullet[ i ].GetBulletDirXZ() ) );
                 if( ang <= angle )
                 {
                     bulletOwnerT = tmpBullet[ i ].GetOwnerTransform();

@@ -53,7 +53,7 @@ public class DroidCombatTests
 	}
 
 	[Fact]
-	public void TheSwingingSaberSendsAShotBackIntoTheDroid_AimedTrueWithTheReflectionUpgradeAtItsTop()
+	public void TheSwingingSaberSendsAShotItFacesBackIntoTheDroid_AimedTrueWithTheReflectionUpgradeAtItsTop()
 	{
 		PlayerStateMaster hero = new LevelPlayTests().StartLevel();
 		// This hero starts with the laser-reflection upgrade at its top level: 0.99 aims the shot
@@ -62,17 +62,22 @@ public class DroidCombatTests
 		DroidStateMaster droid = Fighter(hero, "Battle Droid", new Vector3(4, 0, 0));
 		BattleDroid avatar = DroidTests.Avatar(droid);
 
-		// The hero swings on; the droid's first shot comes back off the saber and takes no energy.
+		// Swinging with his back to the droid, the hero takes its first shot; facing it, he sends
+		// the next one back, and it takes no energy.
 		Engine.frameStep = 0.02f;
 		int frame = 0;
-		bool hit = Until(() => { Input.SetAxis("Attack", frame++ % 2); return avatar.GetEnergy() < 100; }, 2);
+		hero.transform.eulerAngles = new Vector3(0, -90, 0);
+		Assert.True(Until(() => { Input.SetAxis("Attack", frame++ % 2); return hero.lifeEnergy < 100; }, 2));
+		Assert.Equal(100, avatar.GetEnergy());
+		hero.transform.eulerAngles = new Vector3(0, 90, 0);
+		bool hit = Until(() => { Input.SetAxis("Attack", frame++ % 2); return avatar.GetEnergy() < 100; }, 4);
 		Input.SetAxis("Attack", 0);
 		Engine.frameStep = 0.05f;
 		Assert.True(hit);
 		// Shots take four times their damage on droids.
 		Assert.Equal(100 - 4 * 15, avatar.GetEnergy());
 		Assert.Equal("Hitted", droid.GetState());
-		Assert.Equal(100, hero.lifeEnergy);
+		Assert.Equal(85, hero.lifeEnergy);
 		Assert.Empty(Engine.Exceptions);
 	}
 
