@@ -61,9 +61,9 @@ public class CinMovCharacter : CinObject
         {
             CharacterController characterController = objectToTransform.GetComponent(typeof(CharacterController)) as CharacterController;
             // Speed is taken from the first segment only: e.g. 60 frames over 10 units at 30 fps
-            // gives 60 / 300 = 0.2. Needs at least two nodes and a CharacterController on the
+            // gives 300 / 60 = 5. Needs at least two nodes and a CharacterController on the
             // object.
-            float baseSpeed = frameNumbers[0] / (Vector3.Distance(point[0].position, point[1].position) * frameRate);
+            float baseSpeed = (Vector3.Distance(point[0].position, point[1].position) * frameRate) / frameNumbers[0];
             characterController.SimpleMove(_translationDir * baseSpeed * 1.25f);
         }
     }
