@@ -139,9 +139,8 @@ public class CinObject : MonoBehaviour
             }
         }
 
-		// The spline is refreshed only while it is drawn, so with drawSpline off it keeps the
-		// shape from its last refresh.
-		if (useSpline && drawSpline)
+		// The spline is refreshed whenever it is used, whether or not it is drawn.
+		if (useSpline)
 			_spline.Update (point);
 	}
 
