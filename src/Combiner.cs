@@ -111,8 +111,8 @@ public class Combiner : MonoBehaviour
 		int[] gridSize = GetGridSize(pos);
 		
 		int rows = gridSize[0];
-		// Index 2 holds depth, not columns, and it is used here as the stride for the y cell.
-		int columns = gridSize[2];
+		// Index 1 holds the column count, used with rows to build the y and z strides.
+		int columns = gridSize[1];
 		int size = gridSize[3];
 		
 		grids[pos] = new List<GameObject>[size];
@@ -125,11 +125,11 @@ public class Combiner : MonoBehaviour
 			int depth = (int)Mathf.Floor(dif.z / gridSizes[pos].z);
 			// Cell index is built from the x, y and z cells with the strides set above; a cell is
 			// only created once an object lands in it.
-			if(grids[pos][row + column * columns + depth * rows] == null)
+			if(grids[pos][row + column * rows + depth * rows * columns] == null)
 			{
-				grids[pos][row + column * columns + depth * rows] = new List<GameObject>();
+				grids[pos][row + column * rows + depth * rows * columns] = new List<GameObject>();
 			}
-			grids[pos][row + column * columns + depth * rows].Add(gos[i]);
+			grids[pos][row + column * rows + depth * rows * columns].Add(gos[i]);
 		}
 		
 		for(int i = 0; i < grids[pos].Length; i++)
@@ -236,11 +236,11 @@ public class Combiner : MonoBehaviour
 	{
 		Vector3[] aux = GetMinMax(pos);
 		Vector3 dif = aux[1] - aux[0];
-		// Cell counts round up, e.g. a 25-unit span with 10-unit cells gives 3. A zero span gives
-		// 0 on that axis and a total of 0.
-		int rows = (int)Mathf.Ceil(dif.x / gridSizes[pos].x);
-		int columns = (int)Mathf.Ceil(dif.y / gridSizes[pos].y);
-		int depth = (int)Mathf.Ceil(dif.z / gridSizes[pos].z);
+		// Cell counts are the floored span plus one, e.g. a 25-unit span with 10-unit cells gives 3.
+		// A zero span gives 1 on that axis.
+		int rows = (int)Mathf.Floor(dif.x / gridSizes[pos].x) + 1;
+		int columns = (int)Mathf.Floor(dif.y / gridSizes[pos].y) + 1;
+		int depth = (int)Mathf.Floor(dif.z / gridSizes[pos].z) + 1;
 		int[] r = new int[4];
 		r[0] = rows;
 		r[1] = columns;
