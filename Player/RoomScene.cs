@@ -256,7 +256,7 @@ static class RoomKit
 		combo.attackCooldown = 0.5f;
 		combo.firstComboOdds = 34;
 		combo.secondComboOdds = 33;
-		combo.thirdComboOdds = 32.99f;
+		combo.thirdComboOdds = 33;
 		combo.lastAttackSpeed = 3;
 		combo.airAttackDamage = 50;
 		Add<LegoCharacterProps>(hero).team = team;

@@ -168,9 +168,9 @@ public class Combo : BaseState {
   }
 	
   public override void Wake () {
-    // Rolls only when the odds total under 100; otherwise _caps keeps its previous value, and on
+    // Rolls only when the odds total at most 100; otherwise _caps keeps its previous value, and on
     // the first wake it is still null.
-    if(_cs.firstComboOdds + _cs.secondComboOdds + _cs.thirdComboOdds < 100) {
+    if(_cs.firstComboOdds + _cs.secondComboOdds + _cs.thirdComboOdds <= 100) {
       // A roll at or above the odds total matches no branch and keeps the previous combo index.
       float val = UnityEngine.Random.Range(0f, 99.99f);
       if(val < _cs.firstComboOdds) {
