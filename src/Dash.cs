@@ -160,7 +160,8 @@ public class Dash : BaseState {
         PlayerStateMaster.instance.HitToEnemy(c.gameObject);
         
         BattleDroid enemy = c.gameObject.GetComponent(typeof(BattleDroid)) as BattleDroid;
-        enemy.Hit(player, _ds.dashDamage, true);
+        if(enemy != null)
+          enemy.Hit(player, _ds.dashDamage, true);
       }
     }
   }
