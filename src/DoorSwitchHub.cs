@@ -312,7 +312,7 @@ public partial class DoorSwitchHub : MonoBehaviour
 				_isDoorSheetClosed[i] = false;
 			}
 
-			for (int i = 0; i < _secondarySwitchsState.Length; ++i)
+			for (int i = 0; _secondarySwitchsState != null && i < _secondarySwitchsState.Length; ++i)
 			{
 				_secondarySwitchsState[i] = false;
 			}
@@ -346,7 +346,7 @@ public partial class DoorSwitchHub : MonoBehaviour
 			_isDoorSheetClosed[i] = false;
 		}
 
-		for (int i = 0; i < _secondarySwitchsState.Length; ++i)
+		for (int i = 0; _secondarySwitchsState != null && i < _secondarySwitchsState.Length; ++i)
 		{
 			_secondarySwitchsState[i] = false;
 		}
