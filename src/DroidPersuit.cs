@@ -116,7 +116,7 @@ public class DroidPersuit : MonoBehaviour, IState {
 							_evading = true;
 							_accumTimeEvading = 0f;
 							// Turn the translation dir a little bit.
-							_translationDir *= PseudoRandom.GetNextSingle();
+							_translationDir = Quaternion.Euler(0, 90 * PseudoRandom.GetNextSingle(), 0) * _translationDir;
 							_translationDir.Normalize();
 							_cc.SimpleMove(_translationDir * _sm.persuitSpeed);
 						}
@@ -169,7 +169,7 @@ public class DroidPersuit : MonoBehaviour, IState {
 							_evading = true;
 							_accumTimeEvading = 0f;
 							// Turn the translation dir a little bit.
-							_translationDir *= PseudoRandom.GetNextSingle();
+							_translationDir = Quaternion.Euler(0, 90 * PseudoRandom.GetNextSingle(), 0) * _translationDir;
 							_translationDir.Normalize();
 							_cc.SimpleMove(_translationDir * _sm.persuitSpeed);
 						}
@@ -236,10 +236,11 @@ public class DroidPersuit : MonoBehaviour, IState {
 		GameObject[]		enemyList = CharacterManager.GetEnemyList(_lcp.team);
 		if (enemyList != null) {
 			for (int i = 0; i < enemyList.Length; ++i) {
-				_lockedEnemy = CharacterSight.IsEnemyAtSight(_sm.parentGO, enemyList[i],
+				GameObject enemyInSight = CharacterSight.IsEnemyAtSight(_sm.parentGO, enemyList[i],
 						_sm.radiusOfShootSight * 0.8f, // Work-around. It fails in external corners.
 						_sm.angleOfShootSight, true);
-				if (_lockedEnemy != null) {
+				if (enemyInSight != null) {
+					_lockedEnemy = enemyInSight;
 					return _lockedEnemy;
 				}
 			}
