@@ -126,9 +126,9 @@ public class DroidStateMaster : StateMaster
 
     public bool Hit(GameObject from, float damage, bool stun)
     {
-        // While stunned, further hits are ignored and return false. A stun hit, or any other hit,
+        // While stunned or dead, further hits are ignored and return false. A stun hit, or any other hit,
         // switches state and returns true.
-        if (string.Compare(GetState(), STUNNED) == 0)
+        if (string.Compare(GetState(), STUNNED) == 0 || string.Compare(GetState(), DEATH) == 0)
         {
             //Nothing to do
             return false; //Habrá que atacarlo cuando esté en modo STUN

@@ -263,6 +263,26 @@ public class DroidTests
 	}
 
 	[Fact]
+	public void ADroidFallenIntoAPitStaysDeadUnderFurtherHits()
+	{
+		Engine.Reset();
+		GameObject hero = Room(new Vector3(0, 1, -15));
+		DroidStateMaster droid = Droid("Droid", new Vector3(0, 1, -12), Team.SEPARATIST, "Combat");
+		PitTrigger pit = (PitTrigger)new GameObject("Pit").AddComponent(typeof(PitTrigger));
+		Engine.EndScene();
+		Engine.Frame();
+
+		pit.OnTriggerEnter(droid.parentGO.collider);
+		RunUntil(() => false, 0.5f);
+		Assert.Equal("Death", droid.GetState());
+		Avatar(droid).Hit(hero, 10);
+		RunUntil(() => false, 0.5f);
+		Assert.Equal("Death", droid.GetState());
+		Assert.Equal(100, Avatar(droid).GetEnergy());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void AStunnedDroidFallsGetsUpAndFightsOn()
 	{
 		Engine.Reset();
