@@ -32,6 +32,8 @@ public class FileUtil
 	{
 		int iPos = strFilename.LastIndexOf(".");
 		// Keeps everything before the last dot, so "a/c.txt" gives "a/c".
+		if (iPos == -1)
+			return strFilename;
 		return strFilename.Substring(0, iPos);
 	}
 	
