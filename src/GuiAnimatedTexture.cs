@@ -22,6 +22,7 @@ public class GuiAnimatedTexture : GuiTexture
 	Texture2D replacingTexture;
 	Texture2D originalTexture;
     int playIntervalId;
+    bool intervalStarted = false;
 		
 	protected override void Start()
 	{
@@ -53,9 +54,15 @@ public class GuiAnimatedTexture : GuiTexture
 	public void Play()
 	{
 		currentTextureNum = 0;
+		playingForward = true;
+		if (intervalStarted)
+		{
+			Interval.ClearInterval(playIntervalId);
+		}
 		// The interval length is one frame. For example, 30 FPS gives about 0.033 s per swap.
 		float intervalDurationInSeconds = 1/FPS;
         playIntervalId = Interval.SetInterval(intervalDurationInSeconds, new TimerElapsed(swapTexture), true);
+        intervalStarted = true;
     }
 	
     private void swapTexture(object source, System.EventArgs e)
@@ -81,6 +88,7 @@ public class GuiAnimatedTexture : GuiTexture
 			{
 				texture = originalTexture;
 				Interval.ClearInterval(playIntervalId);
+				intervalStarted = false;
 			}
 			
 			break;
@@ -123,6 +131,7 @@ public class GuiAnimatedTexture : GuiTexture
 				{
 					texture = originalTexture;
 				   	Interval.ClearInterval(playIntervalId);
+				   	intervalStarted = false;
 				}
 				
 			}
