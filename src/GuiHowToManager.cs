@@ -180,6 +180,8 @@ public class GuiHowToManager : MonoBehaviour {
 	private void showLoading() {
 		// While loading shows, the button is disabled; hideLoading later shows the continue
 		// message and enables it again.
+		if( maxLoaded )
+			return;
 		skipAvailable = false;
 		continueButton.MouseEnabled = false;
 		
