@@ -80,7 +80,12 @@ public class GuiLevelSelected : MonoBehaviour {
 			break;
 		case MouseInteraction.MouseUp:
 			BackButton.MouseEnabled = false;
-			hideLevel();
+			// A grid level that has not been shown yet has nothing to animate back.
+			if (IsInvoking("showLevel")) {
+				CancelInvoke("showLevel");
+			} else {
+				hideLevel();
+			}
 			// The 0.5 s delay lets the grid level play its comeFromSelected animation before the
 			// menu section switches.
 			Invoke("onLevelHidden", 0.5f);
