@@ -28,6 +28,7 @@ public class GuiMenuSelection : GuiObjectContainer
     // Team colors are pushed to the children before they are shown, so the fade-in starts with the
     // right color.
     colorizeGUI();
+    CancelInvoke("OnHidden");
     visible = true;
     animColor.goToColor(animColor.name);
     Invoke("OnShown", animColor.animDurationTo);
