@@ -168,12 +168,12 @@ public class GuiObject : MonoBehaviour
 		// parent gives 280.
 		if(ProportionalScale==ProportionalSca.StretchHorizontal || ProportionalScale==ProportionalSca.StretchBoth)
 		{
-			finalRect.width += parent.finalRect.width;
+			finalRect.width += parent ? parent.finalRect.width : Screen.width;
 		}
 		
 		if(ProportionalScale==ProportionalSca.StretchVertical || ProportionalScale==ProportionalSca.StretchBoth)
 		{
-			finalRect.height += parent.finalRect.height;
+			finalRect.height += parent ? parent.finalRect.height : Screen.height;
 		}
 		
 		// Reparenting is detected here each frame: leave the old container, join the new one, then
