@@ -584,8 +584,8 @@ public class GuiPauseManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Timer callback used after a correct code. Unlike the parameterless overload, it leaves
-	/// pAvailable unchanged.
+	/// Timer callback used after a correct code. Like the parameterless overload, it sets
+	/// pAvailable back to true.
 	/// </summary>
 	void hideCheats(object sender, System.EventArgs args)
 	{
@@ -593,6 +593,7 @@ public class GuiPauseManager : MonoBehaviour
 		cheatsPanel.visible = false;
 		Interval.ClearInterval(hideCheatsId);
 		GuiParameters.allowFullScreen = true;
+		pAvailable = true;
 	}
 	
 	public void showPause()
