@@ -140,7 +140,7 @@ public static class MenuScenes
 
 	/// <summary>
 	/// A results GUI tree with the scene's own camera: the game camera is off after a level, and the
-	/// win screen plays its sounds at Camera.current.
+	/// win screen plays its sounds at the main camera.
 	/// </summary>
 	static GameObject Results(string name)
 	{

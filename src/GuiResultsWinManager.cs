@@ -629,9 +629,9 @@ public class GuiResultsWinManager : MonoBehaviour
 
     void showScorePanel()
     {
-        // Camera.current is only set while a camera is rendering and can be null when read from an
-        // Invoke.
-        SoundManager.PlaySound(Camera.current.transform.position, SndId.SND_MISSION_1);
+        // Camera.current is only set while a camera is rendering, so the sounds play at the main
+        // camera.
+        SoundManager.PlaySound(Camera.main.transform.position, SndId.SND_MISSION_1);
         ScorePanelAnim.intermitenceIn(ScorePanelAnim.name);
         showNextButton();
         Invoke("showLifeAim", 0.75f);
@@ -641,20 +641,20 @@ public class GuiResultsWinManager : MonoBehaviour
     /// Panel sequence: life, crystals and time 0.5 s apart, then the second line 0.75 s later, then
     /// the total.
     /// </summary>
-    void showLifeAim() { SoundManager.PlaySound(Camera.current.transform.position, SndId.SND_MISSION_2_LIFE); LifeScore.playAnimIn(); Invoke("showCrystalsAim", aimWaitDuration); }
+    void showLifeAim() { SoundManager.PlaySound(Camera.main.transform.position, SndId.SND_MISSION_2_LIFE); LifeScore.playAnimIn(); Invoke("showCrystalsAim", aimWaitDuration); }
     void showCrystalsAim() { CrystalScore.playAnimIn(); Invoke("showTimeAim", aimWaitDuration); }
-    void showTimeAim() { SoundManager.PlaySound(Camera.current.transform.position, SndId.SND_MISSION_1);TimeScore.playAnimIn(); Invoke("showSecondLine", 0.75f); }
+    void showTimeAim() { SoundManager.PlaySound(Camera.main.transform.position, SndId.SND_MISSION_1);TimeScore.playAnimIn(); Invoke("showSecondLine", 0.75f); }
 
     void showSecondLine()
     {
-        SoundManager.PlaySound(Camera.current.transform.position, SndId.SND_MISSION_1);
+        SoundManager.PlaySound(Camera.main.transform.position, SndId.SND_MISSION_1);
         SecondLineAnim.intermitenceIn(SecondLineAnim.name);
         Invoke("showLevelScore", 0.75f);
     }
 
     void showLevelScore()
     {
-        SoundManager.PlaySound(Camera.current.transform.position, SndId.SND_MISSION_3_TOTAL);
+        SoundManager.PlaySound(Camera.main.transform.position, SndId.SND_MISSION_3_TOTAL);
         TotalScoreAnim.intermitenceIn(TotalScoreAnim.name);
         if(PlayerSession.IsThereANewHighscore())
         {
