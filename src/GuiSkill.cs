@@ -19,7 +19,7 @@ public class GuiSkill : GuiObjectContainer
 	public Color republicColor;
 	public Color separatistColor;
 	Color outColor;
-	Color overColor;
+	Color overColor = Color.white;
 	
 	/// <summary>
 	/// Parsed from the GameObject name; it picks which skill this row edits.
@@ -80,7 +80,7 @@ public class GuiSkill : GuiObjectContainer
 			case MouseInteraction.MouseOver:
 			case MouseInteraction.DragOver:
 				SoundManager.PlaySound(Camera.main.transform.position, SndId.SND_GUI_MOUSE_OVER);
-				// overColor is never assigned here, so it keeps its default value.
+				// overColor is the hover tint shared by both buttons.
 				ButtonMinus.color = overColor;
 				break;
 			case MouseInteraction.MouseOut:
