@@ -77,12 +77,13 @@ public class GuiTextScrollManager : MonoBehaviour
 
         GuiGroup ggroup = this.gameObject.GetComponent(typeof(GuiGroup)) as GuiGroup;
         ggroup.visible = false;
+		continueClicked = true;
 		
 		if (errorOnGetURL){
 			// The visibility check keeps a repeated call from re-arming the callback or reopening
 			// the error popup.
 			if (!GuiConnectionPopup.instance.IsErrorPopupVisible()) {
-					GuiConnectionPopup.instance.SetRetryCB(retryLoad);
+					GuiConnectionPopup.instance.SetRetryCB(retryGetURL);
 					GuiConnectionPopup.instance.showErrorPopup();
 					continueButton.MouseEnabled = false;
 			}
@@ -142,7 +143,7 @@ public class GuiTextScrollManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Results that arrive before the continue click change nothing here; onScrollGone reads the
+	/// Results that arrive before the scroll ends change nothing here; onScrollGone reads the
 	/// state itself when the scroll ends.
 	/// </summary>
 	public void OnLoadDone (CommResult cr,string msg) {
