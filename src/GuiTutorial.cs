@@ -49,9 +49,10 @@ public class GuiTutorial : GuiObjectContainer {
 				continueButton.MouseEnabled = false;
 				hideTutorial();
 				if(_onTutorialClose != null) {
-					_onTutorialClose();
+					GuiTutorialCallBack callbacks = _onTutorialClose;
 					// Callbacks run once and are cleared, so each show must register its own.
 					_onTutorialClose = null;
+					callbacks();
 				}
 				break;
 		}
@@ -62,6 +63,7 @@ public class GuiTutorial : GuiObjectContainer {
 		// -1 means no character selected; then the team colour is left as it is.
 		if(PlayerSession.selectedCharacter != -1)
 			BroadcastMessage("setTeamColor", PlayerSession.characterPrg[PlayerSession.selectedCharacter].GetTeam(), SendMessageOptions.DontRequireReceiver);
+		CancelInvoke("onTutorialHidden");
 		visible = true;
 		continueButton.MouseEnabled = true;
 		animColor.goToColor( animColor.name );
