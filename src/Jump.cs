@@ -57,6 +57,7 @@ public class Jump : BaseState
             SoundManager.PlaySound (player.transform.position, SndId.SND_JUMP_DOUBLE);
         } else {
             SoundManager.PlaySound (player.transform.position, SndId.SND_JUMP);
+            jumpCount = 0;
             _jumpMax = _ms.firstJumpForce;
             _actionMatcher.matchCaps.Add ((int)ACTION.JUMP);
         }
