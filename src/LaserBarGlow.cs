@@ -82,6 +82,11 @@ public class LaserBarGlow : MonoBehaviour
 	public void SetLightColor(LightType lt)
 	{
 		_activeConfig = (int)lt;
+		if (!configAdded)
+		{
+			addConfigs();
+			configAdded = true;
+		}
 		setRandomColor();
 	}
 }
