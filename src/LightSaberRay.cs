@@ -184,6 +184,7 @@ public class LightSaberRay : MonoBehaviour {
                       _hitSomething = true;
                       _player.transform.LookAt(enemies[i].transform.position);
                       _player.transform.eulerAngles = new Vector3(0, _player.transform.eulerAngles.y, 0);
+                      break;
                     }
                 }
             }
@@ -223,6 +224,8 @@ public class LightSaberRay : MonoBehaviour {
         _accumTime = 0;
         _enabled = true;
         _hitSomething = false;
+        rayBasePos = gameObject.transform.TransformPoint( new Vector3(0, 0.05f, 0) );
+        lastRayBasePos = rayBasePos;
         
         _isComboAttack = hitIsCombo;
     }
