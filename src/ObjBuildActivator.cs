@@ -19,13 +19,15 @@ public class ObjBuildActivator : MonoBehaviour
 
     void OnTriggerEnter(Collider c)
     {
-            // Any collider entering starts the build, not only the player.
-            build.StartBuilding();
+            // Only the player entering starts the build.
+            if (c.gameObject.tag == "Player")
+                build.StartBuilding();
     }
 
     void OnTriggerExit(Collider c)
     {
-            build.StopBuilding();
+            if (c.gameObject.tag == "Player")
+                build.StopBuilding();
     }
 
 }
