@@ -98,7 +98,7 @@ public class Picker3D:MonoBehaviour
 						_dragOutEvent=new GuiEvent(MouseInteraction.MouseOut, _overGO, Input.mousePosition);
 						_newEvent=true;
 						_lastEventType=MouseInteraction.MouseOver; 
-						_lastEventType=MouseInteraction.MouseOver; 
+						_lastEvent.type=MouseInteraction.MouseOver;
 					}
 					else if((_lastEventType!=MouseInteraction.MouseOver)&&(_lastEventType!=MouseInteraction.MouseUp))
 					{
