@@ -95,6 +95,7 @@ public class SmoothFollow : MonoBehaviour
 	// per step.
 	returnVector = -posCurrent / (returnFactor * Time.deltaTime);
 		
+		Vector3 camPrev = mainCamera.transform.position;
 		float num_of_actives = (float)CombatHandler.instance.activeEnemies.Count;
 		float largestT = 0;
 
@@ -136,10 +137,10 @@ public class SmoothFollow : MonoBehaviour
 		// roomMin and roomMax are static and shared by every instance; outside them the current x
 		// is kept.
 		if (finalPos.x < roomMin.x || finalPos.x > roomMax.x)
-			finalPos.x = mainCamera.transform.position.x;
+			finalPos.x = camPrev.x;
 
 		if (finalPos.y < roomMax.y)
-			finalPos.y = mainCamera.transform.position.y;
+			finalPos.y = camPrev.y;
 		
 		mainCamera.transform.position = finalPos;
 	}
