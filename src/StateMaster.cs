@@ -37,15 +37,16 @@ public class StateMaster : MonoBehaviour
 	
 	public void ChangeState(string sta)
 	{
+		if (sta != string.Empty && _states.ContainsKey(sta) == false) {
+			Debug.Log(string.Format("Key {0} not contained.", sta));
+			return;
+		}
+		
 		if (_current != string.Empty) {
 			// The old state leaves before the new one enters. An empty name only deactivates the
 			// current state.
 			_states[_current].LeaveState();
 			_states[_current].SetActive(false);
-		}
-		
-		if (_states.ContainsKey(sta) == false) {
-			Debug.Log(string.Format("Key {0} not contained.", sta));
 		}
 		
 		if (sta != string.Empty) {
@@ -69,7 +70,7 @@ public class StateMaster : MonoBehaviour
 	public void PushState(string sta)
 	{
 		// An empty current state is not pushed, so popping returns to the last named state.
-		if (_current != string.Empty)
+		if (_current != string.Empty && (sta == string.Empty || _states.ContainsKey(sta)))
 			_stateStack.Push(_current);
 		
 		ChangeState(sta);
