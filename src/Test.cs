@@ -53,7 +53,7 @@ public class Test : MonoBehaviour {
 			if (GUI.Button(r, "Check Log In")) {
 				// The state changes in the same click, so the buttons are gone on the next GUI
 				// pass.
-				LegoBackEnd.GetURLs(OnGetURLsDone);
+				LegoBackEnd.GetURLs((cr, m) => { OnGetURLsDone(cr, m); _status = Status.IDLE; });
 				_status = Status.CHECK_LOG_IN;
 			}
 			r = new Rect(180, 60, 160, 32);
@@ -62,7 +62,7 @@ public class Test : MonoBehaviour {
 			// Draw Get Grid
 			r = new Rect(10, 92, 160, 32);
 			if (GUI.Button(r, "Get Grid")) {
-				LegoBackEnd.GetGridStatus( OnGetGridStatusDone );
+				LegoBackEnd.GetGridStatus( (cr, m) => { OnGetGridStatusDone(cr, m); _status = Status.IDLE; } );
 				_status = Status.CHECK_LOG_IN;
 			}
 			
