@@ -60,8 +60,9 @@ public class TransitionPlane : MonoBehaviour
 				// slide.
 				if(transitionEnd!=null)
 				{
-					transitionEnd(this);
+					TransitionHandler handler = transitionEnd;
 					transitionEnd = null;
+					handler(this);
 				}
 			}
 		}
