@@ -121,7 +121,7 @@ public class TriviaManager : MonoBehaviour
 	}
 		
 	/// <summary>
-	/// Returns false only if the downloaded bytes cannot be read. Each question element carries its
+	/// Returns false if the downloaded bytes cannot be read or parsed. Each question element carries its
 	/// text and correct answer as attributes and contains answer elements whose attribute values
 	/// are the choices.
 	/// </summary>
@@ -146,6 +146,8 @@ public class TriviaManager : MonoBehaviour
 		triviaXml.XmlResolver = null;
 		
 		List<string> answers = new List<string>();
+		try
+		{
 		
 		while (triviaXml.Read()) 
 		{
@@ -194,6 +196,12 @@ public class TriviaManager : MonoBehaviour
 				}
 				break;
 			}
+		}
+		}
+		catch (XmlException e)
+		{
+			Debug.Log(string.Format("Error trying to parse the trivia. ({0})", e.Message));
+			return false;
 		}
 		
 		return true;
