@@ -58,7 +58,7 @@ public class Wheel : MonoBehaviour {
 	
 	public float maxSpringDistance = 0f;
 	
-	private Vector3 wheelRayDirection;
+	private Vector3 wheelRayDirection = new Vector3(0, -1, 0);
 	private Vector3 jointPoint;
 	
 	private Rigidbody connectedTo;
