@@ -91,7 +91,7 @@ public class Elastic
 
     public static float easeInOut(float t, float b, float c, float d)
     {
-        if (t == 0) return b; if ((t /= d) == 1) return b + c; float p = d * .3f, a = c, s = p / 4;
+        if (t == 0) return b; if ((t /= d / 2) == 2) return b + c; float p = d * .3f, a = c, s = p / 4;
 
         if (t < 1)
         {
