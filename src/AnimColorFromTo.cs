@@ -41,19 +41,13 @@ public class AnimColorFromTo : Tweenable
 		// current colour until a tween starts.
 		if (modifiedOnStart)
 		{
-			Color tempColor = colorFrom;
-			currentColor = tempColor;
-			endColor = tempColor = tempColor;
-			startColor = tempColor = tempColor;
+			currentColor = endColor = startColor = colorFrom;
 
 			obj.color = startColor;
 		}
 		else
 		{
-			Color tempColor = obj.color;
-			currentColor = tempColor;
-			endColor = tempColor = tempColor;
-			startColor = tempColor = tempColor;		
+			currentColor = endColor = startColor = obj.color;
 		}
 		
 		t.duration = animDurationTo;

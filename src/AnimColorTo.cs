@@ -34,10 +34,7 @@ public class AnimColorTo : Tweenable
 		
 		t = new Tween (this);
 		
-		Color tempColor = originalColor;
-		currentColor = tempColor;
-		endColor = tempColor = tempColor;
-		startColor = tempColor = tempColor;
+		currentColor = endColor = startColor = originalColor;
 		
 		t.duration = animDurationTo;
 		t.func = getEasingFunction ((int)easingTo);

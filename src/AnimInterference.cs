@@ -15,10 +15,7 @@ public partial class AnimInterference : Tweenable
 		
 		t = new Tween (this);
 		
-		Vector3 tempPos = new Vector3 (0, 0, 0);
-		Vector3 tempNormal = tempPos;
-		endPosition = tempNormal;
-		startPosition = tempNormal;
+		startPosition = endPosition = Vector3.zero;
 	}
 	
 	void Start ()

@@ -44,11 +44,8 @@ public class AnimItemsPosition : Tweenable
 	
 	public void ItemsShown ()
 	{
-		Vector2 temp = shownPosition;
 		// Setting start and end equal places the panel there at once, with no animation.
-		Vector3 tempNormal = temp;
-		endPosition = tempNormal;
-		startPosition = tempNormal;
+		endPosition = startPosition = shownPosition;
 	}
 	
 	public void ItemsHide ()
@@ -64,9 +61,6 @@ public class AnimItemsPosition : Tweenable
 	
 	public void ItemsHidden ()
 	{
-		Vector2 temp = hiddenPosition;
-		Vector3 tempNormal = temp;
-		endPosition = tempNormal;
-		startPosition = tempNormal;
+		endPosition = startPosition = hiddenPosition;
 	}
 }

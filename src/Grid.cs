@@ -192,7 +192,7 @@ public class Grid {
 	{
 		// Integer division already floors for non-negative values; a countdown that has gone
 		// negative rounds toward zero instead.
-		int	days = (int)Mathf.Floor((float)(leftTimeInSecs / (60 * 60 * 24)));
+		int	days = leftTimeInSecs / (60 * 60 * 24);
 				
 		return string.Format("{0} {1}", days, Strings.Get(StringConsts.DAYS));
 	}
@@ -200,21 +200,21 @@ public class Grid {
 	public static string GetLeftTimeHours ()
 	{
 		// Example: 200000 seconds gives 2 days, 27200 seconds left over, 7 hours.
-		int	days = (int)Mathf.Floor((float)(leftTimeInSecs / (60 * 60 * 24)));
-		int hourseconds = (int)(leftTimeInSecs - (days * 24 * 3600));
-		int hours	= (int)Mathf.Floor((float)(hourseconds / (60 * 60)));
+		int	days = leftTimeInSecs / (60 * 60 * 24);
+		int hourseconds = leftTimeInSecs - (days * 24 * 3600);
+		int hours	= hourseconds / (60 * 60);
 		
 		return System.Convert.ToString(hours);
 	}
 	
 	public static string GetLeftTimeMins ()
 	{
-		int	days = (int)Mathf.Floor((float)(leftTimeInSecs / (60 * 60 * 24)));
-		int hourseconds = (int)(leftTimeInSecs - (days * 24 * 3600));
-		int hours	= (int)Mathf.Floor((float)(hourseconds / (60 * 60)));
+		int	days = leftTimeInSecs / (60 * 60 * 24);
+		int hourseconds = leftTimeInSecs - (days * 24 * 3600);
+		int hours	= hourseconds / (60 * 60);
 		// Example: 200000 seconds leaves 2000 seconds after days and hours, 33 minutes.
-		int minseconds = (int)(leftTimeInSecs - (days * 24 * 3600) - (hours * 3600));
-		int mins	= (int)Mathf.Floor((float)(minseconds / (60 )));
+		int minseconds = leftTimeInSecs - (days * 24 * 3600) - (hours * 3600);
+		int mins	= minseconds / (60 );
 		
 		return System.Convert.ToString(mins);
 	}

@@ -151,7 +151,7 @@ public class GridLevel : Tweenable
 				// Drops any pending delayed start, so a quick in-then-out does not leave a stale
 				// animation that fires later.
 				CancelInvoke();
-				Invoke("startToAnim",(float) positionToDelay);
+				Invoke("startToAnim",positionToDelay);
 			} else {
 				startToAnim();
 			}
@@ -197,7 +197,7 @@ public class GridLevel : Tweenable
 		{
 			if (positionFromDelay > 0) {
 				CancelInvoke();
-				Invoke("startFromAnim",(float) positionFromDelay);
+				Invoke("startFromAnim",positionFromDelay);
 			} else {
 				startFromAnim();
 			}

@@ -219,7 +219,7 @@ public class LaserMover: MonoBehaviour
         _moveState  = MoveState.Forward;
         // Time for one pass; for example a path of 17 at speed 5 takes 3.4 seconds. Speed must not
         // be zero.
-        _totalTime  = (float)laserPathLong / speed;
+        _totalTime  = laserPathLong / speed;
 
         // lights initial color
         _laserLights[0].lightConfig1 =  (int)laserColor;

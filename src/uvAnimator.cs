@@ -36,8 +36,8 @@ public class UVAnimator : MonoBehaviour
         
         
         // On a 4x4 sheet, index 5 gives column 1 and row 1, for an offset of (0.25, 0.5).
-        uIndex = (int)(index % colCount);
-        vIndex = (int)(index /colCount);
+        uIndex = index % colCount;
+        vIndex = index /colCount;
         
         
         //split into horizontal and vertical index
