@@ -110,7 +110,7 @@ public class GuiCharProfile : MonoBehaviour
 					}
 					SwapButton.MouseEnabled = false;
 					GuiTooltip.instance.hideTooltip();
-					GuiMainMenuManager.instance.goToSection(1);
+					GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.CHARACTER_SELECTION);
 			        break;
 			}
 		}

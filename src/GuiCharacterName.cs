@@ -57,7 +57,7 @@ public class GuiCharacterName : GuiObjectContainer {
             // Restores the faction colour, since the badge was in its hover colour when clicked.
             BgObject.color = currentSideColor;
             GuiMainMenuManager.instance.comingFromProfileButton = true;
-            GuiMainMenuManager.instance.goToSection(9);
+            GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.CHARACTER_PROFILE);
             break;
 		}
 	}

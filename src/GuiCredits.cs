@@ -60,9 +60,9 @@ public class GuiCredits : GuiObjectContainer {
         visible = false;
         if (GuiMainMenuManager.instance.gameJustWon) {
             // After a won game the menu goes to section 15, otherwise back to section 1.
-            GuiMainMenuManager.instance.goToSection(15);
+            GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.GAME_WIN);
         } else {
-            GuiMainMenuManager.instance.goToSection(1);
+            GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.CHARACTER_SELECTION);
         }
     }
 

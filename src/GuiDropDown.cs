@@ -46,7 +46,7 @@ public class GuiDropDown : GuiObjectContainer {
                 case 2:
                     // Option 2 names character 0 only when it is unlocked, otherwise a secret
                     // placeholder; option 5 does the same for character 3.
-                    if (PlayerSession.IsCharacterAvailable(0)) {
+                    if (PlayerSession.IsCharacterAvailable(Characters.OBIWAN)) {
                         OptionButtons[i].text = Strings.Get(StringConsts.LB_OPTION2);
                     } else {
                         OptionButtons[i].text = Strings.Get(StringConsts.SECRET_LIGHT_CHAR);
@@ -59,7 +59,7 @@ public class GuiDropDown : GuiObjectContainer {
                     OptionButtons[i].text = Strings.Get(StringConsts.LB_OPTION4);
 	                break;
                 case 5:
-                    if (PlayerSession.IsCharacterAvailable(3)) {
+                    if (PlayerSession.IsCharacterAvailable(Characters.DOOKU)) {
                         OptionButtons[i].text = Strings.Get(StringConsts.LB_OPTION5);
                     } else {
                         OptionButtons[i].text = Strings.Get(StringConsts.SECRET_DARK_CHAR);

@@ -86,6 +86,6 @@ public class GuiGameWin : GuiObjectContainer {
 	
 	private void OnHidden(){
 		visible = false;
-        GuiMainMenuManager.instance.goToSection(1);
+        GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.CHARACTER_SELECTION);
 	}
 }

@@ -44,16 +44,16 @@ public class GuiHudManager : MonoBehaviour {
 		
 		// Character index picks the avatar; 1 and any unknown index use the same icon.
 		switch(PlayerSession.selectedCharacter) {
-			case 0:
+			case Characters.OBIWAN:
 				avatarIcon.texture = obiwanIconTexture;
 				break;
-			case 2:
+			case Characters.ASAJJ:
 				avatarIcon.texture = asajjIconTexture;
 				break;
-			case 3:
+			case Characters.DOOKU:
 				avatarIcon.texture = dookuIconTexture;
 				break;
-			case 1:
+			case Characters.ANAKIN:
 			default:
 				avatarIcon.texture = anakinIconTexture;
 				break;

@@ -225,7 +225,7 @@ public class GuiLevelGridManager : MonoBehaviour
 				CancelInvoke();
 				BackButton.playOutAnim();
 				BackButton.MouseEnabled = false;
-				GuiMainMenuManager.instance.goToSection(2);
+				GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.LEVEL_SELECTION);
 				break;		
 		}		
 	}
@@ -255,7 +255,7 @@ public class GuiLevelGridManager : MonoBehaviour
 	void Update () 
 	{
 		// Section 5 is the level grid. The timer and level picking run only while it is current.
-		if(GuiMainMenuManager.GetCurrentSection() == 5) //level grid selection
+		if(GuiMainMenuManager.GetCurrentSection() == GuiMainMenuManager.LEVEL_SELECTION_GRID) //level grid selection
 		{
 			_accumTime += Time.deltaTime;
 			// Round time labels refresh about once per second instead of every frame.
@@ -298,7 +298,7 @@ public class GuiLevelGridManager : MonoBehaviour
 						case MouseInteraction.MouseUp:
 							// Only status 0 can be selected. Picking disables hotspots so a second
 							// click cannot select again.
-							if(level.levelStatus == 0)
+							if(level.levelStatus == (int)LevelStatus.AVAILABLE)
 							{
 								SoundManager.PlaySound(SndId.SND_GALAXY_MISSION_SELECT);
 								
@@ -508,7 +508,7 @@ public class GuiLevelGridManager : MonoBehaviour
 	{
 		// Stores the 1-based levelID before switching to section 8, which reads selectedMission.
 		GuiLevelSelected.selectedMission = lvl;
-		GuiMainMenuManager.instance.goToSection(8);
+		GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.LEVEL_SELECTED);
 	}
 	
 }

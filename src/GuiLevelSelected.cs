@@ -109,7 +109,7 @@ public class GuiLevelSelected : MonoBehaviour {
 			// recent Show, so they cannot fire after leaving for section 0.
 			CancelInvoke();
 			StartButton.MouseEnabled = false;
-			GuiMainMenuManager.instance.goToSection(0);
+			GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.SPACE);
 			break;
 		}
 	}
@@ -363,6 +363,6 @@ public class GuiLevelSelected : MonoBehaviour {
 	}
 	
 	void onLevelHidden() {
-		GuiMainMenuManager.instance.goToSection(5);
+		GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.LEVEL_SELECTION_GRID);
 	}
 }

@@ -669,7 +669,7 @@ public class GuiMainMenuManager : MonoBehaviour
       case  INTRO:
 	hideArrowButtons();
 	// Set to 1 (CHARACTER_SELECTION) so that the next change hides the character selection screen.
-	currentSection = 1;
+	currentSection = CHARACTER_SELECTION;
 	IntervalEx.SetInterval(cameraAnim.introAnimDuration - 1, GuiCharSelManager.instance.Show);
 	break;
 

@@ -144,7 +144,7 @@ public class GuiProfileManager : MonoBehaviour
 			// back button after it is disabled below.
 			CancelInvoke();
 			BackButton.MouseEnabled = false;
-			GuiMainMenuManager.instance.goToSection(4);
+			GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.PROFILE);
 			break;
 		}
 	}

@@ -102,8 +102,8 @@ public class GuiResultsWinManager : MonoBehaviour
         showScreen();
         // Characters 0 and 1 get the normal victory theme, every other index gets the dark
         // variant.
-        if (PlayerSession.selectedCharacter == 1 ||
-            PlayerSession.selectedCharacter == 0)
+        if (PlayerSession.selectedCharacter == Characters.ANAKIN ||
+            PlayerSession.selectedCharacter == Characters.OBIWAN)
         {
             SoundManager.PlayMusic(SndId.SND_MISSION_COMPLETE);
         }
@@ -174,13 +174,13 @@ public class GuiResultsWinManager : MonoBehaviour
         			// icon.
         			if(PlayerStateMaster.instance.team == Team.REPUBLIC)
                     {
-                        characterUnlock.FirstName.text = Characters.GetFirstName(0);
-                        characterUnlock.LastName.text = Characters.GetLastName(0);
+                        characterUnlock.FirstName.text = Characters.GetFirstName(Characters.OBIWAN);
+                        characterUnlock.LastName.text = Characters.GetLastName(Characters.OBIWAN);
                         characterUnlock.CharacterIcon.texture = characterUnlock.ObiwanIcon;
         			} else
                     {
-                        characterUnlock.FirstName.text = Characters.GetFirstName(3);
-                        characterUnlock.LastName.text = Characters.GetLastName(3);
+                        characterUnlock.FirstName.text = Characters.GetFirstName(Characters.DOOKU);
+                        characterUnlock.LastName.text = Characters.GetLastName(Characters.DOOKU);
                         characterUnlock.CharacterIcon.texture = characterUnlock.DookuIcon;
         			}
         			unlock = characterUnlock;

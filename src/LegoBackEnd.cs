@@ -120,7 +120,7 @@ public static class LegoBackEnd {
 		}
 
 		if (levels == null) {
-			levels = new GridLevelPoints[15];
+			levels = new GridLevelPoints[Levels.LEVEL_COUNT];
 			for (int i = 0; i < levels.Length; i++) {
 				levels[i] = new GridLevelPoints();
 			}

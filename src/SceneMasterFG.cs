@@ -503,13 +503,13 @@ public class SceneMasterFG : MonoBehaviour {
 			
 			CharacterActivator characterAct = characters.GetComponent(typeof(CharacterActivator)) as CharacterActivator;
 											
-			if(PlayerSession.selectedCharacter == 0) {
+			if(PlayerSession.selectedCharacter == Characters.OBIWAN) {
 				_player = characterAct.obiWan;
-			} else if(PlayerSession.selectedCharacter == 1) {
+			} else if(PlayerSession.selectedCharacter == Characters.ANAKIN) {
 				_player = characterAct.anakin;
-			} else if(PlayerSession.selectedCharacter == 2) {
+			} else if(PlayerSession.selectedCharacter == Characters.ASAJJ) {
 				_player = characterAct.asajj;
-			} else if(PlayerSession.selectedCharacter == 3) {
+			} else if(PlayerSession.selectedCharacter == Characters.DOOKU) {
 				_player = characterAct.dooku;
 			} else {
 				Debug.Log(string.Format("PlayerSession.SelectedCharacter is {0}. Select ANAKIN by default.", PlayerSession.selectedCharacter));
@@ -613,10 +613,10 @@ public class SceneMasterFG : MonoBehaviour {
 		
 		// Searched with inactive objects included: the preloader hides its trivia at Start,
 		// before the config has loaded, and GameObject.Find skips inactive objects.
-		GameObject triviaObj = _instance.preloaderObj.GetComponentsInChildren(typeof(TriviaManager), true)[0].gameObject;
+		TriviaManager triviaMgm = _instance.preloaderObj.GetComponentsInChildren(typeof(TriviaManager), true)[0] as TriviaManager;
 		
-		if(triviaObj != null) {
-			_instance._triviaMgm = triviaObj.GetComponent(typeof(TriviaManager)) as TriviaManager;
+		if(triviaMgm != null) {
+			_instance._triviaMgm = triviaMgm;
 			Debug.Log(string.Format("Start Load Trivia ({0})", ConfigParams.trivia));
 			_instance._triviaMgm.StartLoadFromWeb(ConfigParams.trivia);
 		} else {

@@ -85,13 +85,13 @@ public class BackEndTests : IDisposable
 		Assert.True(_backEnd.IsLoggedIn);
 		Assert.Equal("Ann", LegoBackEnd.username);
 
-		PlayerSession.characterPrg[1].bricksToAssign = 3;
+		PlayerSession.characterPrg[Characters.ANAKIN].bricksToAssign = 3;
 		string xml = PlayerSession.GetXMLState();
 		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Save(xml, cb)));
 
 		PlayerSession.Clear();
 		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Load(cb)));
-		Assert.Equal(3, PlayerSession.characterPrg[1].bricksToAssign);
+		Assert.Equal(3, PlayerSession.characterPrg[Characters.ANAKIN].bricksToAssign);
 		Assert.Equal(xml, PlayerSession.GetXMLState());
 	}
 
@@ -144,7 +144,7 @@ public class BackEndTests : IDisposable
 		Assert.Equal(CommResult.DONE_OK, Run(cb => _backEnd.Load(cb)));
 		_server.Stop();
 
-		PlayerSession.characterPrg[1].bricksToAssign = 3;
+		PlayerSession.characterPrg[Characters.ANAKIN].bricksToAssign = 3;
 		string xml = PlayerSession.GetXMLState();
 		_result = CommResult.IN_PROGRESS;
 		_backEnd.Save(xml, Done);

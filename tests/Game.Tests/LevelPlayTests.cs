@@ -42,7 +42,7 @@ public class LevelPlayTests
 		PlayerSession.Clear();
 		PlayerSession.selectedCharacter = hero;
 		if (!tutorial)
-			PlayerSession.characterPrg[1].levelProgress[0].levelScore = 1;
+			PlayerSession.characterPrg[Characters.ANAKIN].levelProgress[0].levelScore = 1;
 		CheatMaster.ClearAllCheats();
 		SceneMasterFG.ShowLoadLevelPreloader(level);
 		// The lobby music fades out over 2 s first.

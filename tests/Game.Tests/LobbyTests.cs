@@ -254,7 +254,7 @@ public class LobbyTests : IDisposable
 	public void WinScreens_CreditsAndGameWinLeadToTheHeroDataPage()
 	{
 		Engine.Reset();
-		int[] all = Enumerable.Range(1, 15).ToArray();
+		int[] all = Enumerable.Range(1, Levels.LEVEL_COUNT).ToArray();
 		EnterLobby(State(0, all, all, all, all), null, () =>
 		{
 			// As the results screen's commit leaves Anakin's first win of the last mission.

@@ -169,8 +169,8 @@ public class ScreensTests : IDisposable
 		Engine.BeginScene();
 		Scenes.BuildCharacters();
 		Engine.EndScene();
-		PlayerSession.selectedCharacter = 1;
-		PlayerSession.characterPrg[1].levelProgress[0].levelScore = 1;
+		PlayerSession.selectedCharacter = Characters.ANAKIN;
+		PlayerSession.characterPrg[Characters.ANAKIN].levelProgress[0].levelScore = 1;
 		SceneMasterFG.ShowLoadLevelPreloader(0);
 		Host.Wait(14);
 		Host.Click("ContinueButton");
@@ -198,7 +198,7 @@ public class ScreensTests : IDisposable
 			LogIn();
 			afterLogin();
 		}
-		PlayerSession.selectedCharacter = 1;
+		PlayerSession.selectedCharacter = Characters.ANAKIN;
 		PlayerSession.SetCurrentPlayingLevel(0);
 		GameObject hero = new GameObject("Anakin");
 		hero.active = false;
