@@ -88,7 +88,7 @@ public static class LobbyScene
 		return go;
 	}
 
-	static GameObject Shown(string name, GameObject parent)
+	static GameObject Rendered(string name, GameObject parent)
 	{
 		return Obj(name, parent, typeof(MeshRenderer));
 	}
@@ -110,7 +110,7 @@ public static class LobbyScene
 	// ---- GUI shapes ----
 
 	/// <summary>A GUI element that takes no clicks.</summary>
-	static T El<T>(string name, GameObject parent, int x = 0, int y = 0, int w = 0, int h = 0) where T : GuiObject
+	static T Still<T>(string name, GameObject parent, int x = 0, int y = 0, int w = 0, int h = 0) where T : GuiObject
 	{
 		T g = Gui<T>(name, parent, x, y, w, h);
 		g.MouseEnabled = false;
@@ -119,19 +119,19 @@ public static class LobbyScene
 
 	static T Hit<T>(string name, GameObject parent, int x, int y, int w, int h) where T : GuiObject
 	{
-		T g = El<T>(name, parent, x, y, w, h);
+		T g = Still<T>(name, parent, x, y, w, h);
 		g.MouseEnabled = true;
 		return g;
 	}
 
 	static GameObject Group(string name, GameObject parent)
 	{
-		return El<GuiGroup>(name, parent).gameObject;
+		return Still<GuiGroup>(name, parent).gameObject;
 	}
 
 	static GuiLabel Text(string name, GameObject parent, int x, int y, int w, int h)
 	{
-		return El<GuiLabel>(name, parent, x, y, w, h);
+		return Still<GuiLabel>(name, parent, x, y, w, h);
 	}
 
 	static GuiLabel Say(GuiLabel label, StringConsts id)
@@ -142,7 +142,7 @@ public static class LobbyScene
 
 	static GuiTexture Pic(string name, GameObject parent, int x, int y, int w, int h)
 	{
-		GuiTexture t = El<GuiTexture>(name, parent, x, y, w, h);
+		GuiTexture t = Still<GuiTexture>(name, parent, x, y, w, h);
 		t.texture = Blank(name, w, h);
 		return t;
 	}
@@ -182,7 +182,7 @@ public static class LobbyScene
 
 	static GuiRankIcon RankIcon(string name, GameObject parent, int x, int y)
 	{
-		GuiRankIcon r = El<GuiRankIcon>(name, parent, x, y, 60, 30);
+		GuiRankIcon r = Still<GuiRankIcon>(name, parent, x, y, 60, 30);
 		r.Icon = Pic(name + "Rank", r.gameObject, 20, 0, 20, 30);
 		r.LeftLaurel = Pic(name + "Left", r.gameObject, 0, 0, 20, 30);
 		r.RightLaurel = Pic(name + "Right", r.gameObject, 40, 0, 20, 30);
@@ -211,7 +211,7 @@ public static class LobbyScene
 		size.scaleToDuration = size.scaleFromDuration = 0.2f;
 		black = Fade(Pic(name + "Black", panel, 0, 0, 750, 500));
 		shadow = Fade(Pic(name + "Shadow", panel, 175, 140, 400, 220));
-		content = Fade(El<GuiGroup>(name + "Content", panel));
+		content = Fade(Still<GuiGroup>(name + "Content", panel));
 		return content.gameObject;
 	}
 
@@ -219,7 +219,7 @@ public static class LobbyScene
 
 	static void BuildTooltip(GameObject gui)
 	{
-		GuiTooltip tip = El<GuiTooltip>("Tooltip", gui, 0, 0, 200, 20);
+		GuiTooltip tip = Still<GuiTooltip>("Tooltip", gui, 0, 0, 200, 20);
 		tip.depth = -10;
 		// Laid out as the saved scene holds it (the editor draws the GUI): the tooltip measures its
 		// text against the label's drawn width before it is first drawn.
@@ -229,17 +229,17 @@ public static class LobbyScene
 	// The hero badge at the top: a click opens the hero's profile (GuiCharacterName).
 	static void BuildCharacterName(GameObject gui)
 	{
-		GuiCharacterName n = Hit<GuiCharacterName>("CharacterName", gui, 300, 10, 150, 30);
-		n.BgObject = El<GuiBox>("CharacterNameBg", n.gameObject, 0, 0, 150, 30);
-		n.CharacterIcon = Pic("CharacterNameIcon", n.gameObject, 0, 0, 30, 30);
-		n.CharacterName = Text("CharacterNameText", n.gameObject, 35, 0, 110, 16);
-		n.TextObject = Say(Text("CharacterNameCaption", n.gameObject, 35, 16, 110, 14), StringConsts.CHARACTER_PROFILE);
-		n.EditMsg = Say(Text("CharacterNameEdit", n.gameObject, 35, 30, 110, 14), StringConsts.EDIT_CHANGE);
-		n.colorFromTo = Fade(n);
-		n.republicColor = Color.cyan;
-		n.separatistColor = Color.red;
-		n.overColor = Color.yellow;
-		Blanks(n);
+		GuiCharacterName badge = Hit<GuiCharacterName>("CharacterName", gui, 300, 10, 150, 30);
+		badge.BgObject = Still<GuiBox>("CharacterNameBg", badge.gameObject, 0, 0, 150, 30);
+		badge.CharacterIcon = Pic("CharacterNameIcon", badge.gameObject, 0, 0, 30, 30);
+		badge.CharacterName = Text("CharacterNameText", badge.gameObject, 35, 0, 110, 16);
+		badge.TextObject = Say(Text("CharacterNameCaption", badge.gameObject, 35, 16, 110, 14), StringConsts.CHARACTER_PROFILE);
+		badge.EditMsg = Say(Text("CharacterNameEdit", badge.gameObject, 35, 30, 110, 14), StringConsts.EDIT_CHANGE);
+		badge.colorFromTo = Fade(badge);
+		badge.republicColor = Color.cyan;
+		badge.separatistColor = Color.red;
+		badge.overColor = Color.yellow;
+		Blanks(badge);
 	}
 
 	static void BuildMainMenu(GameObject gui, GameObject stage, AnimCameraPosition cameraAnim)
@@ -254,12 +254,12 @@ public static class LobbyScene
 		m.LevelGridHotspot = Hotspot("LevelGridHotspot", stage, new Vector3(-3, 0, 0), 0);
 		m.ProfileHotspot = Hotspot("ProfileHotspot", stage, new Vector3(0, 0, 0), 0);
 		m.OptionsHotspot = Hotspot("OptionsHotspot", stage, new Vector3(3, 0, 0), 0);
-		m.ProyectedLight = Shown("ProyectedLight", stage);
+		m.ProyectedLight = Rendered("ProyectedLight", stage);
 		m.ProyLightOverColor = Color.cyan;
-		m.profileScreenColor = Add<TeamMainColorSet>(Shown("ProfileScreen", stage));
-		m.optionsScreenColor = Add<TeamMainColorSet>(Shown("OptionsScreen", stage));
-		m.HolographicBoard1 = Add<holographic_board>(Shown("HolographicBoard1", stage));
-		m.HolographicBoard2 = Add<holographic_board>(Shown("HolographicBoard2", stage));
+		m.profileScreenColor = Add<TeamMainColorSet>(Rendered("ProfileScreen", stage));
+		m.optionsScreenColor = Add<TeamMainColorSet>(Rendered("OptionsScreen", stage));
+		m.HolographicBoard1 = Add<holographic_board>(Rendered("HolographicBoard1", stage));
+		m.HolographicBoard2 = Add<holographic_board>(Rendered("HolographicBoard2", stage));
 		m.MenuLevelSelection = MenuSelection("MenuLevelSelection", group, StringConsts.LEVEL_SELECTION);
 		m.MenuProfile = MenuSelection("MenuProfile", group, StringConsts.MY_PROFILE);
 		m.MenuOptions = MenuSelection("MenuOptions", group, StringConsts.OPTIONS);
@@ -267,7 +267,7 @@ public static class LobbyScene
 
 	static GuiMenuSelection MenuSelection(string name, GameObject parent, StringConsts title)
 	{
-		GuiMenuSelection s = El<GuiMenuSelection>(name, parent);
+		GuiMenuSelection s = Still<GuiMenuSelection>(name, parent);
 		Fade(s);
 		Say(Text(name + "Title", s.gameObject, 300, 40, 150, 20), title);
 		return s;
@@ -289,8 +289,8 @@ public static class LobbyScene
 			Wire(cs, hero, Point(hero + "Model", stage, at).gameObject);
 			CharacterSlot slot = Add<CharacterSlot>(Obj(hero + "Slot", stage));
 			slot.hotspot = Hotspot(hero + "Hotspot", slot.gameObject, at, HotspotLayer);
-			slot.light1 = Shown(hero + "Light1", slot.gameObject);
-			slot.light2 = Shown(hero + "Light2", slot.gameObject);
+			slot.light1 = Rendered(hero + "Light1", slot.gameObject);
+			slot.light2 = Rendered(hero + "Light2", slot.gameObject);
 			Wire(cs, "slot" + hero, slot);
 			Wire(cs, "particles" + hero, Add<ParticleEmitter>(Obj(hero + "Particles", stage)));
 
@@ -333,7 +333,7 @@ public static class LobbyScene
 	static GuiSkill Skill(int n, GameObject parent)
 	{
 		string name = "Skill" + n;
-		GuiSkill s = El<GuiSkill>(name, parent, 40, 60 + 45 * n, 400, 30);
+		GuiSkill s = Still<GuiSkill>(name, parent, 40, 60 + 45 * n, 400, 30);
 		s.republicColor = Color.cyan;
 		s.separatistColor = Color.red;
 		s.Icon = Pic(name + "Icon", s.gameObject, 0, 0, 24, 24);
@@ -369,11 +369,11 @@ public static class LobbyScene
 		g.BackButton = Button<GuiSpecialButton>("GridBackButton", c, 20, 460, StringConsts.BACK);
 		g.HelpButton = Button<GuiSpecialButtonExt>("HelpButton", c, 620, 460, StringConsts.BT_HELP);
 		g.HelpIndicatorAnim = Fade(Pic("HelpIndicator", c, 620, 430, 20, 20));
-		GameObject shadows = Shown("GridLevelShadows", stage);
+		GameObject shadows = Rendered("GridLevelShadows", stage);
 		shadows.tag = "GridLevelShadows";
 		g.AnimGridLevelShadows = Add<AnimGridLevelShadows>(shadows);
 		g.LevelContainer = Group("GridLevels", c);
-		for (int n = 1; n <= 15; n++)
+		for (int n = 1; n <= Levels.LEVEL_COUNT; n++)
 			GridLevelCard(n, g.LevelContainer);
 	}
 
@@ -384,20 +384,20 @@ public static class LobbyScene
 	{
 		string name = "Level" + n;
 		int col = (n - 1) % 5, row = (n - 1) / 5;
-		GridLevel l = Add<GridLevel>(El<GuiGroup>(name, levels, 40 + 140 * col, 90 + 100 * row, 130, 90).gameObject);
+		GridLevel l = Add<GridLevel>(Still<GuiGroup>(name, levels, 40 + 140 * col, 90 + 100 * row, 130, 90).gameObject);
 		l.positionTo = l.positionFrom = new Vector3(-4 + 2 * col, -1.5f - 1.3f * row, 0);
 		l.positionSelected = new Vector3(0, 0, -3);
 		l.sizeSelected = Vector3.one;
 		l.positionToDuration = l.positionFromDuration = 0.5f;
 		l.hotspot = Hotspot(name + "Hotspot", l.gameObject, Vector3.zero, HotspotLayer);
-		l.objectGo = Shown(name + "Ship", l.gameObject);
+		l.objectGo = Rendered(name + "Ship", l.gameObject);
 		l.realMaterial = new Material(Shader.Find("Diffuse"));
 		l.proyectedMaterial = new Material(Shader.Find("Projected"));
 
 		GameObject card = Group("LevelContainer", Group("GuiContainer", l.gameObject));
 		for (int i = 0; i < LevelIcons.Length; i++)
 			Wire(l, LevelIcons[i], Pic(name + LevelIcons[i].Substring(4), card, 100, 20 * i % 80, 16, 16));
-		GridMissionNum num = El<GridMissionNum>("MissionNum", card, 0, 0, 30, 20);
+		GridMissionNum num = Still<GridMissionNum>("MissionNum", card, 0, 0, 30, 20);
 		num.textObject = Text(name + "Num", num.gameObject, 0, 0, 30, 20);
 		num.NewObj = Say(Text(name + "New", num.gameObject, 30, 0, 40, 20), StringConsts.NEW);
 
@@ -409,18 +409,18 @@ public static class LobbyScene
 		won.republicColor = Color.cyan;
 		won.separatistColor = Color.red;
 		won.neutralColor = Color.white;
-		l.darkSidePoints = El<GuiGroup>("DarkSide", won.gameObject, 0, 20, 60, 20);
+		l.darkSidePoints = Still<GuiGroup>("DarkSide", won.gameObject, 0, 20, 60, 20);
 		won.DarkScore = Text("DarkScore", l.darkSidePoints.gameObject, 0, 0, 60, 20);
-		l.darkSideShade = El<GuiBox>("DsShade", won.gameObject, 0, 20, 60, 20);
-		l.lightSidePoints = El<GuiGroup>("LightScore", won.gameObject, 60, 20, 60, 20);
+		l.darkSideShade = Still<GuiBox>("DsShade", won.gameObject, 0, 20, 60, 20);
+		l.lightSidePoints = Still<GuiGroup>("LightScore", won.gameObject, 60, 20, 60, 20);
 		won.LightScore = Text("LightScoreText", l.lightSidePoints.gameObject, 0, 0, 60, 20);
-		l.lightSideShade = El<GuiBox>("LsShade", won.gameObject, 60, 20, 60, 20);
+		l.lightSideShade = Still<GuiBox>("LsShade", won.gameObject, 60, 20, 60, 20);
 	}
 
 	static T LevelTip<T>(string name, GameObject parent) where T : GuiLevelTip
 	{
-		T tip = El<T>(name, parent, 0, 40, 130, 20);
-		tip.BgObject = El<GuiBox>(name + "Bg", tip.gameObject, 0, 0, 130, 20);
+		T tip = Still<T>(name, parent, 0, 40, 130, 20);
+		tip.BgObject = Still<GuiBox>(name + "Bg", tip.gameObject, 0, 0, 130, 20);
 		tip.TextObject = Text(name + "Text", tip.gameObject, 0, 0, 130, 20);
 		return tip;
 	}
@@ -437,7 +437,7 @@ public static class LobbyScene
 		s.MissionTitle = Text("MissionTitle", c, 250, 20, 300, 20);
 		s.MissionObjective = Text("MissionObjective", c, 250, 50, 450, 20);
 		s.MissionBrief = Text("MissionBrief", c, 250, 80, 450, 120);
-		s.MissionImage = El<GuiObjectiveImage>("MissionImage", c, 40, 50, 180, 120);
+		s.MissionImage = Still<GuiObjectiveImage>("MissionImage", c, 40, 50, 180, 120);
 		s.MissionImage.image = Pic("MissionImagePicture", s.MissionImage.gameObject, 0, 0, 180, 120);
 		Blanks(s.MissionImage);
 		s.CharacterIcon = Pic("BriefCharacterIcon", c, 40, 300, 40, 40);
@@ -447,16 +447,16 @@ public static class LobbyScene
 		s.BronceAchievement = Medal("BronzeAchievement", c, StringConsts.BRONCE_MISSION_ACHIEVEMENT);
 		s.SilverAchievement = Medal("SilverAchievement", c, StringConsts.SILVER_MISSION_ACHIEVEMENT);
 		s.GoldAchievement = Medal("GoldAchievement", c, StringConsts.GOLD_MISSION_ACHIEVEMENT);
-		s.darkSideScore = El<GuiGroup>("BriefDarkSide", c, 600, 300, 100, 20);
+		s.darkSideScore = Still<GuiGroup>("BriefDarkSide", c, 600, 300, 100, 20);
 		s.DsPerc = Text("DsPerc", s.darkSideScore.gameObject, 0, 0, 100, 20);
-		s.lightSideScore = El<GuiGroup>("BriefLightSide", c, 600, 320, 100, 20);
+		s.lightSideScore = Still<GuiGroup>("BriefLightSide", c, 600, 320, 100, 20);
 		s.LsPerc = Text("LsPerc", s.lightSideScore.gameObject, 0, 0, 100, 20);
 		Blanks(s);
 	}
 
 	static GuiGroup Medal(string name, GameObject parent, StringConsts text)
 	{
-		GuiGroup g = El<GuiGroup>(name, parent, 40, 360, 300, 20);
+		GuiGroup g = Still<GuiGroup>(name, parent, 40, 360, 300, 20);
 		Say(Text(name + "Text", g.gameObject, 0, 0, 300, 20), text);
 		return g;
 	}
@@ -494,7 +494,7 @@ public static class LobbyScene
 	// Rows ScoreN, page buttons PN and the drop-down's OptionN, found by their names.
 	static GuiObject BuildLeaderboard(GameObject parent)
 	{
-		GuiGroup section = El<GuiGroup>("LeaderboardSection", parent);
+		GuiGroup section = Still<GuiGroup>("LeaderboardSection", parent);
 		GuiLeaderboardManager lb = Add<GuiLeaderboardManager>(section.gameObject);
 		lb.republicColor = Color.cyan;
 		lb.separatistColor = Color.red;
@@ -502,20 +502,20 @@ public static class LobbyScene
 		lb.Loading = Say(Text("LeaderboardLoading", section.gameObject, 300, 250, 150, 20), StringConsts.RETRIEVING_DATA);
 		for (int n = 1; n <= 10; n++)
 		{
-			GuiLeaderboardScore row = El<GuiLeaderboardScore>("Score" + n, section.gameObject, 130, 110 + 22 * n, 300, 20);
+			GuiLeaderboardScore row = Still<GuiLeaderboardScore>("Score" + n, section.gameObject, 130, 110 + 22 * n, 300, 20);
 			row.position = Text("Score" + n + "Position", row.gameObject, 0, 0, 40, 20);
 			row.username = Text("Score" + n + "User", row.gameObject, 40, 0, 180, 20);
 			row.score = Text("Score" + n + "Points", row.gameObject, 220, 0, 80, 20);
 		}
-		lb.pageButtonsGO = El<GuiGroup>("Pages", section.gameObject);
+		lb.pageButtonsGO = Still<GuiGroup>("Pages", section.gameObject);
 		for (int n = 1; n <= 5; n++)
 			Hit<GuiLabel>("P" + n, lb.pageButtonsGO.gameObject, 200 + 30 * n, 380, 20, 20).text = n.ToString();
 
 		GuiDropDown dd = Hit<GuiDropDown>("LBDropDown", section.gameObject, 450, 100, 200, 22);
-		dd.BgObj = El<GuiBox>("LBDropDownBg", dd.gameObject, 0, 0, 200, 22);
+		dd.BgObj = Still<GuiBox>("LBDropDownBg", dd.gameObject, 0, 0, 200, 22);
 		dd.Title = Text("LBDropDownTitle", dd.gameObject, 0, 0, 180, 22);
 		dd.IconObj = Pic("LBDropDownIcon", dd.gameObject, 180, 0, 20, 22);
-		dd.OptionsObj = El<GuiGroup>("LBOptions", dd.gameObject);
+		dd.OptionsObj = Still<GuiGroup>("LBOptions", dd.gameObject);
 		dd.overColor = Color.white;
 		dd.defaultColor = Color.yellow;
 		for (int n = 1; n <= 20; n++)
@@ -543,22 +543,22 @@ public static class LobbyScene
 	static GuiHorizontalSlider Slider(string name, GameObject parent, int y, StringConsts title)
 	{
 		Say(Text(name + "Title", parent, 180, y, 150, 20), title);
-		return El<GuiHorizontalSlider>(name, parent, 350, y, 200, 20);
+		return Still<GuiHorizontalSlider>(name, parent, 350, y, 200, 20);
 	}
 
 	// A hero's win (GuiCharacterWin), the credits (GuiCredits) and the whole game's win (GuiGameWin).
 	static void BuildWinScreens(GameObject gui)
 	{
-		GuiCharacterWin win = El<GuiCharacterWin>("CharacterWin", gui);
+		GuiCharacterWin win = Still<GuiCharacterWin>("CharacterWin", gui);
 		win.congratsAnim = Slide(Say(Text("WinCongratulations", win.gameObject, 250, -40, 250, 30), StringConsts.CONGRATULATIONS), 100, 0.5f);
 		win.textAnim = Slide(Say(Text("WinText", win.gameObject, 200, 520, 350, 60), StringConsts.YOU_HAVE_RECEIVED_SIGNAL), 300, 0.5f);
 
-		GuiCredits credits = El<GuiCredits>("Credits", gui);
+		GuiCredits credits = Still<GuiCredits>("Credits", gui);
 		credits.animBlack = Fade(Pic("CreditsBlack", credits.gameObject, 0, 0, 750, 500));
 		credits.animCredits = Slide(Say(Text("CreditsText", credits.gameObject, 250, 500, 250, 200), StringConsts.JUNE_2009), -200, 5f);
 		credits.animLogos = Fade(Pic("CreditsLogos", credits.gameObject, 275, 200, 200, 100));
 
-		GuiGameWin game = El<GuiGameWin>("GameWin", gui);
+		GuiGameWin game = Still<GuiGameWin>("GameWin", gui);
 		game.titleAnim = Slide(Say(Text("GameWinTitle", game.gameObject, 250, -40, 250, 30), StringConsts.CONGRATULATIONS), 60, 0.5f);
 		game.textAnim = Slide(Say(Text("GameWinText", game.gameObject, 200, 520, 350, 60), StringConsts.ACCOMPLISHED), 120, 0.5f);
 		for (int n = 1; n <= 4; n++)
@@ -571,7 +571,7 @@ public static class LobbyScene
 
 	static void BuildHelpPopup(GameObject gui)
 	{
-		GuiHelpPopup help = El<GuiHelpPopup>("HelpPopup", gui);
+		GuiHelpPopup help = Still<GuiHelpPopup>("HelpPopup", gui);
 		help.depth = -5;
 		GameObject c = PopupPanel("Help", help.gameObject, out help.animSize, out help.animBlackColor,
 			out help.animShadowColor, out help.animContentColor);

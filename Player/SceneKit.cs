@@ -32,8 +32,7 @@ public static class SceneKit
 	/// </summary>
 	public static T Gui<T>(string name, GameObject parent, int x, int y, int w, int h) where T : GuiObject
 	{
-		GameObject go = Obj(name, parent);
-		T g = Add<T>(go);
+		T g = Add<T>(Obj(name, parent));
 		g.x = x;
 		g.y = y;
 		g.width = w;

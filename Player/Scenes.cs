@@ -107,7 +107,8 @@ public static partial class Scenes
 		AnimR2D2Size r2Size = Add<AnimR2D2Size>(r2.gameObject);
 		r2Size.animPositionObj = Add<AnimR2D2Position>(r2.gameObject);
 
-		GuiLabel fs = Localize(Label("FullscreenMessage", root, 225, 470, 300, 20, ""), StringConsts.FULLSCREEN_MSG).GetComponent(typeof(GuiLabel)) as GuiLabel;
+		GuiLabel fs = Label("FullscreenMessage", root, 225, 470, 300, 20, "");
+		Localize(fs, StringConsts.FULLSCREEN_MSG);
 		fs.color = new Color(1, 1, 1, 0);
 		Add<AnimColorFromTo>(fs.gameObject).colorFrom = new Color(1, 1, 1, 0);
 

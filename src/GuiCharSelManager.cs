@@ -127,15 +127,14 @@ public class GuiCharSelManager : MonoBehaviour {
     void Update() {
         // Hover and click only count while the main menu is on section 1 and no hero has just been
         // picked.
-        if (GuiMainMenuManager.instance.currentSection == 1 && hotspotsEnabled) {
-            // Despite the variable name, this one event is checked against all four hotspots.
-            GuiEvent evObiwan = Picker3D.GetLastEvent(27);
-            if (evObiwan != null) {
-                if (evObiwan.go == slotObiwan.hotspot) {
+        if (GuiMainMenuManager.instance.currentSection == GuiMainMenuManager.CHARACTER_SELECTION && hotspotsEnabled) {
+            GuiEvent hotspotEvent = Picker3D.GetLastEvent(27);
+            if (hotspotEvent != null) {
+                if (hotspotEvent.go == slotObiwan.hotspot) {
                     // Events on a locked hero's hotspot are ignored entirely, with no hover colour
                     // and no sound.
                     if (PlayerSession.IsCharacterAvailable(Characters.OBIWAN)) {
-                        switch(evObiwan.type) {
+                        switch(hotspotEvent.type) {
                         case MouseInteraction.MouseOver:
                         case MouseInteraction.DragOver:
                             SoundManager.PlaySound(Obiwan.transform.position, SndId.SND_OVER_CHARACTER);
@@ -155,9 +154,9 @@ public class GuiCharSelManager : MonoBehaviour {
                             break;
                         }
                     }
-                } else if (evObiwan.go == slotAnakin.hotspot) {
+                } else if (hotspotEvent.go == slotAnakin.hotspot) {
                     if (PlayerSession.IsCharacterAvailable(Characters.ANAKIN)) {
-                        switch(evObiwan.type) {
+                        switch(hotspotEvent.type) {
                         case MouseInteraction.MouseOver:
                         case MouseInteraction.DragOver:
                             SoundManager.PlaySound(Anakin.transform.position, SndId.SND_OVER_CHARACTER);
@@ -175,9 +174,9 @@ public class GuiCharSelManager : MonoBehaviour {
                             break;
                         }
                     }
-                } else if (evObiwan.go == slotAsajj.hotspot) {
+                } else if (hotspotEvent.go == slotAsajj.hotspot) {
                     if (PlayerSession.IsCharacterAvailable(Characters.ASAJJ)) {
-                        switch(evObiwan.type) {
+                        switch(hotspotEvent.type) {
                         case MouseInteraction.MouseOver:
                         case MouseInteraction.DragOver:
                             SoundManager.PlaySound(Asajj.transform.position, SndId.SND_OVER_CHARACTER);
@@ -195,9 +194,9 @@ public class GuiCharSelManager : MonoBehaviour {
                             break;
                         }
                     }
-                } else if (evObiwan.go == slotDooku.hotspot) {
+                } else if (hotspotEvent.go == slotDooku.hotspot) {
                     if (PlayerSession.IsCharacterAvailable(Characters.DOOKU)) {
-                        switch(evObiwan.type) {
+                        switch(hotspotEvent.type) {
                         case MouseInteraction.MouseOver:
                         case MouseInteraction.DragOver:
                             SoundManager.PlaySound(Dooku.transform.position, SndId.SND_OVER_CHARACTER);
@@ -386,7 +385,7 @@ public class GuiCharSelManager : MonoBehaviour {
         PlayerSession.selectedCharacter = charNum;
         placeCharacterOnSelectionArea (charNum);
         GuiMainMenuManager.instance.colorizeObjects ();
-        GuiMainMenuManager.instance.goToSection(9);
+        GuiMainMenuManager.instance.goToSection(GuiMainMenuManager.CHARACTER_PROFILE);
         GuiMainMenuManager.instance.selectedCaharcterOnce = true;
     }
 

@@ -50,7 +50,6 @@ public class LegoBackEndSetGrid : LegoBackEndCommand {
 		string response = LegoBackEndHttpUtil.GetData();
 
 		if (response == string.Empty) {
-			msg = "";
 			return false;
 		}
 

@@ -429,14 +429,14 @@ public class SoundManager : MonoBehaviour
 		if (_instance == null)
 			return;
 		
-		float others = _instance._fadeOutAll ? _instance._fadeOut : 1f;
+		float othersFade = _instance._fadeOutAll ? _instance._fadeOut : 1f;
 		if (_instance._music != null)
 			_instance._musicSource.volume = volumeOf(_instance._music) * _instance._fadeIn * _instance._fadeOut;
 		if (_instance._background != null)
-			_instance._backgroundSource.volume = volumeOf(_instance._background) * others;
+			_instance._backgroundSource.volume = volumeOf(_instance._background) * othersFade;
 		for (int i = 0; i < MAX_CHANNELS; ++i)
 			if (_instance._loops[i] != null)
-				_instance._loopSources[i].volume = volumeOf(_instance._loops[i]) * others;
+				_instance._loopSources[i].volume = volumeOf(_instance._loops[i]) * othersFade;
 	}
 	
 	static void play(AudioSource source, AudioClip clip, bool loop)

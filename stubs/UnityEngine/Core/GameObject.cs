@@ -50,8 +50,7 @@ namespace UnityEngine
 
         public void SetActiveRecursively(bool state)
         {
-            List<GameObject> all = Engine.Subtree(this);
-            foreach (GameObject go in all) go.m_active = state;
+            foreach (GameObject go in Engine.Subtree(this)) go.m_active = state;
             Engine.RefreshSubtree(this);
         }
 
