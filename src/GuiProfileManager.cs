@@ -46,8 +46,8 @@ public class GuiProfileManager : MonoBehaviour
 	
 	public GuiObject GameProgressBar;
 	
-	int minProgressWidth;
-	int maxProgressWidth;
+	public int minProgressWidth = 12;
+	public int maxProgressWidth = 130;
 	
 	/// <summary>
 	/// Holds STATS or LEADERBOARD; swapSection reads it to know which tab to hide.
@@ -59,15 +59,13 @@ public class GuiProfileManager : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		obj = (GuiObject)gameObject.GetComponent(typeof(GuiObject));
+		obj.visible = false;
 	}
 	
 	// Use this for initialization
 	void Start () 
 	{
-		// obj is only assigned here, so Show, Hide and OnHidden must not run before Start.
-		obj = (GuiObject)gameObject.GetComponent(typeof(GuiObject));
-		obj.visible = false;
-		
 		StatsButton.MouseEvent += StatsButtonHandle;
 		LeaderboardButton.MouseEvent += LeaderboardButtonHandle;
 		
@@ -326,8 +324,7 @@ public class GuiProfileManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Linear map from 0..1 to min..max width, rounded. Both bounds are never assigned here, so
-	/// they stay 0 and the bar width is always 0.
+	/// Linear map from 0..1 to min..max width, rounded.
 	/// </summary>
 	void setGameProgress(float value)
 	{

@@ -223,6 +223,7 @@ public class LobbyTests : IDisposable
 		Go("ProfileHotspot");
 		Assert.Equal("TESTER", GuiProfileManager.instance.UserName.text);
 		Assert.Equal("300", GuiProfileManager.instance.TotalScore.text);
+		Assert.Equal(16, GuiProfileManager.instance.GameProgressBar.width);
 		Go("LeaderboardTab");
 		// One row for the player: the sum of the best on each level (1000 + ... + 1011).
 		Assert.Equal("tester", Label("Score1User"));
