@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Trigger on a laser beam that forwards any contact to the owning LaserMover, whatever collider
-/// entered.
+/// Trigger on a laser beam that forwards the hero's contact to the owning LaserMover.
 /// </summary>
 public class LaserCollider : MonoBehaviour
 {	
@@ -12,7 +11,7 @@ public class LaserCollider : MonoBehaviour
 	    // The LaserMover is looked up three levels above this collider, so the prefab hierarchy
 	    // must keep that depth or the hit is silently ignored.
 	    LaserMover mover = (LaserMover) gameObject.transform.parent.parent.parent.GetComponent(typeof(LaserMover));
-        if (mover != null )
+        if (mover != null && c.gameObject.tag == "Player")
         {
             mover.HitCharacter();
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Forwards any trigger contact on the wall to its LaserWallSwitch.
+/// Forwards the hero's trigger contact on the wall to its LaserWallSwitch.
 /// </summary>
 public class LaserWallCollider : MonoBehaviour
 {	
@@ -11,7 +11,7 @@ public class LaserWallCollider : MonoBehaviour
 	    // The wall component is expected two levels above this collider; a different depth means
 	    // contacts do nothing.
 	    LaserWallSwitch wall= (LaserWallSwitch) gameObject.transform.parent.parent.GetComponent(typeof(LaserWallSwitch));
-        if (wall != null )
+        if (wall != null && c.gameObject.tag == "Player")
         {
             wall.HitCharacter();
         }

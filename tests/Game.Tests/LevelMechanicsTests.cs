@@ -149,6 +149,8 @@ public class LevelMechanicsTests
 		mover.laserPathLong = 12;
 		mover.speed = 6;
 		mover.touchDamage = 20;
+		// A droid's body the beam crosses first: it hurts no one.
+		Add<CharacterController>(Child(null, "Droid", new Vector3(-16, 1, 0)));
 		Engine.EndScene();
 
 		// One pass from -14 to -26 takes 2 s; the beam crosses the hero at -20 halfway.
@@ -185,6 +187,8 @@ public class LevelMechanicsTests
 		Engine.BeginScene();
 		GameObject beam = LaserWall("LaserWall", -17, 1.5f);
 		LaserWall("Laser_column_small2", -11, 0);
+		// A droid's body in the always-on wall, beside the hero's lane: it hurts no one.
+		Add<CharacterController>(Child(null, "Droid", new Vector3(-11, 1, 2.2f)));
 		Engine.EndScene();
 
 		WalkTo(hero, -17);
