@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate void GuiTutorialCallBack();
-
 public class GuiTutorial : GuiObjectContainer {
 	/// <summary>
 	/// Set in Awake, so the last tutorial awakened is the shared one.

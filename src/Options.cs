@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate void OptionsHandler(Options op);
-
 public class Options : MonoBehaviour 
 {
 	public event OptionsHandler GamePaused;
